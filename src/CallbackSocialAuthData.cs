@@ -1,0 +1,4 @@
+/// <summary>
+/// Delivers social authentication data.
+/// </summary>
+public delegate void CallbackSocialAuthData(SocialAuthData data);

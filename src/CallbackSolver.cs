@@ -1,0 +1,4 @@
+/// <summary>
+/// Delivers one solver level result.
+/// </summary>
+public delegate void CallbackSolver(SolverLevelResult result);

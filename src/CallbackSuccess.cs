@@ -1,0 +1,4 @@
+/// <summary>
+/// Shared completion callback carrying only a success flag.
+/// </summary>
+public delegate void CallbackSuccess(bool success);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback used across tweens, tasks and routes.
+/// </summary>
+public delegate void CallbackVoid();

@@ -1,0 +1,6 @@
+/// <summary>
+/// Input that adds nothing to the base ShuffleMatch3Input.
+/// </summary>
+public class EmptyInput : ShuffleMatch3Input
+{
+}

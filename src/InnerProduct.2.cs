@@ -1,0 +1,4 @@
+/// <summary>
+/// Custom payment handler; reports the result through callback.success.
+/// </summary>
+public delegate void ApiPaymentsCustomPayment(InnerProduct product, CallbackSuccess callback);

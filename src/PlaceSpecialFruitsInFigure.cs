@@ -1,0 +1,4 @@
+/// <summary>
+/// Places special fruits based on the given figure detonation.
+/// </summary>
+public delegate void PlaceSpecialFruitsInFigure(FigureDetonation info);

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SolverWebGLBridge
+{
+  /// <summary>
+  /// No setup is done here.
+  /// </summary>
+  public static void init()
+  {
+  }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives each state change.
+/// </summary>
+public delegate void StateListener(StateChange change);

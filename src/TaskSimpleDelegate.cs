@@ -1,0 +1,4 @@
+/// <summary>
+/// Task with a completion callback only.
+/// </summary>
+public delegate void TaskSimpleDelegate(CallbackVoid callback);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback receiving an integer delay.
+/// </summary>
+public delegate void TimedCallback(int delay);

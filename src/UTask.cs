@@ -1,0 +1,4 @@
+/// <summary>
+/// Task reporting progress through percents and finishing with callback.
+/// </summary>
+public delegate void TaskDelegate(CallbackPercents percents, CallbackVoid callback);
