@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public delegate void CallbackBoxClick(int collection_id, int box_stars, ParallaxBox box);
-
 public class ParallaxBackground : MonoBehaviour {
 	#region config
 

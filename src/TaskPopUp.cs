@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum TaskPopUpState
-{
-	Normal,
-	GetTreasure
-}
-
 public class TaskPopUp : PopUp
 {
 
