@@ -46,7 +46,7 @@ public class CheckIn {
 			parallax._level_photos[level_num - 1].gameObject.SetActive(false);
 		}
 
-		parallax.attachLevelPlayerPhoto(my_photo.GetComponent<UIWidget>(), pos);
+		parallax.attachLevelPlayerPhoto(my_photo.GetComponent<UIWidget>(), pos, 0);
 
 		parallax.isEnabled = false;
 

@@ -262,12 +262,10 @@ public class Default_SuperFruit
 			Point point = points[i];
 			Cell cell = this.algorithm.table.getCell(point);
 			Fruit fruit = cell.fruit;
-			// The replace animation starts at delay plus the computed offset. Since both already
-			// include delay, the base is counted twice.
-			StateChange action = StateChange.create(DefaultFruitStates.DetonateSuperReplace, point, 100, delay + dictionary[point], fruit.ID, null, true);
-			// The pass count depends on the row, shorter for higher y. Width is used, as the code
-			// stands.
-			int num = this.algorithm.table.width - point.y + 1;
+			// The replace animation starts at the computed delay, which already includes the base.
+			StateChange action = StateChange.create(DefaultFruitStates.DetonateSuperReplace, point, 100, dictionary[point], fruit.ID, null, true);
+			// The pass count depends on the row, shorter for higher y.
+			int num = this.algorithm.table.height - point.y + 1;
 			if (cell.fruit.type == StandartFruitType.Normal)
 			{
 				Fruit fruit2 = replacements(num);

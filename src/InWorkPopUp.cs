@@ -7,7 +7,7 @@ public class InWorkPopUp
 {
     public static void create(GameScene parent,
                                 CallbackVoid on_close,
-                                Callback<MessagePopUp> callback = null)
+                                PopUp.Callback<MessagePopUp> callback = null)
     {
         MessagePopUp.Params args = new MessagePopUp.Params();
         args.title = Translation._("In process");

@@ -51,7 +51,7 @@ public class LevelTutorial_BoosterBomb : LevelTutorial
         tutorial_status.startTutorial ();
         Vector2 circlePosition = getCenterPosition(level_scene.panel.boosterPanel.getBoosterButton (BoosterID).gameObject);
 
-        Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("You are playing extremely well! Here is a new Booster which will help you play faster. Let's give it a try!"), TutorialGirlPosition.Center, circle_tutorial:false, girl_angle:60, arrow_circle_tutorial:true, highlight_button:true, arrow_angle:45, arrow_distance:100, arrow_offset:circlePosition + Vector2.one * 80);
+        Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("You are playing extremely well! Here is a new Booster which will help you play faster. Let's give it a try!"), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:true, tutorialArrow:true, tutorialArrowAngle:45, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + Vector2.one * 80);
 
         level_scene._animation.setHintInfo (null);
         // An empty list is passed so that no board swipe is allowed while only the booster button

@@ -45,7 +45,7 @@ public class LevelTutorial_BoosterShuffle : LevelTutorial
 
         // The arrow is offset up and to the left of the button, at (-80, 80), with angle 135.
         // Unlike the bomb tutorial, there is no arrow circle here.
-        Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("I have another booster for you. You can shuffle the fruits on the table anytime."), TutorialGirlPosition.Center, circle_tutorial:false, girl_angle:60, arrow_circle_tutorial:false, highlight_button: true, arrow_angle:135, arrow_distance:100, arrow_offset:circlePosition + new Vector2(-80, 80));
+        Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("I have another booster for you. You can shuffle the fruits on the table anytime."), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:false, tutorialArrow: true, tutorialArrowAngle:135, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + new Vector2(-80, 80));
 
         level_scene._animation.setHintInfo (null);
         level_scene.user_input.setOnlySwipePoints (new List<Point>());

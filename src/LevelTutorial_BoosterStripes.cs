@@ -43,7 +43,7 @@ public class LevelTutorial_BoosterStripes : LevelTutorial
         tutorial_status.startTutorial ();
         Vector2 circlePosition = getCenterPosition(level_scene.panel.boosterPanel.getBoosterButton (BoosterID).gameObject);
 
-        Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("We have something powerful! Let's click here to activate this booster!"), TutorialGirlPosition.Center, circle_tutorial:false, girl_angle:60, arrow_circle_tutorial:true, highlight_button:true, arrow_angle:45, arrow_distance:100, arrow_offset:circlePosition + Vector2.one * 80);
+        Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("We have something powerful! Let's click here to activate this booster!"), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:true, tutorialArrow:true, tutorialArrowAngle:45, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + Vector2.one * 80);
 
         level_scene._animation.setHintInfo (null);
         // Swipes are blocked with an empty list while the booster button is highlighted.

@@ -69,7 +69,7 @@ public class LevelTutorial_BoosterSwipe : LevelTutorial
         tutorial_status.startTutorial ();
         Vector2 circlePosition = getCenterPosition(level_scene.panel.boosterPanel.getBoosterButton (BoosterID).gameObject);
 
-        Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("When the level is complicated, you can use the Swipe Booster. Click on this button to activate it."), TutorialGirlPosition.Center, circle_tutorial:false, girl_angle:60, arrow_circle_tutorial:true, highlight_button:true, arrow_angle:135, arrow_distance:100, arrow_offset:circlePosition + new Vector2(-80, 80));
+        Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("When the level is complicated, you can use the Swipe Booster. Click on this button to activate it."), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:true, tutorialArrow:true, tutorialArrowAngle:135, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + new Vector2(-80, 80));
 
         level_scene._animation.setHintInfo (null);
         level_scene.user_input.setOnlySwipePoints (new List<Point>());

@@ -37,7 +37,7 @@ public class LevelTutorial_Boss : LevelTutorial
     {
         tutorial_status.startTutorial ();
 
-        Tutorial tutorial = createCircleOverlay (getCenterPosition(level_scene.panel.aims.aimPlace.gameObject), 80, Translation._ ("The boss of circus offends animals. Let's show him who is the head of the circus!"), TutorialGirlPosition.Center, circle_tutorial:true, girl_angle:100, arrow_circle_tutorial:true, highlight_button:false, arrow_angle:0, arrow_distance:50);
+        Tutorial tutorial = createCircleOverlay (getCenterPosition(level_scene.panel.aims.aimPlace.gameObject), 80, Translation._ ("The boss of circus offends animals. Let's show him who is the head of the circus!"), TutorialGirlPosition.Center, showContinue:true, circleRadiusHorizontal:100, showSkip:true, tutorialArrow:false, tutorialArrowAngle:0, tutorialArrowSize:50);
 
         tutorial.signalSkipTutorialClick.AddListener(skip);
         // Here continue advances instead of skipping, unlike every other step, so step 2 can be
@@ -50,7 +50,7 @@ public class LevelTutorial_Boss : LevelTutorial
         tutorial_status.moveToStep (2);
 
         // This uses a smaller radius (50 instead of 80) and the guide sits at the upper edge.
-        Tutorial tutorial = createCircleOverlay (getCenterPosition(level_scene.panel.aims.bossAimsBackground.gameObject), 50, Translation._ ("Let's throw this fruits and the boss will run away!"), TutorialGirlPosition.UpperEdge, circle_tutorial:true, girl_angle:60, arrow_circle_tutorial:true, highlight_button:false, arrow_angle:0, arrow_distance:50);
+        Tutorial tutorial = createCircleOverlay (getCenterPosition(level_scene.panel.aims.bossAimsBackground.gameObject), 50, Translation._ ("Let's throw this fruits and the boss will run away!"), TutorialGirlPosition.UpperEdge, showContinue:true, circleRadiusHorizontal:60, showSkip:true, tutorialArrow:false, tutorialArrowAngle:0, tutorialArrowSize:50);
 
         tutorial.signalSkipTutorialClick.AddListener(skip);
         tutorial.signalContinueTutorialClick.AddListener(skip);

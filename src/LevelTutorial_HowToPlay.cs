@@ -51,7 +51,7 @@ public class LevelTutorial_HowToPlay : LevelTutorial
         tutorial_status.moveToStep (2);
         // This highlights the orders panel with radius 80. Since no move is required, either skip
         // or continue ends the tutorial.
-        Tutorial tutorial = createCircleOverlay (getCenterPosition(level_scene.panel.aims.aimPlace.gameObject), 80, Translation._ ("You should complete all orders"), TutorialGirlPosition.Center, circle_tutorial:true, girl_angle:230, arrow_circle_tutorial:true, highlight_button:false, arrow_angle:0, arrow_distance:50);
+        Tutorial tutorial = createCircleOverlay (getCenterPosition(level_scene.panel.aims.aimPlace.gameObject), 80, Translation._ ("You should complete all orders"), TutorialGirlPosition.Center, showContinue:true, circleRadiusHorizontal:230, showSkip:true, tutorialArrow:false, tutorialArrowAngle:0, tutorialArrowSize:50);
 
         tutorial.signalSkipTutorialClick.AddListener(skip);
         tutorial.signalContinueTutorialClick.AddListener(skip);

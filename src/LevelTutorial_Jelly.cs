@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DevToDev.Analytics;
-using Game.UI;
 
 /// <summary>
 /// Two-step guided tutorial for "3-Level": a shown swap, then a circled hint. It passes when the

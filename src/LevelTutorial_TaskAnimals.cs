@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using SimpleJSON;
 using DevToDev.Analytics;
-using Game.UI;
 
 /// <summary>
 /// Two-step guided tutorial for "45-Level": a shown swap, then a circled hint. It passes when the

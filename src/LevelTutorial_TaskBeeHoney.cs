@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DevToDev.Analytics;
-using Game.UI;
 
 /// <summary>
 /// Two guided swaps for "28-Level". Both target (1,4) beside (0,4) and (2,4), so step 2's move is

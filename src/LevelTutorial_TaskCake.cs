@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using SimpleJSON;
 using DevToDev.Analytics;
-using Game.UI;
 
 /// <summary>
 /// One-step tutorial for "7-Level". The first animation end after the guided swap marks it passed.

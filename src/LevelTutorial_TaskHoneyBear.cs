@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using SimpleJSON;
 using DevToDev.Analytics;
-using Game.UI;
 
 /// <summary>
 /// One-step tutorial for "16-Level". It passes on the first animation end after the shown swap.

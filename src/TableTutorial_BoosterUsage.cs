@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Game.UI;
 using DevToDev.Analytics;
 
 /// <summary>

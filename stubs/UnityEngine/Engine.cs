@@ -21,11 +21,25 @@ namespace UnityStandIn {
 		static readonly List<Object> doomed = new List<Object>();
 		static readonly List<KeyValuePair<string, AsyncOperation>> loading = new List<KeyValuePair<string, AsyncOperation>>();
 		static readonly Dictionary<string, Type> scenes = new Dictionary<string, Type>();
+		static readonly Dictionary<string, Action<GameObject>> builds = new Dictionary<string, Action<GameObject>>();
 		static readonly HashSet<Type> sceneTypes = new HashSet<Type>();
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
-		/// <summary>The root of scene `name` carries `type` instead of the class named `name`.</summary>
-		public static void registerScene(string name, Type type) { scenes[name] = type; }
+		/// <summary>The root of scene `name` carries `type` instead of the class named `name`; `build` sets on the
+		/// inactive root, before Awake, what the scene file holds.</summary>
+		public static void registerScene(string name, Type type, Action<GameObject> build = null) {
+			scenes[name] = type;
+			if (build != null)
+				builds[name] = build;
+		}
+
+		/// <summary>The newest live component of exactly type T on an active object, or null.</summary>
+		public static T find<T>() where T : Component {
+			for (int i = behaviours.Count - 1; i >= 0; i--)
+				if (behaviours[i].GetType() == typeof(T) && !behaviours[i].destroyed && behaviours[i].owner.activeInHierarchy)
+					return (T)(object)behaviours[i];
+			return null;
+		}
 
 		/// <summary>Runs one frame: async scene loads, Start, Update, coroutines, OnGUI, deferred destruction.</summary>
 		public static void step(float deltaTime) {
@@ -103,7 +117,13 @@ namespace UnityStandIn {
 			}
 			sceneTypes.Add(type);
 			Type panel = Type.GetType("UIPanel");
-			createObject(name, panel == null ? new[] { type } : new[] { panel, type });
+			GameObject root = new GameObject(name) { placeholder = true, active = false };
+			foreach (Type t in panel == null ? new[] { type } : new[] { panel, type })
+				addComponent(root, t, true);
+			Action<GameObject> build;
+			if (builds.TryGetValue(name, out build))
+				build(root);
+			root.SetActive(true);
 		}
 
 		internal static AsyncOperation queueScene(string name) {

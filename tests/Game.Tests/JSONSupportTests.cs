@@ -34,6 +34,18 @@ public class JSONSupportTests
 	}
 
 	[Fact]
+	public void ArrayOfObjectsIsReadIntoGameClasses()
+	{
+		JSONArray arr = new JSONArray("[{\"pid\":\"p1\",\"tid\":\"t1\"},{\"pid\":\"p2\"}]");
+		List<PaymentsManager.PaymentResult> list = JSONArray.read<PaymentsManager.PaymentResult>(arr);
+		Assert.Equal(2, list.Count);
+		Assert.Equal("t1", list[0].transactionId);
+		Assert.Equal("p2", list[1].paymentId);
+		Assert.Null(list[1].transactionId);
+		Assert.Empty(JSONArray.read<PaymentsManager.PaymentResult>(null));
+	}
+
+	[Fact]
 	public void MissingAndNullKeysDiffer()
 	{
 		JSONObject obj = new JSONObject("{\"none\":null,\"text\":\"abc\",\"list\":[1]}");

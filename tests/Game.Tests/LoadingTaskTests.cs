@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityStandIn;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// Progress and completion of the loading tasks.
 /// </summary>

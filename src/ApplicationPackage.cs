@@ -1,0 +1,7 @@
+/// <summary>
+/// Store ids of an application.
+/// </summary>
+public class ApplicationPackage {
+	public string androidPackage;
+	public string iosAppStoreId;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The booster used and how many are left.
+/// </summary>
+public class BoosterUseResult {
+	public Booster booster;
+	public int quantity;
+}

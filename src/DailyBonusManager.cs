@@ -1,0 +1,45 @@
+using System;
+
+/// <summary>
+/// The daily gift. The status is the player's, from the server; claiming asks the server, which
+/// gives one gift a day and credits its booster.
+/// </summary>
+public class DailyBonusManager {
+	private static DailyBonusManager instance = null;
+
+	public void init() {
+	}
+
+	public DailyBonusStatus getDailyBonusStatus() {
+		return Api.Instance.currentPlayer.dailyBonus;
+	}
+
+	/// <summary>
+	/// gift is null when today's gift was already given.
+	/// </summary>
+	public void getDayRewardInDailyBonus(CallbackDailyBonusGift callback) {
+		Api.Instance.call("dailyBonus", new JSONObject(), (JSONObject reply) => {
+			if (reply == null || !reply.getBool("ok")) {
+				callback(false, null);
+				return;
+			}
+			DailyBonusGift gift = null;
+			var g = reply.getObject("gift");
+			if (g != null) {
+				gift = new DailyBonusGift();
+				gift.boosterId = (Booster)Enum.Parse(typeof(Booster), g.getString("booster"));
+				gift.quantity = g.getInt("quantity");
+			}
+			callback(true, gift);
+		});
+	}
+
+	public static DailyBonusManager Instance {
+		get {
+			if (instance == null) {
+				instance = new DailyBonusManager();
+			}
+			return instance;
+		}
+	}
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Named only by CallbackDailyBonusReward.
+/// </summary>
+public class DailyBonusReward {
+}

@@ -1,0 +1,5 @@
+using System;
+using UnityEngine.Events;
+
+[Serializable]
+public class SignalBooster : UnityEvent<Booster> {}

@@ -1,0 +1,97 @@
+using System;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The API client against the backend stand-in on this machine.
+/// </summary>
+public class ApiTests
+{
+	public ApiTests()
+	{
+		GameServerStandIn.Server.start();
+		Engine.registerScene("Loading", typeof(LoadingScene));
+		if (ProductId.getInAppProduct(ProductId.InApp_Coins10) == null) {
+			ProductId.initInApps(PaymentProvider.Instance);
+		}
+		PlayerPrefs.DeleteAll();
+	}
+
+	static void until(Func<bool> condition)
+	{
+		for (int i = 0; i < 600 && !condition(); i++) {
+			Engine.step(1f / 30);
+			System.Threading.Thread.Sleep(5);
+		}
+		Assert.True(condition());
+	}
+
+	static Player signIn()
+	{
+		LoadingScene scene = null;
+		LoadingScene.openScene(s => scene = s, true);
+		bool done = false;
+		ApiAuth.Instance.startAuth(scene, () => done = true);
+		until(() => done);
+		return Api.Instance.currentPlayer;
+	}
+
+	static void reAuthenticate(SocialAuthData data)
+	{
+		bool done = false;
+		ApiAuth.Instance.reAuthenticateUsingData(data, () => done = true);
+		until(() => done);
+	}
+
+	[Fact]
+	public void SignInGivesAPlayerFromTheServer()
+	{
+		var player = signIn();
+		Assert.True(ApiOnline.isOnline);
+		Assert.False(string.IsNullOrEmpty(player.playerId));
+		Assert.True(player.isMe);
+		Assert.Equal(1, player.launch);
+		Assert.Equal(player.playerId, signIn().playerId);
+		Assert.Equal(2, Api.Instance.currentPlayer.launch);
+	}
+
+	[Fact]
+	public void LevelScoreIsSavedAndReadBack()
+	{
+		signIn();
+		bool stored = false;
+		LevelManager.Instance.setLevelScore(1, 1200, () => stored = true);
+		until(() => stored);
+		LevelManager.Instance.setLevelScore(1, 700);
+		var player = signIn();
+		Assert.Equal(1200, LevelManager.Instance.getPlayerScore(player, 1));
+		Assert.Equal(2, LevelManager.Instance.playerNextLevel);
+	}
+
+	[Fact]
+	public void ReAuthenticationSwitchesAccountsAndResetsTheGame()
+	{
+		var guest = signIn();
+		var social = new SocialAuthData { userId = "u-" + Guid.NewGuid().ToString("N"), name = "Ann" };
+		ApiAuth.Instance.makeSocialLoggenIn();
+		reAuthenticate(social);
+		Assert.True(ApiAuth.Instance.isSocialLoggedIn);
+		Assert.Equal(guest.playerId, Api.Instance.currentPlayer.playerId);
+		Assert.Equal("Ann", Api.Instance.currentPlayer.name);
+		var manager = LevelManager.Instance;
+		Assert.NotNull(manager.activeCollection);
+
+		ApiAuth.Instance.makeSocialLoggedOut();
+		reAuthenticate(null);
+		Assert.NotEqual(guest.playerId, Api.Instance.currentPlayer.playerId);
+		Assert.NotSame(manager, LevelManager.Instance);
+		Assert.NotNull(LevelManager.Instance.activeCollection);
+
+		ApiAuth.Instance.makeSocialLoggenIn();
+		reAuthenticate(social);
+		Assert.Equal(guest.playerId, Api.Instance.currentPlayer.playerId);
+	}
+}

@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+/// <summary>
+/// Pop-ups opened by the routes that call them, through the stand-in's scenes, their buttons
+/// clicked as NGUI sends clicks; the backend stand-in answers and the store refuses unless paid.
+/// </summary>
+public class PopUpRouteTests
+{
+	LoadingScene scene;
+	Player player;
+
+	public PopUpRouteTests()
+	{
+		GameServerStandIn.Server.start();
+		Scenes.register();
+		if (ProductId.getInAppProduct(ProductId.InApp_Coins10) == null) {
+			ProductId.initInApps(PaymentProvider.Instance);
+		}
+		PlayerPrefs.DeleteAll();
+		LoadingScene.openScene(s => scene = s, true);
+		bool done = false;
+		ApiAuth.Instance.startAuth(scene, () => done = true);
+		until(() => done);
+		player = Api.Instance.currentPlayer;
+	}
+
+	static void until(Func<bool> condition)
+	{
+		for (int i = 0; i < 3000 && !condition(); i++) {
+			Engine.step(1f / 30);
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(condition());
+	}
+
+	/// <summary>
+	/// The newest pop-up of type T once it is open and not hiding.
+	/// </summary>
+	static T opened<T>() where T : PopUp
+	{
+		until(() => Engine.find<T>() != null && !Engine.find<T>().hideStarted);
+		return Engine.find<T>();
+	}
+
+	static void click(Component button)
+	{
+		button.gameObject.SendMessage("OnClick");
+	}
+
+	static void close(PopUp popup)
+	{
+		popup.popUpBackground.onCloseClick();
+	}
+
+	static string text(CandyLabel label)
+	{
+		return label.uilabel.text;
+	}
+
+	static void nextLevel(int id)
+	{
+		LevelManager.Instance.setLevelScore(id - 1, 1);
+	}
+
+	// ---- buying
+
+	[Fact]
+	public void BuyCoinsRefusedShowsTheFailureThenTheChoiceAgain()
+	{
+		bool? bought = null;
+		scene.buyCoinsRoute.startBuyCoinsRoute(PaymentCategory.None, ok => bought = ok);
+		click(opened<CoinsPopUp>().rows[0].priceButton);
+		PurchasePopUp failed = opened<PurchasePopUp>();
+		Assert.Equal("+0", text(failed.resultLabel));
+		click(failed.continueButton);
+		close(opened<CoinsPopUp>());
+		until(() => bought != null);
+		Assert.False(bought);
+		Assert.Equal(0, player.coins);
+		Assert.Empty(player.paymentHistory);
+	}
+
+	[Fact]
+	public void InnerPurchaseShortOfCoinsBuysCoinsFirstThenTheBooster()
+	{
+		CoinsPurchase pack = PaymentsManager.Instance.getCoinsList()[2];
+		BoosterPurchase bombs = BoosterManager.Instance.getBoosterPrice(Booster.Bomb)[0];
+		bool? bought = null;
+		scene.buyBoosterRoute.startBuyBoosterRoute(Booster.Bomb, ok => bought = ok);
+		click(opened<BuyBoosterPopUp>().rows[0].priceButton);
+		StoreStandIn.payNextPurchase();
+		click(opened<CoinsPopUp>().rows[2].priceButton);
+		PurchasePopUp coins = opened<PurchasePopUp>();
+		Assert.Equal("+" + pack.coinsQuantity + " coins", text(coins.resultLabel));
+		click(coins.continueButton);
+		click(opened<PurchasePopUp>().continueButton);
+		until(() => bought != null);
+		Assert.True(bought);
+		Assert.Equal(pack.coinsQuantity - bombs.product.coinsPrice, player.coins);
+		Assert.Equal(bombs.product.confirmationInfo.quantity, BoosterManager.Instance.getBoosterQuantity(Booster.Bomb));
+	}
+
+	// ---- lives
+
+	[Fact]
+	public void LivesPopUpModesAndARefillPaidWithBoughtCoins()
+	{
+		bool? closed = null;
+		scene.livesRoute.startShowLifePopUpRoute(ok => closed = ok);
+		LivesPopUp lives = opened<LivesPopUp>();
+		Assert.Equal(LivesPopUp.Mode.Full, lives.layoutModes.layout);
+		close(lives);
+		until(() => closed != null);
+
+		LifeManager.Instance.useLife();
+		closed = null;
+		scene.livesRoute.startShowLifePopUpRoute(ok => closed = ok);
+		lives = opened<LivesPopUp>();
+		Assert.Equal(LivesPopUp.Mode.NotFullNoVideo, lives.layoutModes.layout);
+		click(lives.refillButtons[0]);
+		close(opened<CoinsPopUp>());
+		click(opened<LivesPopUp>().refillButtons[0]);
+		StoreStandIn.payNextPurchase();
+		click(opened<CoinsPopUp>().rows[0].priceButton);
+		click(opened<PurchasePopUp>().continueButton);
+		until(() => closed != null);
+		Assert.False(closed);
+		Assert.True(LifeManager.Instance.isFullLife());
+
+		bool given = false;
+		ApiPayments.Instance.acceptGift("ulives", ok => given = ok);
+		until(() => given);
+		scene.livesRoute.startShowLifePopUpRoute(ok => { });
+		Assert.Equal(LivesPopUp.Mode.Unlimited, opened<LivesPopUp>().layoutModes.layout);
+	}
+
+	[Fact]
+	public void AskingForLivesOffersTheSocialLogInAndSkippingItReturnsToTheLives()
+	{
+		scene.livesRoute.startShowLifePopUpRoute(ok => { });
+		click(opened<LivesPopUp>().askFriendsButtons[0]);
+		close(opened<SocialLogInPopUp>());
+		click(opened<LivesPopUp>().askFriendsButtons[0]);
+		click(opened<SocialLogInPopUp>().logInButton);
+		opened<LivesPopUp>();
+		Assert.False(ApiAuth.Instance.isSocialLoggedIn);
+	}
+
+	// ---- launch chain
+
+	[Fact]
+	public void DailyBonusIsClaimedFromItsPopUpOncePerDay()
+	{
+		nextLevel(8);
+		bool done = false;
+		DailyBonusRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
+		click(opened<DailyBonusPopUp>().getButton);
+		until(() => done);
+		Assert.Equal(1, BoosterManager.Instance.getBoosterQuantity(Booster.Start_BombStripe));
+		done = false;
+		DailyBonusRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
+		Assert.True(done);
+	}
+
+	[Fact]
+	public void RateOfferIsShownOnceFromLevel18()
+	{
+		nextLevel(18);
+		bool done = false;
+		RateMiniRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
+		click(opened<MessagePopUp>().button);
+		until(() => done);
+		Assert.True(RateGamePopUp.isRated());
+		done = false;
+		RateMiniRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
+		Assert.True(done);
+	}
+
+	[Fact]
+	public void StarBoxShortOfStarsTellsHowManyAreMissing()
+	{
+		bool closed = false;
+		NotEnoughBoxStarsPopUp.openForBox(scene, 1, (int)LevelBoxStars.Star_20, null, () => closed = true);
+		NotEnoughBoxStarsPopUp box = opened<NotEnoughBoxStarsPopUp>();
+		Assert.EndsWith(" x20", text(box.decriptionBig));
+		close(box);
+		until(() => closed);
+		Assert.Equal(LevelBoxMode.Close, LevelBoxManager.Instance.getBoxState(1, (int)LevelBoxStars.Star_20));
+	}
+
+	// ---- sales
+
+	[Fact]
+	public void StarterPackIsOfferedOnceAndBuyingItEndsTheSale()
+	{
+		nextLevel(22);
+		bool done = false;
+		SalesRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
+		StarterPackPopUp offer = opened<StarterPackPopUp>();
+		Assert.Equal("-50%", text(offer.discountLabel));
+		StoreStandIn.payNextPurchase();
+		click(offer.buyButton);
+		click(opened<PurchasePopUp>().continueButton);
+		until(() => done);
+		Assert.Equal(50, player.coins);
+		Assert.Single(player.paymentHistory);
+		Assert.Null(SaleManager.Instance.getActiveSale());
+		Assert.False(StarterPackPopUp.showPopUpIfNeeded(scene, () => { }));
+	}
+
+	[Fact]
+	public void WeekendSaleOffersTheNonPayersPackOncePerWeekend()
+	{
+		bool done = false;
+		WeekendSalePopUp.showPopUp(scene, () => done = true);
+		WeekendSalePopUp offer = opened<WeekendSalePopUp>();
+		Assert.Equal("$1.99", text(offer.priceLabel));
+		Assert.Equal("10", text(offer.coinsLabel));
+		close(offer);
+		until(() => done);
+		Assert.False(WeekendSalePopUp.isTimeToShowPopUp());
+	}
+
+	// ---- level end
+
+	[Fact]
+	public void QuittingALevelShowsItsGoalThenTheQuitLevelPopUp()
+	{
+		Match3Setup.init();
+		LevelScene level = null;
+		LevelScene.openSceneSync(new LevelScene.Params { level = LevelManager.Instance.getLevelById(1) }, s => level = s);
+		AimLevelPopUp aim = opened<AimLevelPopUp>();
+		until(() => aim == null);
+		level.settings_panel.signalLeaveLevelClick.Invoke();
+		click(opened<AimLevelPopUp>().blackOverlay);
+		Assert.Equal("You pressed the quit button", text(opened<LevelPopUp>().quitModeMainTitle));
+		Assert.IsType<EndLevelScene>(GameScene.activeScene);
+	}
+
+	[Fact]
+	public void WinningPastAFriendShowsBeatFriendThenTheLevelPopUp()
+	{
+		LevelInfo level = LevelManager.Instance.getLevelById(1);
+		FriendsManager.Instance.gameFriends.Add(new PlayerShort { playerId = "f", name = "Ann", level = new List<int> { 1500 } });
+		LevelManager.Instance.commitLastHighScore(1);
+		LevelManager.Instance.setLevelScore(1, 2000);
+		EndLevelScene.openScene(new EndLevelScene.Params { level = level, endType = LevelEndType.WinLevel, score = 2000 });
+		BeatFriendPopUp beat = opened<BeatFriendPopUp>();
+		Assert.Contains("Ann", text(beat.description));
+		close(beat);
+		Assert.Equal("2 000", text(opened<LevelPopUp>().winModeDescription));
+	}
+}

@@ -1,0 +1,152 @@
+using System;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+/// <summary>
+/// The game as the host runs it: Launcher's start, a level played from the map by the solver,
+/// SolverApi, a level's tutorial on the board it points at.
+/// </summary>
+public class StartTests
+{
+	public StartTests()
+	{
+		GameServerStandIn.Server.start();
+		Scenes.register();
+		Match3Setup.init();
+		if (ProductId.getInAppProduct(ProductId.InApp_Coins10) == null) {
+			ProductId.initInApps(PaymentProvider.Instance);
+		}
+	}
+
+	static void until(Func<bool> condition)
+	{
+		for (int i = 0; i < 6000 && !condition(); i++) {
+			Engine.step(1f / 30);
+			System.Threading.Thread.Sleep(1);
+		}
+		Assert.True(condition());
+	}
+
+	static T next<T>() where T : GameScene
+	{
+		GameScene before = GameScene.activeScene;
+		until(() => GameScene.activeScene is T && GameScene.activeScene != before);
+		return (T)GameScene.activeScene;
+	}
+
+	static T popUp<T>() where T : Component
+	{
+		until(() => Engine.find<T>() != null);
+		return Engine.find<T>();
+	}
+
+	static void click(Component button)
+	{
+		button.gameObject.SendMessage("OnClick");
+	}
+
+	static Vector3 screen(LevelScene level, Point p)
+	{
+		Vector2 world = level._animation.tablePointToRealWorldSpace(p);
+		return new Vector3(world.x + Screen.width * 0.5f, world.y + Screen.height * 0.5f, 0);
+	}
+
+	/// <summary>
+	/// A new device signed in by the game's re-authentication, with levels 1..won won.
+	/// </summary>
+	static void signIn(int won)
+	{
+		PlayerPrefs.DeleteAll();
+		bool done = false;
+		ApiAuth.Instance.reAuthenticateUsingData(null, () => done = true);
+		until(() => done);
+		for (int id = 1; id <= won; id++) {
+			win(id);
+		}
+	}
+
+	/// <summary>
+	/// The level won with its three-star score, stored on the backend.
+	/// </summary>
+	static void win(int id)
+	{
+		bool stored = false;
+		LevelManager.Instance.setLevelScore(id, GeneratedScore.Scores[id][2], () => stored = true);
+		until(() => stored);
+	}
+
+	[Fact]
+	public void TheStartOpensTheFirstLevelForANewPlayerAndTheMapOnReturn()
+	{
+		PlayerPrefs.DeleteAll();
+		Engine.createObject("Launcher", typeof(Launcher));
+		LoadingScene loading = next<LoadingScene>();
+		LevelScene first = next<LevelScene>();
+		Assert.Equal("100%", loading._loading_percents.text);
+		Assert.Equal(1, first.manager.level_info.levelId);
+		Assert.Equal(LifeManager.MAX_LIVES, LifeManager.Instance.lifeQuantity);
+
+		win(1);
+		Engine.createObject("Launcher", typeof(Launcher));
+		ChooseLevelScene map = next<ChooseLevelScene>();
+		Assert.Equal(1, map._params.collection.id);
+		Assert.Equal(6, map.parallaxBackground._level_icons.Count);
+		Assert.True(((ParallaxLevel)map.parallaxBackground._level_icons[2]).isOpened);
+		Assert.False(((ParallaxLevel)map.parallaxBackground._level_icons[3]).isOpened);
+		Assert.Equal(3, LevelManager.Instance.getLevelStars(1));
+	}
+
+	[Fact]
+	public void ALevelOpenedFromTheMapIsPlayedByTheSolverToItsEndScene()
+	{
+		signIn(1);
+		LevelManager.Instance.openActiveCollection(new ChooseLevelScene.Params());
+		ChooseLevelScene map = next<ChooseLevelScene>();
+		popUp<Tutorial>();
+		click(((ParallaxLevel)map.parallaxBackground._level_icons[2]).button);
+		click(popUp<LevelPopUp>().playButton);
+		LevelScene level = next<LevelScene>();
+		Assert.Equal(LifeManager.MAX_LIVES - 1, LifeManager.Instance.lifeQuantity);
+
+		level.manager.algorithm.setUserInput(ConsoleSolver.getInteractiveInput());
+		next<EndLevelScene>();
+		Assert.All(level.manager.game_status.tasks.aimParts, part => Assert.Equal(0, part.remaining));
+		Assert.Equal(level.manager.game_status.score, Api.Instance.currentPlayer.level[1]);
+		Assert.Equal(LifeManager.MAX_LIVES, LifeManager.Instance.lifeQuantity);
+		Assert.True(LevelManager.Instance.getLevelStars(2) > 0);
+		Assert.Equal(3, LevelManager.Instance.playerNextLevel);
+		click(popUp<LevelPopUp>().nextButton);
+		next<ChooseLevelScene>();
+	}
+
+	[Fact]
+	public void SolverApiSolvesALevelOfTheActiveCollection()
+	{
+		signIn(0);
+		string json = LevelManager.Instance.activeCollection.getLevelJSON(4).ToString();
+		SolverLevelResult result = SolverApi.solveLevel(json);
+		Assert.InRange(result.moves, 1, 99);
+		Assert.True(result.score > 0);
+		Assert.Equal(20, LevelManager.Instance.getLevelById(4).moves);
+		Assert.Equal(1, LevelManager.Instance.playerNextLevel);
+	}
+
+	[Fact]
+	public void TheBalloonTutorialShowsItsSwapOnItsLevelsBoard()
+	{
+		signIn(2);
+		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(3) });
+		LevelScene level = next<LevelScene>();
+		Assert.Equal("We should collect the balloons.", popUp<Tutorial>().content.girl.label.text);
+
+		Engine.setMouse(screen(level, new Point(5, 5)), true);
+		Engine.step(0.02f);
+		Engine.setMouse(screen(level, new Point(5, 6)), true);
+		Engine.step(0.02f);
+		Engine.setMouse(screen(level, new Point(5, 6)), false);
+		Engine.step(0.02f);
+		Assert.Equal(24, level.manager.game_status.moves);
+		until(() => popUp<Tutorial>().content.girl.label.text == "The Bim Bom wants you to collect all balloons.");
+	}
+}
