@@ -116,13 +116,11 @@ public class AimList
 		return list;
 	}
 
+	/// <summary>
+	/// Empties the slot; its part keeps slotId, where its icons still fly.
+	/// </summary>
 	public void removeFromSlot(int slotId)
 	{
-		AimPart part = activeAims[slotId];
-		if (part != null)
-		{
-			part.slotId = -1;
-		}
 		activeAims[slotId] = null;
 	}
 

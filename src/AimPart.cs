@@ -9,7 +9,7 @@ public class AimPart
 	public int partId;
 
 	/// <summary>
-	/// The slot showing this part, or -1.
+	/// The slot showing this part, or the last one that showed it; -1 before it is shown.
 	/// </summary>
 	public int slotId = -1;
 

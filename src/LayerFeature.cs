@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A layer on board cells: the level field lists where it lies, {"x", "y", "count", "width",
-/// "height"} (count, width and height default to 1); an entry wider than one cell is one piece.
+/// "height"} (count, width and height default to 1); an entry wider than one cell is one piece,
+/// hit as a whole only where wholePieces is set (cakes), cell by cell otherwise.
 /// A blocking layer holds its cell still and is hit by a match on or beside it; any other layer
 /// is hit by a detonation on its cell. Each hit takes one off, and counts the task of the
 /// feature's name, if there is one; a permanent layer is never taken off by a hit.
@@ -176,6 +177,7 @@ public class LayerFeature : Feature
 		/// Null when no task counts the layer.
 		/// </summary>
 		public AimInfo aim;
+		public bool wholePieces;
 		/// <summary>
 		/// The solver's weights: a layer made is worth less than nothing, one taken off is worth one.
 		/// </summary>

@@ -21,7 +21,7 @@ public class LayerFeature_AlgorithmExtension : AlgorithmExtension
 		core = algorithm.getExtension<ShuffleMatch3Core>(ShuffleMatch3Core.ID);
 		foreach (MultiLayer piece in getPieces())
 		{
-			if (piece.points.Count > 1)
+			if (config.wholePieces && piece.points.Count > 1)
 			{
 				foreach (Point p in piece.points)
 				{

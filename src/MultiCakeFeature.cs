@@ -5,5 +5,6 @@ public class MultiCakeFeature : LayerFeature
 {
 	public MultiCakeFeature() : base("MultiCake", "multiCake", true, false)
 	{
+		config.wholePieces = true;
 	}
 }

@@ -7,7 +7,15 @@ public class StateChange
 
 	public Point point;
 
-	public int durationTime;
+	public int duration;
+
+	/// <summary>
+	/// The duration in seconds, as the animations read it.
+	/// </summary>
+	public float durationTime
+	{
+		get { return duration * 0.001f; }
+	}
 
 	public int delay;
 
@@ -42,7 +50,7 @@ public class StateChange
 	{
 		StateChange change = new StateChange();
 		change.newState = state;
-		change.durationTime = duration;
+		change.duration = duration;
 		change.delay = delay;
 		change.textureId = textureId;
 		change.argument = argument;

@@ -19,8 +19,8 @@ public class TaskPlanner {
 	public int getLastTaskEndTime() {
 		int end = 0;
 		foreach (StateChange change in tasks) {
-			if (change.delay + change.durationTime > end) {
-				end = change.delay + change.durationTime;
+			if (change.delay + change.duration > end) {
+				end = change.delay + change.duration;
 			}
 		}
 		return end;

@@ -85,6 +85,9 @@ public class AnimationTests
 		// The landing bounce of a fall plays on after its state.
 		for (int i = 0; i < 10; i++)
 			Engine.step(0.05f);
+		// Score labels and detonated fruits are gone: one sprite per board fruit is left.
+		Assert.Equal(0, animation.scoreZone.transform.childCount);
+		Assert.Equal(30, animation.fruitPanel.transform.childCount);
 		core.algorithm.table.forEach((Cell cell, Point p) =>
 		{
 			Vector2 at = animation.getTableSprite(cell.fruit.ID).node.getPosition();

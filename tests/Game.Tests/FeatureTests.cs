@@ -67,12 +67,13 @@ public class FeatureTests
 	}
 
 	// Layer: a match on a cell takes one layer off it and counts the task; a match beside it does not.
+	// A wide entry is one layer per cell.
 	[Fact]
 	public void JellyLosesOneLayerPerMatchOnItsCell()
 	{
 		ShuffleMatch3Core core = play(MatchMiddleRow + "VOV",
 			"""
-			"jelly": [{"x": 0, "y": 1}, {"x": 1, "y": 1}, {"x": 2, "y": 1, "count": 2}, {"x": 1, "y": 0}]
+			"jelly": [{"x": 0, "y": 1, "width": 2}, {"x": 2, "y": 1, "count": 2}, {"x": 1, "y": 0}]
 			""", """{"type": "Jelly", "count": 5}""");
 		SolverMoveStatistics stats = core.solver.getMoveStatistics(new GameMove(From, To));
 		Assert.Equal(3, stats.layersStats[feature("Jelly").layerId].removed);

@@ -105,6 +105,7 @@ public class ModelTests
 
 		tasks.removeFromSlot(0);
 		Assert.Equal(new[] { 0 }, tasks.getEmptySlotsIds());
+		Assert.Equal(0, tasks.aimParts[0].slotId);
 		Assert.Equal(2, tasks.assignNextPartIntoSlot(0).partId);
 		Assert.Null(tasks.assignNextPartIntoSlot(0));
 		status.changeTaskQuantity(1, -1, false);
