@@ -12,21 +12,8 @@ public class ApiTests
 {
 	public ApiTests()
 	{
-		GameServerStandIn.Server.start();
-		Engine.registerScene("Loading", typeof(LoadingScene));
-		if (ProductId.getInAppProduct(ProductId.InApp_Coins10) == null) {
-			ProductId.initInApps(PaymentProvider.Instance);
-		}
+		GameRun.start();
 		PlayerPrefs.DeleteAll();
-	}
-
-	static void until(Func<bool> condition)
-	{
-		for (int i = 0; i < 600 && !condition(); i++) {
-			Engine.step(1f / 30);
-			System.Threading.Thread.Sleep(5);
-		}
-		Assert.True(condition());
 	}
 
 	static Player signIn()
@@ -35,7 +22,7 @@ public class ApiTests
 		LoadingScene.openScene(s => scene = s, true);
 		bool done = false;
 		ApiAuth.Instance.startAuth(scene, () => done = true);
-		until(() => done);
+		GameRun.until(() => done);
 		return Api.Instance.currentPlayer;
 	}
 
@@ -43,7 +30,7 @@ public class ApiTests
 	{
 		bool done = false;
 		ApiAuth.Instance.reAuthenticateUsingData(data, () => done = true);
-		until(() => done);
+		GameRun.until(() => done);
 	}
 
 	[Fact]
@@ -64,7 +51,7 @@ public class ApiTests
 		signIn();
 		bool stored = false;
 		LevelManager.Instance.setLevelScore(1, 1200, () => stored = true);
-		until(() => stored);
+		GameRun.until(() => stored);
 		LevelManager.Instance.setLevelScore(1, 700);
 		var player = signIn();
 		Assert.Equal(1200, LevelManager.Instance.getPlayerScore(player, 1));

@@ -13,21 +13,8 @@ public class MetaTests
 
 	public MetaTests()
 	{
-		GameServerStandIn.Server.start();
-		Engine.registerScene("Loading", typeof(LoadingScene));
-		if (ProductId.getInAppProduct(ProductId.InApp_Coins10) == null) {
-			ProductId.initInApps(PaymentProvider.Instance);
-		}
+		GameRun.start();
 		PlayerPrefs.DeleteAll();
-	}
-
-	static void until(Func<bool> condition)
-	{
-		for (int i = 0; i < 600 && !condition(); i++) {
-			Engine.step(1f / 30);
-			System.Threading.Thread.Sleep(5);
-		}
-		Assert.True(condition());
 	}
 
 	Player signIn()
@@ -35,7 +22,7 @@ public class MetaTests
 		LoadingScene.openScene(s => scene = s, true);
 		bool done = false;
 		ApiAuth.Instance.startAuth(scene, () => done = true);
-		until(() => done);
+		GameRun.until(() => done);
 		return Api.Instance.currentPlayer;
 	}
 
@@ -43,7 +30,7 @@ public class MetaTests
 	{
 		bool done = false;
 		ApiAuth.Instance.reAuthenticateUsingData(data, () => done = true);
-		until(() => done);
+		GameRun.until(() => done);
 	}
 
 	static BonusGift openBox(bool expect_success)
@@ -51,7 +38,7 @@ public class MetaTests
 		bool? success = null;
 		BonusGift gift = null;
 		LevelBoxManager.Instance.openBox(1, LevelBoxStars.Star_45, (ok, g) => { success = ok; gift = g; });
-		until(() => success != null);
+		GameRun.until(() => success != null);
 		Assert.Equal(expect_success, success);
 		return gift;
 	}
@@ -70,7 +57,7 @@ public class MetaTests
 
 		bool? bought = null;
 		scene.buyInnerProductRoute.startBuyInnerProductRoute(bombs[1], new BuyInnerProductRoute.Params { immediateTransaction = true }, ok => bought = ok);
-		until(() => bought != null);
+		GameRun.until(() => bought != null);
 		Assert.True(bought);
 		Assert.Equal(21, player.coins);
 		Assert.Equal(3, BoosterManager.Instance.getBoosterQuantity(Booster.Bomb));
@@ -78,7 +65,7 @@ public class MetaTests
 		Assert.False(CoinsManager.Instance.isEnoughCoinsForProduct(bombs[2]));
 		bool? error = null, success = null;
 		ApiPayments.Instance.performInnerPayment(bombs[2], (e, s) => { error = e; success = s; });
-		until(() => success != null);
+		GameRun.until(() => success != null);
 		Assert.False(error);
 		Assert.False(success);
 		Assert.Equal(21, player.coins);
@@ -91,7 +78,7 @@ public class MetaTests
 		manager.signalBoosterUsed.AddListener(b => events.Add("used " + b));
 		manager.useBooster(Booster.Shuffle);
 		manager.useBooster(Booster.Bomb);
-		until(() => events.Count == 4);
+		GameRun.until(() => events.Count == 4);
 		Assert.Equal(new[] { "buy Shuffle", "start", "end", "used Bomb" }, events);
 		Assert.Equal(2, manager.getBoosterQuantity(Booster.Bomb));
 	}
@@ -103,21 +90,21 @@ public class MetaTests
 		var coins = ProductId.getInAppProduct(ProductId.InApp_Coins55);
 		PaymentsManager.PaymentResult refused = null;
 		PaymentsManager.Instance.buyProduct(coins, PaymentCategory.None, r => refused = r);
-		until(() => refused != null);
+		GameRun.until(() => refused != null);
 		Assert.True(refused.canceled);
 		Assert.False(refused.canceledNetworkError);
 
 		bool? checked_ok = null;
 		var unpaid = new PaymentsManager.PaymentResult { paymentId = "unknown", transactionId = "GPA.forged" };
 		ApiPayments.Instance.isTransactionFinished(unpaid, (ok, status) => checked_ok = ok && status == ApiPayments.TransactionStatus.Finished);
-		until(() => checked_ok != null);
+		GameRun.until(() => checked_ok != null);
 		Assert.False(checked_ok);
 		Assert.Empty(player.pendingPayments);
 		Assert.Equal(0, player.coins);
 
 		StoreStandIn.payNextPurchase();
 		scene.paymentRoute.startPaymentRoute(new PaymentRoute.Params { product = coins, category = PaymentCategory.None }, ok => {});
-		until(() => player.coins == 55);
+		GameRun.until(() => player.coins == 55);
 		Assert.Empty(player.pendingPayments);
 		Assert.Single(player.paymentHistory);
 	}
@@ -146,7 +133,7 @@ public class MetaTests
 		while (lives.lifeQuantity > 0) lives.useLife();
 		bool? given = null;
 		ApiPayments.Instance.acceptGift("ulives", ok => given = ok);
-		until(() => given != null);
+		GameRun.until(() => given != null);
 		Assert.True(lives.isUnlimitedLives());
 		Assert.True(lives.useLife());
 		Assert.Equal(0, lives.lifeQuantity);
@@ -165,7 +152,7 @@ public class MetaTests
 		for (int i = 0; i < 2; i++) {
 			bool? ok = null;
 			bonus.getDayRewardInDailyBonus((success, gift) => { ok = success; gifts.Add(gift); });
-			until(() => ok != null);
+			GameRun.until(() => ok != null);
 			Assert.True(ok);
 		}
 		Assert.Equal(Booster.Start_BombStripe, gifts[0].boosterId);
@@ -177,7 +164,7 @@ public class MetaTests
 		var results = new List<string>();
 		for (int i = 0; i < 2; i++) {
 			BoosterManager.Instance.useMultipleBoosters(start, (ok, network) => results.Add(ok + " " + network));
-			until(() => results.Count == i + 1);
+			GameRun.until(() => results.Count == i + 1);
 		}
 		Assert.Equal(new[] { "True False", "False False" }, results);
 		Assert.Equal(0, BoosterManager.Instance.getBoosterQuantity(Booster.Start_BombStripe));
@@ -190,7 +177,7 @@ public class MetaTests
 		LifeManager.Instance.useLife();
 		bool? claimed = null;
 		DailyBonusManager.Instance.getDayRewardInDailyBonus((ok, gift) => claimed = ok);
-		until(() => claimed != null);
+		GameRun.until(() => claimed != null);
 
 		var social = new SocialAuthData { userId = "u-" + Guid.NewGuid().ToString("N") };
 		ApiAuth.Instance.makeSocialLoggenIn();

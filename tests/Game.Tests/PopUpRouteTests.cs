@@ -15,26 +15,13 @@ public class PopUpRouteTests
 
 	public PopUpRouteTests()
 	{
-		GameServerStandIn.Server.start();
-		Scenes.register();
-		if (ProductId.getInAppProduct(ProductId.InApp_Coins10) == null) {
-			ProductId.initInApps(PaymentProvider.Instance);
-		}
+		GameRun.start();
 		PlayerPrefs.DeleteAll();
 		LoadingScene.openScene(s => scene = s, true);
 		bool done = false;
 		ApiAuth.Instance.startAuth(scene, () => done = true);
-		until(() => done);
+		GameRun.until(() => done);
 		player = Api.Instance.currentPlayer;
-	}
-
-	static void until(Func<bool> condition)
-	{
-		for (int i = 0; i < 3000 && !condition(); i++) {
-			Engine.step(1f / 30);
-			System.Threading.Thread.Sleep(2);
-		}
-		Assert.True(condition());
 	}
 
 	/// <summary>
@@ -42,13 +29,8 @@ public class PopUpRouteTests
 	/// </summary>
 	static T opened<T>() where T : PopUp
 	{
-		until(() => Engine.find<T>() != null && !Engine.find<T>().hideStarted);
+		GameRun.until(() => Engine.find<T>() != null && !Engine.find<T>().hideStarted);
 		return Engine.find<T>();
-	}
-
-	static void click(Component button)
-	{
-		button.gameObject.SendMessage("OnClick");
 	}
 
 	static void close(PopUp popup)
@@ -73,12 +55,12 @@ public class PopUpRouteTests
 	{
 		bool? bought = null;
 		scene.buyCoinsRoute.startBuyCoinsRoute(PaymentCategory.None, ok => bought = ok);
-		click(opened<CoinsPopUp>().rows[0].priceButton);
+		GameRun.click(opened<CoinsPopUp>().rows[0].priceButton);
 		PurchasePopUp failed = opened<PurchasePopUp>();
 		Assert.Equal("+0", text(failed.resultLabel));
-		click(failed.continueButton);
+		GameRun.click(failed.continueButton);
 		close(opened<CoinsPopUp>());
-		until(() => bought != null);
+		GameRun.until(() => bought != null);
 		Assert.False(bought);
 		Assert.Equal(0, player.coins);
 		Assert.Empty(player.paymentHistory);
@@ -91,14 +73,14 @@ public class PopUpRouteTests
 		BoosterPurchase bombs = BoosterManager.Instance.getBoosterPrice(Booster.Bomb)[0];
 		bool? bought = null;
 		scene.buyBoosterRoute.startBuyBoosterRoute(Booster.Bomb, ok => bought = ok);
-		click(opened<BuyBoosterPopUp>().rows[0].priceButton);
+		GameRun.click(opened<BuyBoosterPopUp>().rows[0].priceButton);
 		StoreStandIn.payNextPurchase();
-		click(opened<CoinsPopUp>().rows[2].priceButton);
+		GameRun.click(opened<CoinsPopUp>().rows[2].priceButton);
 		PurchasePopUp coins = opened<PurchasePopUp>();
 		Assert.Equal("+" + pack.coinsQuantity + " coins", text(coins.resultLabel));
-		click(coins.continueButton);
-		click(opened<PurchasePopUp>().continueButton);
-		until(() => bought != null);
+		GameRun.click(coins.continueButton);
+		GameRun.click(opened<PurchasePopUp>().continueButton);
+		GameRun.until(() => bought != null);
 		Assert.True(bought);
 		Assert.Equal(pack.coinsQuantity - bombs.product.coinsPrice, player.coins);
 		Assert.Equal(bombs.product.confirmationInfo.quantity, BoosterManager.Instance.getBoosterQuantity(Booster.Bomb));
@@ -114,26 +96,26 @@ public class PopUpRouteTests
 		LivesPopUp lives = opened<LivesPopUp>();
 		Assert.Equal(LivesPopUp.Mode.Full, lives.layoutModes.layout);
 		close(lives);
-		until(() => closed != null);
+		GameRun.until(() => closed != null);
 
 		LifeManager.Instance.useLife();
 		closed = null;
 		scene.livesRoute.startShowLifePopUpRoute(ok => closed = ok);
 		lives = opened<LivesPopUp>();
 		Assert.Equal(LivesPopUp.Mode.NotFullNoVideo, lives.layoutModes.layout);
-		click(lives.refillButtons[0]);
+		GameRun.click(lives.refillButtons[0]);
 		close(opened<CoinsPopUp>());
-		click(opened<LivesPopUp>().refillButtons[0]);
+		GameRun.click(opened<LivesPopUp>().refillButtons[0]);
 		StoreStandIn.payNextPurchase();
-		click(opened<CoinsPopUp>().rows[0].priceButton);
-		click(opened<PurchasePopUp>().continueButton);
-		until(() => closed != null);
+		GameRun.click(opened<CoinsPopUp>().rows[0].priceButton);
+		GameRun.click(opened<PurchasePopUp>().continueButton);
+		GameRun.until(() => closed != null);
 		Assert.False(closed);
 		Assert.True(LifeManager.Instance.isFullLife());
 
 		bool given = false;
 		ApiPayments.Instance.acceptGift("ulives", ok => given = ok);
-		until(() => given);
+		GameRun.until(() => given);
 		scene.livesRoute.startShowLifePopUpRoute(ok => { });
 		Assert.Equal(LivesPopUp.Mode.Unlimited, opened<LivesPopUp>().layoutModes.layout);
 	}
@@ -142,10 +124,10 @@ public class PopUpRouteTests
 	public void AskingForLivesOffersTheSocialLogInAndSkippingItReturnsToTheLives()
 	{
 		scene.livesRoute.startShowLifePopUpRoute(ok => { });
-		click(opened<LivesPopUp>().askFriendsButtons[0]);
+		GameRun.click(opened<LivesPopUp>().askFriendsButtons[0]);
 		close(opened<SocialLogInPopUp>());
-		click(opened<LivesPopUp>().askFriendsButtons[0]);
-		click(opened<SocialLogInPopUp>().logInButton);
+		GameRun.click(opened<LivesPopUp>().askFriendsButtons[0]);
+		GameRun.click(opened<SocialLogInPopUp>().logInButton);
 		opened<LivesPopUp>();
 		Assert.False(ApiAuth.Instance.isSocialLoggedIn);
 	}
@@ -158,8 +140,8 @@ public class PopUpRouteTests
 		nextLevel(8);
 		bool done = false;
 		DailyBonusRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
-		click(opened<DailyBonusPopUp>().getButton);
-		until(() => done);
+		GameRun.click(opened<DailyBonusPopUp>().getButton);
+		GameRun.until(() => done);
 		Assert.Equal(1, BoosterManager.Instance.getBoosterQuantity(Booster.Start_BombStripe));
 		done = false;
 		DailyBonusRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
@@ -172,8 +154,8 @@ public class PopUpRouteTests
 		nextLevel(18);
 		bool done = false;
 		RateMiniRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
-		click(opened<MessagePopUp>().button);
-		until(() => done);
+		GameRun.click(opened<MessagePopUp>().button);
+		GameRun.until(() => done);
 		Assert.True(RateGamePopUp.isRated());
 		done = false;
 		RateMiniRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
@@ -188,7 +170,7 @@ public class PopUpRouteTests
 		NotEnoughBoxStarsPopUp box = opened<NotEnoughBoxStarsPopUp>();
 		Assert.EndsWith(" x20", text(box.decriptionBig));
 		close(box);
-		until(() => closed);
+		GameRun.until(() => closed);
 		Assert.Equal(LevelBoxMode.Close, LevelBoxManager.Instance.getBoxState(1, (int)LevelBoxStars.Star_20));
 	}
 
@@ -203,9 +185,9 @@ public class PopUpRouteTests
 		StarterPackPopUp offer = opened<StarterPackPopUp>();
 		Assert.Equal("-50%", text(offer.discountLabel));
 		StoreStandIn.payNextPurchase();
-		click(offer.buyButton);
-		click(opened<PurchasePopUp>().continueButton);
-		until(() => done);
+		GameRun.click(offer.buyButton);
+		GameRun.click(opened<PurchasePopUp>().continueButton);
+		GameRun.until(() => done);
 		Assert.Equal(50, player.coins);
 		Assert.Single(player.paymentHistory);
 		Assert.Null(SaleManager.Instance.getActiveSale());
@@ -221,7 +203,7 @@ public class PopUpRouteTests
 		Assert.Equal("$1.99", text(offer.priceLabel));
 		Assert.Equal("10", text(offer.coinsLabel));
 		close(offer);
-		until(() => done);
+		GameRun.until(() => done);
 		Assert.False(WeekendSalePopUp.isTimeToShowPopUp());
 	}
 
@@ -234,9 +216,9 @@ public class PopUpRouteTests
 		LevelScene level = null;
 		LevelScene.openSceneSync(new LevelScene.Params { level = LevelManager.Instance.getLevelById(1) }, s => level = s);
 		AimLevelPopUp aim = opened<AimLevelPopUp>();
-		until(() => aim == null);
+		GameRun.until(() => aim == null);
 		level.settings_panel.signalLeaveLevelClick.Invoke();
-		click(opened<AimLevelPopUp>().blackOverlay);
+		GameRun.click(opened<AimLevelPopUp>().blackOverlay);
 		Assert.Equal("You pressed the quit button", text(opened<LevelPopUp>().quitModeMainTitle));
 		Assert.IsType<EndLevelScene>(GameScene.activeScene);
 	}

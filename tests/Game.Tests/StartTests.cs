@@ -11,39 +11,21 @@ public class StartTests
 {
 	public StartTests()
 	{
-		GameServerStandIn.Server.start();
-		Scenes.register();
+		GameRun.start();
 		Match3Setup.init();
-		if (ProductId.getInAppProduct(ProductId.InApp_Coins10) == null) {
-			ProductId.initInApps(PaymentProvider.Instance);
-		}
-	}
-
-	static void until(Func<bool> condition)
-	{
-		for (int i = 0; i < 6000 && !condition(); i++) {
-			Engine.step(1f / 30);
-			System.Threading.Thread.Sleep(1);
-		}
-		Assert.True(condition());
 	}
 
 	static T next<T>() where T : GameScene
 	{
 		GameScene before = GameScene.activeScene;
-		until(() => GameScene.activeScene is T && GameScene.activeScene != before);
+		GameRun.until(() => GameScene.activeScene is T && GameScene.activeScene != before);
 		return (T)GameScene.activeScene;
 	}
 
 	static T popUp<T>() where T : Component
 	{
-		until(() => Engine.find<T>() != null);
+		GameRun.until(() => Engine.find<T>() != null);
 		return Engine.find<T>();
-	}
-
-	static void click(Component button)
-	{
-		button.gameObject.SendMessage("OnClick");
 	}
 
 	static Vector3 screen(LevelScene level, Point p)
@@ -60,7 +42,7 @@ public class StartTests
 		PlayerPrefs.DeleteAll();
 		bool done = false;
 		ApiAuth.Instance.reAuthenticateUsingData(null, () => done = true);
-		until(() => done);
+		GameRun.until(() => done);
 		for (int id = 1; id <= won; id++) {
 			win(id);
 		}
@@ -73,7 +55,7 @@ public class StartTests
 	{
 		bool stored = false;
 		LevelManager.Instance.setLevelScore(id, GeneratedScore.Scores[id][2], () => stored = true);
-		until(() => stored);
+		GameRun.until(() => stored);
 	}
 
 	[Fact]
@@ -104,8 +86,8 @@ public class StartTests
 		LevelManager.Instance.openActiveCollection(new ChooseLevelScene.Params());
 		ChooseLevelScene map = next<ChooseLevelScene>();
 		popUp<Tutorial>();
-		click(((ParallaxLevel)map.parallaxBackground._level_icons[2]).button);
-		click(popUp<LevelPopUp>().playButton);
+		GameRun.click(((ParallaxLevel)map.parallaxBackground._level_icons[2]).button);
+		GameRun.click(popUp<LevelPopUp>().playButton);
 		LevelScene level = next<LevelScene>();
 		Assert.Equal(LifeManager.MAX_LIVES - 1, LifeManager.Instance.lifeQuantity);
 
@@ -116,7 +98,7 @@ public class StartTests
 		Assert.Equal(LifeManager.MAX_LIVES, LifeManager.Instance.lifeQuantity);
 		Assert.True(LevelManager.Instance.getLevelStars(2) > 0);
 		Assert.Equal(3, LevelManager.Instance.playerNextLevel);
-		click(popUp<LevelPopUp>().nextButton);
+		GameRun.click(popUp<LevelPopUp>().nextButton);
 		next<ChooseLevelScene>();
 	}
 
@@ -147,6 +129,6 @@ public class StartTests
 		Engine.setMouse(screen(level, new Point(5, 6)), false);
 		Engine.step(0.02f);
 		Assert.Equal(24, level.manager.game_status.moves);
-		until(() => popUp<Tutorial>().content.girl.label.text == "The Bim Bom wants you to collect all balloons.");
+		GameRun.until(() => popUp<Tutorial>().content.girl.label.text == "The Bim Bom wants you to collect all balloons.");
 	}
 }

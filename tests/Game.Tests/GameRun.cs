@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+/// <summary>
+/// What the host sets up before the game runs (backend stand-in, scene table, store products), and
+/// frames run until a condition holds.
+/// </summary>
+public static class GameRun
+{
+	public static void start()
+	{
+		GameServerStandIn.Server.start();
+		Scenes.register();
+		if (ProductId.getInAppProduct(ProductId.InApp_Coins10) == null) {
+			ProductId.initInApps(PaymentProvider.Instance);
+		}
+	}
+
+	public static void until(Func<bool> condition)
+	{
+		for (int i = 0; i < 6000 && !condition(); i++) {
+			Engine.step(1f / 30);
+			System.Threading.Thread.Sleep(1);
+		}
+		Assert.True(condition());
+	}
+
+	/// <summary>
+	/// A click as NGUI sends it.
+	/// </summary>
+	public static void click(Component button)
+	{
+		button.gameObject.SendMessage("OnClick");
+	}
+}
