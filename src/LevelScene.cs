@@ -216,6 +216,7 @@ public class LevelScene : GameScene {
 		{3, LevelTutorial_Jelly.Tutorial()},
 		{4, LevelTutorial_FruitBomb.Tutorial()},
 		{5, LevelTutorial_FruitSuper.Tutorial()},
+		{7, LevelTutorial_TaskCake.Tutorial()},
 		{9, LevelTutorial_BoosterBomb.Tutorial()},
 		{11, LevelTutorial_BoosterStripes.Tutorial()},
 		{12, LevelTutorial_Boss.Tutorial()},
