@@ -18,19 +18,8 @@ public class ApiTests
 
 	static Player signIn()
 	{
-		LoadingScene scene = null;
-		LoadingScene.openScene(s => scene = s, true);
-		bool done = false;
-		ApiAuth.Instance.startAuth(scene, () => done = true);
-		GameRun.until(() => done);
+		GameRun.signIn();
 		return Api.Instance.currentPlayer;
-	}
-
-	static void reAuthenticate(SocialAuthData data)
-	{
-		bool done = false;
-		ApiAuth.Instance.reAuthenticateUsingData(data, () => done = true);
-		GameRun.until(() => done);
 	}
 
 	[Fact]
@@ -64,7 +53,7 @@ public class ApiTests
 		var guest = signIn();
 		var social = new SocialAuthData { userId = "u-" + Guid.NewGuid().ToString("N"), name = "Ann" };
 		ApiAuth.Instance.makeSocialLoggenIn();
-		reAuthenticate(social);
+		GameRun.reAuthenticate(social);
 		Assert.True(ApiAuth.Instance.isSocialLoggedIn);
 		Assert.Equal(guest.playerId, Api.Instance.currentPlayer.playerId);
 		Assert.Equal("Ann", Api.Instance.currentPlayer.name);
@@ -72,13 +61,13 @@ public class ApiTests
 		Assert.NotNull(manager.activeCollection);
 
 		ApiAuth.Instance.makeSocialLoggedOut();
-		reAuthenticate(null);
+		GameRun.reAuthenticate(null);
 		Assert.NotEqual(guest.playerId, Api.Instance.currentPlayer.playerId);
 		Assert.NotSame(manager, LevelManager.Instance);
 		Assert.NotNull(LevelManager.Instance.activeCollection);
 
 		ApiAuth.Instance.makeSocialLoggenIn();
-		reAuthenticate(social);
+		GameRun.reAuthenticate(social);
 		Assert.Equal(guest.playerId, Api.Instance.currentPlayer.playerId);
 	}
 }

@@ -28,6 +28,26 @@ public static class GameRun
 	}
 
 	/// <summary>
+	/// Signs in on a new loading scene, as the start does; the scene stays open.
+	/// </summary>
+	public static LoadingScene signIn()
+	{
+		LoadingScene scene = null;
+		LoadingScene.openScene(s => scene = s, true);
+		bool done = false;
+		ApiAuth.Instance.startAuth(scene, () => done = true);
+		until(() => done);
+		return scene;
+	}
+
+	public static void reAuthenticate(SocialAuthData data)
+	{
+		bool done = false;
+		ApiAuth.Instance.reAuthenticateUsingData(data, () => done = true);
+		until(() => done);
+	}
+
+	/// <summary>
 	/// A click as NGUI sends it.
 	/// </summary>
 	public static void click(Component button)

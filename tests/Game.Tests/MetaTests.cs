@@ -17,22 +17,6 @@ public class MetaTests
 		PlayerPrefs.DeleteAll();
 	}
 
-	Player signIn()
-	{
-		LoadingScene.openScene(s => scene = s, true);
-		bool done = false;
-		ApiAuth.Instance.startAuth(scene, () => done = true);
-		GameRun.until(() => done);
-		return Api.Instance.currentPlayer;
-	}
-
-	static void reAuthenticate(SocialAuthData data)
-	{
-		bool done = false;
-		ApiAuth.Instance.reAuthenticateUsingData(data, () => done = true);
-		GameRun.until(() => done);
-	}
-
 	static BonusGift openBox(bool expect_success)
 	{
 		bool? success = null;
@@ -41,6 +25,12 @@ public class MetaTests
 		GameRun.until(() => success != null);
 		Assert.Equal(expect_success, success);
 		return gift;
+	}
+
+	Player signIn()
+	{
+		scene = GameRun.signIn();
+		return Api.Instance.currentPlayer;
 	}
 
 	[Fact]
@@ -181,11 +171,11 @@ public class MetaTests
 
 		var social = new SocialAuthData { userId = "u-" + Guid.NewGuid().ToString("N") };
 		ApiAuth.Instance.makeSocialLoggenIn();
-		reAuthenticate(social);
+		GameRun.reAuthenticate(social);
 		Assert.Equal(LifeManager.MAX_LIVES - 1, LifeManager.Instance.lifeQuantity);
 
 		ApiAuth.Instance.makeSocialLoggedOut();
-		reAuthenticate(null);
+		GameRun.reAuthenticate(null);
 		Assert.NotEqual(guest.playerId, Api.Instance.currentPlayer.playerId);
 		Assert.True(LifeManager.Instance.isFullLife());
 		Assert.True(DailyBonusManager.Instance.getDailyBonusStatus().nowNextDay);

@@ -17,10 +17,7 @@ public class PopUpRouteTests
 	{
 		GameRun.start();
 		PlayerPrefs.DeleteAll();
-		LoadingScene.openScene(s => scene = s, true);
-		bool done = false;
-		ApiAuth.Instance.startAuth(scene, () => done = true);
-		GameRun.until(() => done);
+		scene = GameRun.signIn();
 		player = Api.Instance.currentPlayer;
 	}
 

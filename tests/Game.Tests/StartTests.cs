@@ -40,9 +40,7 @@ public class StartTests
 	static void signIn(int won)
 	{
 		PlayerPrefs.DeleteAll();
-		bool done = false;
-		ApiAuth.Instance.reAuthenticateUsingData(null, () => done = true);
-		GameRun.until(() => done);
+		GameRun.reAuthenticate(null);
 		for (int id = 1; id <= won; id++) {
 			win(id);
 		}
