@@ -26,7 +26,6 @@ namespace UnityEngine.Purchasing {
 		public ProductMetadata metadata;
 		public string transactionID;
 		public string receipt;
-		public bool hasReceipt { get { return receipt != null; } }
 	}
 
 	public class ProductCollection {

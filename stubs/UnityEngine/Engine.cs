@@ -75,9 +75,7 @@ namespace UnityStandIn {
 				foreach (Object obj in now)
 					destroyNow(obj);
 			}
-			Input.keysDown.Clear();
 			Input.mouseDown[0] = Input.mouseUp[0] = false;
-			Input.touches = new Touch[0];
 		}
 
 		/// <summary>Builds a root object carrying the given components, serialized fields filled as a scene would.</summary>
@@ -89,9 +87,6 @@ namespace UnityStandIn {
 			return go;
 		}
 
-		/// <summary>A key pressed during the next frame.</summary>
-		public static void pressKey(KeyCode key) { Input.keysDown.Add(key); }
-
 		/// <summary>Moves the mouse and holds or releases the left button; the press or release shows in the next frame.</summary>
 		public static void setMouse(Vector3 position, bool pressed) {
 			Input.mousePosition = position;
@@ -99,9 +94,6 @@ namespace UnityStandIn {
 				(pressed ? Input.mouseDown : Input.mouseUp)[0] = true;
 			Input.mouse[0] = pressed;
 		}
-
-		/// <summary>Touches reported during the next frame.</summary>
-		public static void setTouches(params Touch[] touches) { Input.touches = touches; }
 
 		internal static void buildScene(string name) {
 			Type type;

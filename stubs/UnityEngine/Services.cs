@@ -30,18 +30,16 @@ namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
 
-	/// <summary>No keys, buttons or touches unless UnityStandIn.Engine sets them.</summary>
+	/// <summary>No keys or touches; the mouse as UnityStandIn.Engine.setMouse sets it.</summary>
 	public static class Input {
-		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static readonly bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
-		internal static Touch[] touches = new Touch[0];
+		static readonly Touch[] touches = new Touch[0];
 
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetMouseButton(int button) { return mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
