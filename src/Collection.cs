@@ -136,18 +136,23 @@ public class Collection
 		levels.Remove(levelId);
 	}
 
+	/// <summary>
+	/// null when the collection does not hold the level.
+	/// </summary>
 	public JSONObject getLevelJSON(int levelId)
 	{
-		return levelJSON[levelId];
+		JSONObject json;
+		levelJSON.TryGetValue(levelId, out json);
+		return json;
 	}
 
 	/// <summary>
-	/// The level, read on first use and kept.
+	/// The level, read on first use and kept; null when the collection does not hold it.
 	/// </summary>
 	public LevelInfo getLevel(int levelId)
 	{
 		LevelInfo level;
-		if (!levels.TryGetValue(levelId, out level))
+		if (!levels.TryGetValue(levelId, out level) && levelJSON.ContainsKey(levelId))
 		{
 			level = new LevelInfo(this, levelId);
 			levels[levelId] = level;

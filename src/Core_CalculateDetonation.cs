@@ -19,10 +19,14 @@ public class Core_CalculateDetonation {
 			return;
 		}
 		bool is_neighboor = neighboor != 0;
+		FruitDetonationResult result = null;
 		foreach (FruitDetonationCalculator calculator in core.algorithm.fruitDetonationCalculators) {
-			if (cell.fruit == null || calculator(delay, info, p, cell, is_neighboor) != null) {
+			if (cell.fruit == null || (result = calculator(delay, info, p, cell, is_neighboor)) != null) {
 				break;
 			}
+		}
+		if (result != null && result.keepBottomLayers) {
+			return;
 		}
 		foreach (LayerDetonationCalculator calculator in core.algorithm.layerDetonationCalculators) {
 			if (calculator(delay, info, p, cell, is_neighboor) != null) {

@@ -31,7 +31,9 @@ public class CustomFruit_AlgorithmExtension : AlgorithmExtension {
 			return null;
 		}
 		onFruitDetonated(delay, info, point, cell, is_neighboor);
-		return standartCombinations.comboUtils.createFruitNormalResult(fruit, delay);
+		FruitDetonationResult result = standartCombinations.comboUtils.createFruitNormalResult(fruit, delay);
+		result.keepBottomLayers = !config.removeBottomLayers;
+		return result;
 	}
 
 	/// <summary>

@@ -3,4 +3,8 @@
 /// </summary>
 public class FruitDetonationResult
 {
+	/// <summary>
+	/// The layers under the fruit stay (a feature's fruit whose config does not remove them).
+	/// </summary>
+	public bool keepBottomLayers;
 }

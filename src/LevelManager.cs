@@ -302,7 +302,8 @@ public class LevelManager {
 
     public int getLevelStars(int id) {
         var state = getLevelState(id);
-        if (state == LevelState.Completed) {
+        // A designer level (SolverApi's 999) has no thresholds and shows no stars.
+        if (state == LevelState.Completed && id < GeneratedScore.Scores.Length) {
             return getLevelStarsByIdAndScore(id, getPlayerScore(Api.Instance.currentPlayer, id));
         }
         return 0;        

@@ -44,7 +44,7 @@ public class LevelTutorial_BoosterShuffle : LevelTutorial
         Vector2 circlePosition = getCenterPosition(level_scene.panel.boosterPanel.getBoosterButton (BoosterID).gameObject);
 
         // The arrow is offset up and to the left of the button, at (-80, 80), with angle 135.
-        // Unlike the bomb tutorial, there is no arrow circle here.
+        // Unlike the bomb tutorial, there is no skip button here.
         Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("I have another booster for you. You can shuffle the fruits on the table anytime."), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:false, tutorialArrow: true, tutorialArrowAngle:135, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + new Vector2(-80, 80));
 
         level_scene._animation.setHintInfo (null);

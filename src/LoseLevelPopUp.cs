@@ -124,8 +124,7 @@ public class LoseLevelPopUp : PopUp
                 transformButtonPlayUnlimitedLives.gameObject.SetActive(true);
                 transformButtonPlay.gameObject.SetActive(false);
                 transformButtonPlayDiscount.gameObject.SetActive(false);
-                // The last-life branch sets the price on buttonPlayOn while its holder is hidden.
-                buttonPlayOn.setCoinsQuantity(_params.moves_product.coinsPrice);
+                buttonPlayOnUnlimitedLives.setCoinsQuantity(_params.moves_product.coinsPrice);
 
                 string aim = "{hours}h";
                 string time_stamp = Translation._(aim, new Dictionary<string, string>() {

@@ -12,7 +12,7 @@ public class ResourceHolder
 
 	public void addFile(string path)
 	{
-		if (!files.Contains(path))
+		if (path != null && !files.Contains(path))
 		{
 			files.Add(path);
 		}
@@ -51,12 +51,13 @@ public class ResourceHolder
 	}
 
 	/// <summary>
-	/// The loaded sprite, or null when the file is not loaded.
+	/// The loaded sprite, or null when the file is not loaded (or there is none, as for a level
+	/// without background).
 	/// </summary>
 	public Sprite getTexture(string path)
 	{
-		Sprite sprite;
-		textures.TryGetValue(path, out sprite);
+		Sprite sprite = null;
+		if (path != null) textures.TryGetValue(path, out sprite);
 		return sprite;
 	}
 

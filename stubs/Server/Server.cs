@@ -50,6 +50,9 @@ namespace GameServerStandIn
 			{ "weekend_sale_3", new[] { 100, 0 } }, { "weekend_sale_4", new[] { 300, 0 } }, { "weekend_sale_5", new[] { 600, 0 } },
 			{ "weekend_sale_6", new[] { 1700, 0 } }, { "starter_pack_6", new[] { 50, 0 } }, { "promo_sale", new[] { 110, 0 } } };
 		static readonly string[] StarterPackBoosters = { "Bomb", "Start_BombStripe", "Start_Super" };
+		// the other games promoted at the map's placements: the pop-up and the bottom button
+		static readonly string[] PromoPlacements = { "popup", "bottom" };
+		static readonly string[] PromoPackages = { "com.example.puzzle", "com.example.words" };
 
 		static Server _running;
 		readonly HttpListener _listener = new HttpListener();
@@ -183,7 +186,16 @@ namespace GameServerStandIn
 				"coins", "lives", "livesTime", "unlimitedLivesUntil", "boosters", "dailyBonus");
 			foreach (var pair in shortJson(acc)) account[pair.Key] = pair.Value?.DeepClone();
 			account["created"] = acc.created;
-			return new JsonObject { ["ok"] = true, ["session"] = session, ["account"] = account, ["friends"] = friends, ["promos"] = new JsonArray() };
+			return new JsonObject { ["ok"] = true, ["session"] = session, ["account"] = account, ["friends"] = friends, ["promos"] = promos() };
+		}
+
+		static JsonArray promos()
+		{
+			var promos = new JsonArray();
+			for (int i = 0; i < PromoPlacements.Length; i++) {
+				promos.Add(new JsonObject { ["placement"] = PromoPlacements[i], ["package"] = PromoPackages[i] });
+			}
+			return promos;
 		}
 
 		Account newAccount(string device)
@@ -262,7 +274,8 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Takes price coins; a "name_xN" booster product adds N boosters.
+		/// Takes price coins; a "name_xN" booster product adds N boosters, the last-life offer an hour of
+		/// unlimited lives.
 		/// </summary>
 		JsonObject innerPayment(Account acc, string product, int price)
 		{
@@ -274,7 +287,8 @@ namespace GameServerStandIn
 			if (x > 0 && BoosterProducts.TryGetValue(product.Substring(0, x), out booster) && int.TryParse(product.Substring(x + 2), out q)) {
 				addBooster(acc, booster, q);
 			}
-			return ok(acc, "coins", "boosters");
+			if (product == "additional_moves_no_lives_discount") addUnlimitedLives(acc, 1);
+			return ok(acc, "coins", "boosters", "unlimitedLivesUntil");
 		}
 
 		JsonObject paymentId(Account acc, string product, double price)

@@ -87,8 +87,9 @@ public class FeatureTests
 	[Fact]
 	public void BeesLeaveHoneyWhereTheyGoOff()
 	{
-		ShuffleMatch3Core core = play("GbB/bYb/VOV", "\"beeHoney\": {\"probability\": 0}", """{"type": "Honey", "count": 3}""");
+		ShuffleMatch3Core core = play("GbB/bYb/VOV", "\"beeHoney\": {\"probability\": 0}, \"jelly\": [{\"x\": 0, \"y\": 1}]", """{"type": "Honey", "count": 3}""");
 		Assert.True(core.swipe.swipe(From, To));
+		Assert.Equal(1, layers(core, "Jelly", 0, 1));
 		Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { layers(core, "Honey", 0, 1), layers(core, "Honey", 1, 1), layers(core, "Honey", 2, 1), layers(core, "Honey", 1, 0) });
 	}
 

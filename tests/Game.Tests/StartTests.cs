@@ -129,4 +129,36 @@ public class StartTests
 		Assert.Equal(24, level.manager.game_status.moves);
 		GameRun.until(() => popUp<Tutorial>().content.girl.label.text == "The Bim Bom wants you to collect all balloons.");
 	}
+	// A designer's level file with no background, one move and a task it cannot finish in it.
+	const string LostLevel = "{\"moves\":1,\"table\":{\"width\":5,\"height\":5},\"tasks\":{\"parts\":[{\"type\":\"AimFruits\",\"tag\":\"Red\",\"count\":99}]}}";
+
+	[Fact]
+	public void ALevelWithoutBackgroundLoadsAndLaterLevelsStillDo()
+	{
+		signIn(1);
+		SolverApi.openLevel(LostLevel);
+		Assert.Equal(999, next<LevelScene>().manager.level_info.levelId);
+		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(3) });
+		Assert.Equal(3, next<LevelScene>().manager.level_info.levelId);
+	}
+
+	[Fact]
+	public void TheLastLifeOfferBuysMovesAndAnHourOfUnlimitedLives()
+	{
+		signIn(1);
+		bool opened = false;
+		LevelBoxManager.Instance.openBox(1, LevelBoxStars.Star_45, (ok, gift) => opened = ok);
+		GameRun.until(() => opened);
+		while (LifeManager.Instance.lifeQuantity > 0) LifeManager.Instance.useLife();
+		SolverApi.openLevel(LostLevel);
+		LevelScene level = next<LevelScene>();
+		level.manager.algorithm.setUserInput(ConsoleSolver.getInteractiveInput());
+		LoseLevelPopUp lose = popUp<LoseLevelPopUp>();
+		Assert.Equal(ProductId.AdditionalMovesNoLivesDiscount.coinsPrice.ToString(), lose.buttonPlayOnUnlimitedLives.coinsLabel.text);
+
+		GameRun.click(lose.buttonPlayOnUnlimitedLives);
+		GameRun.until(() => level.manager.game_status.moves == 5);
+		Assert.True(LifeManager.Instance.isUnlimitedLives());
+		Assert.Equal(40 - ProductId.AdditionalMovesNoLivesDiscount.coinsPrice, Api.Instance.currentPlayer.coins);
+	}
 }
