@@ -22,10 +22,7 @@ public class BoosterManager {
 	/// </summary>
 	public SignalBoosterUsedError signalBoosterUsedError = new SignalBoosterUsedError();
 
-	private List<Booster> active_boosters = new List<Booster>();
-
 	public void init() {
-		active_boosters = new List<Booster>();
 	}
 
 	public List<Booster> getStartingBoosters() {
@@ -37,10 +34,10 @@ public class BoosterManager {
 	}
 
 	/// <summary>
-	/// The starting boosters chosen for the level about to start.
+	/// The starting boosters chosen for the level about to start; the level gets them as its
+	/// parameters, so nothing is kept here.
 	/// </summary>
 	public void setActiveBoosters(List<Booster> boosters) {
-		active_boosters = boosters;
 	}
 
 	public int getBoosterQuantity(Booster booster) {

@@ -7,7 +7,7 @@ public class UIWidget : UIRect
 {
 	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
-	public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
+	public enum AspectRatioSource { Free }
 
 	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
 
@@ -16,7 +16,6 @@ public class UIWidget : UIRect
 	[SerializeField] int _width = 100;
 	[SerializeField] int _height = 100;
 	[SerializeField] int _depth;
-	[SerializeField] float _aspect_ratio = 1f;
 
 	public Color color { get { return _color; } set { _color = value; } }
 
@@ -25,30 +24,16 @@ public class UIWidget : UIRect
 	public int depth { get { return _depth; } set { _depth = value; } }
 
 	/// <summary>
-	/// A size below 2 is raised to 2; a kept aspect ratio sets the other side.
+	/// A size below 2 is raised to 2.
 	/// </summary>
 	public int width {
 		get { return _width; }
-		set {
-			_width = Math.Max(2, value);
-			if (keepAspectRatio == AspectRatioSource.BasedOnWidth) {
-				_height = Math.Max(2, Mathf.RoundToInt(_width / _aspect_ratio));
-			} else if (keepAspectRatio == AspectRatioSource.Free) {
-				_aspect_ratio = _width / (float)_height;
-			}
-		}
+		set { _width = Math.Max(2, value); }
 	}
 
 	public int height {
 		get { return _height; }
-		set {
-			_height = Math.Max(2, value);
-			if (keepAspectRatio == AspectRatioSource.BasedOnHeight) {
-				_width = Math.Max(2, Mathf.RoundToInt(_height * _aspect_ratio));
-			} else if (keepAspectRatio == AspectRatioSource.Free) {
-				_aspect_ratio = _width / (float)_height;
-			}
-		}
+		set { _height = Math.Max(2, value); }
 	}
 
 	/// <summary>

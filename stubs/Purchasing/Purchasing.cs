@@ -1,5 +1,6 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing) and the app store behind it: every purchase is cancelled unless a test pays the next one.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing {
@@ -25,7 +26,6 @@ namespace UnityEngine.Purchasing {
 		public ProductDefinition definition;
 		public ProductMetadata metadata;
 		public string transactionID;
-		public string receipt;
 	}
 
 	public class ProductCollection {
@@ -99,7 +99,6 @@ namespace UnityEngine.Purchasing {
 		internal static bool payNext;
 		private static int transactions;
 		private IStoreListener listener;
-		private List<Product> unconfirmed = new List<Product>();
 
 		public ProductCollection products { get; private set; }
 
@@ -121,14 +120,11 @@ namespace UnityEngine.Purchasing {
 			payNext = false;
 			transactions++;
 			product.transactionID = "GPA.0000-" + transactions.ToString("D4");
-			product.receipt = "{\"Store\":\"GooglePlay\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"" + payload + "\"}";
-			if (listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending) {
-				unconfirmed.Add(product);
-			}
+			UnityStandIn.StoreStandIn.paid[product.transactionID] = product;
+			listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
 
 		public void ConfirmPendingPurchase(Product product) {
-			unconfirmed.Remove(product);
 		}
 	}
 }
@@ -138,6 +134,11 @@ namespace UnityStandIn {
 	/// For tests only: the store's answer to purchases.
 	/// </summary>
 	public static class StoreStandIn {
+		/// <summary>
+		/// The store's record of paid transactions, by transaction id, that the backend checks.
+		/// </summary>
+		internal static ConcurrentDictionary<string, UnityEngine.Purchasing.Product> paid = new ConcurrentDictionary<string, UnityEngine.Purchasing.Product>();
+
 		/// <summary>
 		/// The next purchase is paid instead of cancelled.
 		/// </summary>

@@ -8,6 +8,8 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading;
+using UnityEngine.Purchasing;
+using UnityStandIn;
 
 namespace GameServerStandIn
 {
@@ -18,7 +20,7 @@ namespace GameServerStandIn
 	{
 		class Account
 		{
-			public string id, device, socialId, name, photo;
+			public string id, socialId, name, photo;
 			public List<int> level = new List<int>(), box = new List<int>();
 			public List<double> paymentHistory = new List<double>();
 			public List<string> pending = new List<string>(), referral = new List<string>(), friends = new List<string>();
@@ -29,7 +31,7 @@ namespace GameServerStandIn
 
 		class Payment
 		{
-			public string pid, product, tid, accountId;
+			public string pid, product, accountId;
 			public double price;
 			public bool paid, accepted;
 		}
@@ -56,7 +58,6 @@ namespace GameServerStandIn
 
 		static Server _running;
 		readonly HttpListener _listener = new HttpListener();
-		readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
 		readonly Dictionary<string, Account> _by_device = new Dictionary<string, Account>();
 		readonly Dictionary<string, Account> _by_social = new Dictionary<string, Account>();
 		readonly Dictionary<string, Account> _sessions = new Dictionary<string, Account>();
@@ -107,8 +108,7 @@ namespace GameServerStandIn
 					Console.WriteLine("GameServerStandIn " + method + ": " + e.Message);
 					response.StatusCode = 400;
 				}
-				if (reply == null) {
-				} else {
+				if (reply != null) {
 					reply["time"] = now;
 					var bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
 					response.ContentType = "application/json";
@@ -200,8 +200,7 @@ namespace GameServerStandIn
 
 		Account newAccount(string device)
 		{
-			var acc = new Account { id = "p" + (++_next_id), device = device, name = "Player", photo = "", created = now, livesTime = now, lastLaunch = now };
-			_accounts[acc.id] = acc;
+			var acc = new Account { id = "p" + (++_next_id), name = "Player", photo = "", created = now, livesTime = now, lastLaunch = now };
 			if (device != null) _by_device[device] = acc;
 			return acc;
 		}
@@ -306,23 +305,25 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// A payment becomes paid, and pending for its player, once the store's transaction id comes
-		/// with it. Without a pid (a purchase the store delivered later) the payment is made here.
+		/// A payment becomes paid, and pending for its player, with a transaction that the store
+		/// reports paid for its product; each transaction pays once. Without a pid (a purchase the
+		/// store delivered later) the payment is made here from the store's record.
 		/// </summary>
 		JsonObject transaction(Account acc, JsonObject req)
 		{
 			string pid = (string)req["pid"], tid = (string)req["tid"];
+			Product bought;
+			StoreStandIn.paid.TryGetValue(tid ?? "", out bought);
 			Payment payment;
-			if (string.IsNullOrEmpty(pid) && req["product"] != null && Packs.ContainsKey((string)req["product"])) {
-				if (string.IsNullOrEmpty(tid)) return status(acc, "NotFinished");
-				payment = _payments.Values.FirstOrDefault(p => p.tid == tid) ?? newPayment(acc, (string)req["product"], (double)req["price"]);
+			if (string.IsNullOrEmpty(pid) && bought != null && Packs.ContainsKey(bought.definition.id)) {
+				payment = newPayment(acc, bought.definition.id, (double)bought.metadata.localizedPrice);
 			} else if (pid == null || !_payments.TryGetValue(pid, out payment) || payment.accountId != acc.id) {
 				return status(acc, "Failed");
 			}
 			if (payment.accepted) return status(acc, "AlreadyPurchased");
 			if (!payment.paid) {
-				if (string.IsNullOrEmpty(tid)) return status(acc, "NotFinished");
-				payment.tid = tid;
+				if (bought == null || bought.definition.id != payment.product) return status(acc, "NotFinished");
+				StoreStandIn.paid.TryRemove(tid, out bought);
 				payment.paid = true;
 				acc.pending.Add(payment.pid);
 			}

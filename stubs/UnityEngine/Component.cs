@@ -39,7 +39,7 @@ namespace UnityEngine {
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startCoroutine(this, routine); }
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform _parent;
 
@@ -117,7 +117,6 @@ namespace UnityEngine {
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 	}
 
 	public class BoxCollider2D : Behaviour { }

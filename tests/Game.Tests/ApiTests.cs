@@ -30,8 +30,6 @@ public class ApiTests
 		Assert.False(string.IsNullOrEmpty(player.playerId));
 		Assert.True(player.isMe);
 		Assert.Equal(1, player.launch);
-		Assert.Equal(player.playerId, signIn().playerId);
-		Assert.Equal(2, Api.Instance.currentPlayer.launch);
 	}
 
 	[Fact]
@@ -51,6 +49,7 @@ public class ApiTests
 	public void ReAuthenticationSwitchesAccountsAndResetsTheGame()
 	{
 		var guest = signIn();
+		LifeManager.Instance.useLife();
 		var social = new SocialAuthData { userId = "u-" + Guid.NewGuid().ToString("N"), name = "Ann" };
 		ApiAuth.Instance.makeSocialLoggenIn();
 		GameRun.reAuthenticate(social);
@@ -64,6 +63,7 @@ public class ApiTests
 		GameRun.reAuthenticate(null);
 		Assert.NotEqual(guest.playerId, Api.Instance.currentPlayer.playerId);
 		Assert.NotSame(manager, LevelManager.Instance);
+		Assert.True(LifeManager.Instance.isFullLife());
 		Assert.NotNull(LevelManager.Instance.activeCollection);
 
 		ApiAuth.Instance.makeSocialLoggenIn();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,41 +8,14 @@ using Xunit;
 /// </summary>
 public class FeatureTests
 {
-	// Rows from the top. Colour letters G Y V O R B; "." is a cell with no fruit (a blocker's).
-	static readonly Dictionary<char, string> Fruits = new Dictionary<char, string> {
-		{'G', "\"color\": \"Green\""}, {'Y', "\"color\": \"Yellow\""}, {'V', "\"color\": \"Violet\""},
-		{'O', "\"color\": \"Orange\""}, {'R', "\"color\": \"Red\""}, {'B', "\"color\": \"Blue\""},
-		{'b', "\"type\": \"Bee\", \"color\": \"BeeColor\""}, {'m', "\"type\": \"MoveDown1\""},
-		{'f', "\"type\": \"PositiveFlying\""}, {'t', "\"type\": \"Timer\", \"color\": \"Blue\", \"line\": \"Timer3\""},
-		{'c', "\"type\": \"Chameleon1\", \"color\": \"Blue\""}, {'d', "\"type\": \"Collect1\""} };
-
 	// The move: (1,1) and (1,2) change places, which makes the middle row Red Red Red.
-	const string MatchMiddleRow = "GRB/RYR/";
+	const string MatchMiddleRow = "G R B/R Y R/";
 	static readonly Point From = new Point(1, 1), To = new Point(1, 2);
-	const string RedAim = "{\"type\": \"AimFruits\", \"tag\": \"Red\", \"count\": 30}";
+	const string Refill = "\"spiral\": {\"probability\": 1}, ";
 
-	static ShuffleMatch3Core play(string rows, string fields, string parts = RedAim)
+	static ShuffleMatch3Core play(string rows, string fields, string parts = Boards.RedAim)
 	{
-		Match3Setup.init();
-		string[] lines = rows.Split('/');
-		List<string> cells = new List<string>();
-		for (int i = 0; i < lines.Length; i++)
-			for (int x = 0; x < lines[i].Length; x++)
-				if (lines[i][x] != '.')
-					cells.Add($$$"""{"x": {{{x}}}, "y": {{{lines.Length - 1 - i}}}, "fruit": {{{{Fruits[lines[i][x]]}}}}}""");
-		string json = $$$"""
-			{"moves": 10, "tasks": {"parts": [{{{parts}}}]}, "spiral": {"probability": 1}, {{{fields}}},
-			 "table": {"width": {{{lines[0].Length}}}, "height": {{{lines.Length}}}, "cells": [{{{string.Join(",", cells)}}}]}}
-			""";
-		Collection collection = new Collection(new CollectionShort { id = 1 });
-		collection.setLevelJSON(999, new JSONObject(json));
-		ShuffleMatch3Core core = ShuffleMatch3Core.createGame(new LevelInfo(collection, 999), new List<Booster>());
-		GameObject host = new GameObject();
-		core.gameRunner.setAnimation(host.AddComponent<ConsoleAnimation>());
-		core.algorithm.setUserInput(host.AddComponent<EmptyInput>());
-		core.startGame();
-		core.gameRunner.startGame();
-		return core;
+		return Boards.play(Boards.level(rows, Refill + fields, parts));
 	}
 
 	static LayerFeature feature(string id)
@@ -71,10 +43,8 @@ public class FeatureTests
 	[Fact]
 	public void JellyLosesOneLayerPerMatchOnItsCell()
 	{
-		ShuffleMatch3Core core = play(MatchMiddleRow + "VOV",
-			"""
-			"jelly": [{"x": 0, "y": 1, "width": 2}, {"x": 2, "y": 1, "count": 2}, {"x": 1, "y": 0}]
-			""", """{"type": "Jelly", "count": 5}""");
+		ShuffleMatch3Core core = play(MatchMiddleRow + "V O V",
+			"\"jelly\": [{\"x\": 0, \"y\": 1, \"width\": 2}, {\"x\": 2, \"y\": 1, \"count\": 2}, {\"x\": 1, \"y\": 0}], ", "{\"type\": \"Jelly\", \"count\": 5}");
 		SolverMoveStatistics stats = core.solver.getMoveStatistics(new GameMove(From, To));
 		Assert.Equal(3, stats.layersStats[feature("Jelly").layerId].removed);
 		Assert.Equal(5, remaining(core));
@@ -87,7 +57,7 @@ public class FeatureTests
 	[Fact]
 	public void BeesLeaveHoneyWhereTheyGoOff()
 	{
-		ShuffleMatch3Core core = play("GbB/bYb/VOV", "\"beeHoney\": {\"probability\": 0}, \"jelly\": [{\"x\": 0, \"y\": 1}]", """{"type": "Honey", "count": 3}""");
+		ShuffleMatch3Core core = play("G b B/b Y b/V O V", "\"beeHoney\": {\"probability\": 0}, \"jelly\": [{\"x\": 0, \"y\": 1}], ", "{\"type\": \"Honey\", \"count\": 3}");
 		Assert.True(core.swipe.swipe(From, To));
 		Assert.Equal(1, layers(core, "Jelly", 0, 1));
 		Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { layers(core, "Honey", 0, 1), layers(core, "Honey", 1, 1), layers(core, "Honey", 2, 1), layers(core, "Honey", 1, 0) });
@@ -96,10 +66,8 @@ public class FeatureTests
 	[Fact]
 	public void RabbitIsFoundWhenItsHatIsGone()
 	{
-		ShuffleMatch3Core core = play(MatchMiddleRow + "V.V",
-			"""
-			"findUnderLayer": [{"x": 1, "y": 0}], "findUnder": [{"x": 1, "y": 0}]
-			""", """{"type": "FindUnder", "count": 1}""");
+		ShuffleMatch3Core core = play(MatchMiddleRow + "V . V",
+			"\"findUnderLayer\": [{\"x\": 1, \"y\": 0}], \"findUnder\": [{\"x\": 1, \"y\": 0}], ", "{\"type\": \"FindUnder\", \"count\": 1}");
 		Assert.True(core.algorithm.table.getCell2(1, 0).blockMovement);
 		Assert.True(core.swipe.swipe(From, To));
 		Assert.Equal(0, layers(core, "FindUnder", 1, 0));
@@ -112,10 +80,8 @@ public class FeatureTests
 	[Fact]
 	public void BlockersBesideAMatchLoseALayer()
 	{
-		ShuffleMatch3Core core = play("GRBY/RYRO/....",
-			"""
-			"rock": [{"x": 0, "y": 0}], "beton": [{"x": 1, "y": 0, "count": 2}], "multiCake": [{"x": 2, "y": 0, "width": 2}]
-			""");
+		ShuffleMatch3Core core = play("G R B Y/R Y R O/. . . .",
+			"\"rock\": [{\"x\": 0, \"y\": 0}], \"beton\": [{\"x\": 1, \"y\": 0, \"count\": 2}], \"multiCake\": [{\"x\": 2, \"y\": 0, \"width\": 2}], ");
 		Assert.True(core.swipe.swipe(From, To));
 		Table table = core.algorithm.table;
 		Assert.Equal(1, layers(core, "Rock", 0, 0));
@@ -130,7 +96,7 @@ public class FeatureTests
 	[Fact]
 	public void BushGrowsItsFruitNextToAMatch()
 	{
-		ShuffleMatch3Core core = play(MatchMiddleRow + "V.V", "\"fruitCreator5\": [{\"x\": 1, \"y\": 0}]");
+		ShuffleMatch3Core core = play(MatchMiddleRow + "V . V", "\"fruitCreator5\": [{\"x\": 1, \"y\": 0}], ");
 		SolverMoveStatistics stats = core.solver.getMoveStatistics(new GameMove(From, To));
 		Assert.Equal(1, stats.fruitCreated[StandartFruitType.Normal]);
 
@@ -144,15 +110,17 @@ public class FeatureTests
 	[Fact]
 	public void FruitFallsThroughThePortal()
 	{
-		ShuffleMatch3Core core = play(MatchMiddleRow + "VOY",
-			"""
-			"portalIn": [{"x": 0, "y": 0}], "portalOut": [{"x": 2, "y": 2}]
-			""");
+		ShuffleMatch3Core core = play(MatchMiddleRow + "V O Y",
+			"\"portalIn\": [{\"x\": 0, \"y\": 0}], \"portalOut\": [{\"x\": 2, \"y\": 2}], ");
 		Fruit entering = fruit(core, 0, 0);
 		Assert.True(core.swipe.swipe(From, To));
 		Assert.Same(entering, fruit(core, 2, 2));
-		FallDownMovement way = core.algorithm.taskPlanner.tasks.Select(s => s.argument).OfType<FallDownMovement>().Single(m => m.moveFruit == entering);
-		Assert.Single(way.portalSegment);
+		foreach (StateChange task in core.algorithm.taskPlanner.tasks)
+		{
+			FallDownMovement way = task.argument as FallDownMovement;
+			if (way != null && way.moveFruit == entering)
+				Assert.Single(way.portalSegment);
+		}
 	}
 
 	// Mover: a sinking fruit that reaches its layer goes off and counts its task; a flying fruit
@@ -160,10 +128,8 @@ public class FeatureTests
 	[Fact]
 	public void AnimalOnItsLayerIsCollected()
 	{
-		ShuffleMatch3Core core = play("GYB/OmR/RRY",
-			"""
-			"moveDown1": {"probability": 0}, "moveDownLayer": [{"x": 1, "y": 0}]
-			""", """{"type": "MoveDown1", "count": 1}""");
+		ShuffleMatch3Core core = play("G Y B/O m R/R R Y",
+			"\"moveDown1\": {\"probability\": 0}, \"moveDownLayer\": [{\"x\": 1, \"y\": 0}], ", "{\"type\": \"MoveDown1\", \"count\": 1}");
 		Assert.True(core.swipe.swipe(new Point(2, 0), new Point(2, 1)));
 		Assert.Equal(0, remaining(core));
 		Assert.Equal(1, layers(core, "MoveDownLayer", 1, 0));
@@ -173,7 +139,7 @@ public class FeatureTests
 	[Fact]
 	public void FlyingFruitFliesUpAfterAMove()
 	{
-		ShuffleMatch3Core core = play(MatchMiddleRow + "VfV", "\"positiveFlying\": {\"probability\": 0}");
+		ShuffleMatch3Core core = play(MatchMiddleRow + "V f V", "\"positiveFlying\": {\"probability\": 0}, ");
 		Fruit flyer = fruit(core, 1, 0);
 		Assert.True(core.swipe.swipe(From, To));
 		Assert.Same(flyer, fruit(core, 1, 1));
@@ -183,7 +149,7 @@ public class FeatureTests
 	[Fact]
 	public void TimerCountsDownOnEachMove()
 	{
-		ShuffleMatch3Core core = play(MatchMiddleRow + "VtV", "\"timer6\": {\"probability\": 0}");
+		ShuffleMatch3Core core = play(MatchMiddleRow + "V t V", "\"timer6\": {\"probability\": 0}, ");
 		Assert.True(core.swipe.swipe(From, To));
 		Assert.Equal(FeatureManager.Instance.getFruitLineDirectionMap()["Timer2"], fruit(core, 1, 0).lineDirection);
 	}
@@ -192,7 +158,7 @@ public class FeatureTests
 	[Fact]
 	public void ChameleonChangesColourAfterAMove()
 	{
-		ShuffleMatch3Core core = play(MatchMiddleRow + "VcV", "\"chameleon1\": {\"probability\": 0}");
+		ShuffleMatch3Core core = play(MatchMiddleRow + "V c V", "\"chameleon1\": {\"probability\": 0}, ");
 		Assert.True(core.swipe.swipe(From, To));
 		Assert.Equal(StandartFruitColor.Orange, fruit(core, 1, 0).color);
 		Assert.Equal(FeatureManager.Instance.getFruitTypeMap()["Chameleon1"], fruit(core, 1, 0).type);
@@ -202,7 +168,7 @@ public class FeatureTests
 	[Fact]
 	public void DrumBesideAMatchIsCollected()
 	{
-		ShuffleMatch3Core core = play(MatchMiddleRow + "VdV", "\"collect1\": {\"probability\": 0}", """{"type": "Collect1", "count": 1}""");
+		ShuffleMatch3Core core = play(MatchMiddleRow + "V d V", "\"collect1\": {\"probability\": 0}, ", "{\"type\": \"Collect1\", \"count\": 1}");
 		Assert.True(core.swipe.swipe(From, To));
 		Assert.Equal(0, remaining(core));
 	}

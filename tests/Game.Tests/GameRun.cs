@@ -48,6 +48,44 @@ public static class GameRun
 	}
 
 	/// <summary>
+	/// The newest T once it is up; a pop-up once it is not hiding.
+	/// </summary>
+	public static T opened<T>() where T : Component
+	{
+		until(() => Engine.find<T>() != null && !(Engine.find<T>() is PopUp && ((PopUp)(object)Engine.find<T>()).hideStarted));
+		return Engine.find<T>();
+	}
+
+	/// <summary>
+	/// The next scene of type T once it is the active one.
+	/// </summary>
+	public static T next<T>() where T : GameScene
+	{
+		GameScene before = GameScene.activeScene;
+		until(() => GameScene.activeScene is T && GameScene.activeScene != before);
+		return (T)GameScene.activeScene;
+	}
+
+	/// <summary>
+	/// A mouse drag from one cell of the board to another, a frame at each end.
+	/// </summary>
+	public static void swipe(BasicAnimation board, Point from, Point to)
+	{
+		Engine.setMouse(screen(board, from), true);
+		Engine.step(0.02f);
+		Engine.setMouse(screen(board, to), true);
+		Engine.step(0.02f);
+		Engine.setMouse(screen(board, to), false);
+		Engine.step(0.02f);
+	}
+
+	static Vector3 screen(BasicAnimation board, Point p)
+	{
+		Vector2 world = board.tablePointToRealWorldSpace(p);
+		return new Vector3(world.x + Screen.width * 0.5f, world.y + Screen.height * 0.5f, 0);
+	}
+
+	/// <summary>
 	/// A click as NGUI sends it.
 	/// </summary>
 	public static void click(Component button)

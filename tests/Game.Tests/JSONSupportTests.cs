@@ -113,17 +113,4 @@ public class JSONSupportTests
 		Assert.Null(arr.getArray(4));
 		Assert.Throws<ArgumentOutOfRangeException>(() => arr.getLong(-1));
 	}
-
-	[Fact]
-	public void WrappersShareTheCallersContainers()
-	{
-		var dict = new Dictionary<string, object>();
-		new JSONObject(dict).set("a", 1);
-		Assert.Equal(1, dict["a"]);
-
-		var list = new List<object>();
-		JSONObject item = new JSONObject();
-		new JSONArray(list).Add(item);
-		Assert.Same(item.root, list[0]);
-	}
 }

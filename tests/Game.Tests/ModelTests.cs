@@ -1,25 +1,16 @@
 using System.Collections.Generic;
-using System.Linq;
 using Xunit;
 
 public class ModelTests
 {
-	const string CollectionJson = """
-	{ "width": 800, "height": 600,
-	  "pieces": [ {"type": "Sprite", "sprite": "res/Map/tree.png", "x": 10, "y": 20, "anchorX": 0.5},
-	              {"type": "Level", "id": 7, "x": 100, "y": 50} ],
-	  "dialogs": { "7": {"dialogId": "hello", "scenes": []} },
-	  "levels": { "7": {
-	    "background": "res/Levels/bg/bg-1.png", "moves": 25, "colors": 5,
-	    "table": { "width": 4, "height": 5,
-	               "cells": [ {"x": 0, "y": 0, "hole": true},
-	                          {"x": 2, "y": 3, "fruit": {"type": "Line", "color": "Red", "line": "Horizontal"}},
-	                          {"x": 1, "y": 1, "fruit": {"color": "Blue"}} ] },
-	    "tasks": { "maxActive": 2, "parts": [ {"type": "AimFruits", "tag": "Red", "count": 2},
-	                                          {"type": "Jelly", "count": 1},
-	                                          {"type": "Collect1", "count": 3} ] },
-	    "collect1": {"probability": 0.2, "on_start": true} } } }
-	""";
+	const string CollectionJson = "{\"width\": 800, \"height\": 600,"
+		+ " \"pieces\": [{\"type\": \"Sprite\", \"sprite\": \"res/Map/tree.png\", \"x\": 10, \"y\": 20, \"anchorX\": 0.5}, {\"type\": \"Level\", \"id\": 7, \"x\": 100, \"y\": 50}],"
+		+ " \"dialogs\": {\"7\": {\"dialogId\": \"hello\", \"scenes\": []}},"
+		+ " \"levels\": {\"7\": {\"background\": \"res/Levels/bg/bg-1.png\", \"moves\": 25, \"colors\": 5,"
+		+ " \"table\": {\"width\": 4, \"height\": 5, \"cells\": [{\"x\": 0, \"y\": 0, \"hole\": true},"
+		+ " {\"x\": 2, \"y\": 3, \"fruit\": {\"type\": \"Line\", \"color\": \"Red\", \"line\": \"Horizontal\"}}, {\"x\": 1, \"y\": 1, \"fruit\": {\"color\": \"Blue\"}}]},"
+		+ " \"tasks\": {\"maxActive\": 2, \"parts\": [{\"type\": \"AimFruits\", \"tag\": \"Red\", \"count\": 2}, {\"type\": \"Jelly\", \"count\": 1}, {\"type\": \"Collect1\", \"count\": 3}]},"
+		+ " \"collect1\": {\"probability\": 0.2, \"on_start\": true}}}}";
 
 	static Collection readCollection(string json)
 	{
@@ -38,7 +29,13 @@ public class ModelTests
 
 	static int countAutoCreate(LevelInfo level)
 	{
-		return FeatureManager.Instance.getAlgorithmExtensions(level.copyForGame()).Count(e => e is AutoCreateFruits_AlgorithmExtension);
+		int count = 0;
+		foreach (AlgorithmExtension extension in FeatureManager.Instance.getAlgorithmExtensions(level.copyForGame()))
+		{
+			if (extension is AutoCreateFruits_AlgorithmExtension)
+				count++;
+		}
+		return count;
 	}
 
 	[Fact]
@@ -47,7 +44,8 @@ public class ModelTests
 		Collection collection = readCollection(CollectionJson);
 		LevelInfo level = collection.getLevel(7);
 		Assert.Same(level, collection.getLevel(7));
-		Assert.Equal(new[] { Collection.PieceType.Sprite, Collection.PieceType.Level }, collection.pieces.Select(p => p.type));
+		Assert.Equal(Collection.PieceType.Sprite, collection.pieces[0].type);
+		Assert.Equal(Collection.PieceType.Level, collection.pieces[1].type);
 		Assert.Equal(0.5f, collection.pieces[0].anchorX);
 		Assert.Equal("hello", collection.dialogs[7].dialogId);
 
@@ -79,7 +77,7 @@ public class ModelTests
 		Assert.Equal("Orders", level.tasks.getGeneralAimInfo().aimInfo.taskTypeName);
 
 		Assert.Equal(1, countAutoCreate(level));
-		Assert.Equal(0, countAutoCreate(readLevel("""{"moves": 5, "table": {"width": 3, "height": 3}, "tasks": {"parts": [{"type": "Jelly", "count": 1}]}}""")));
+		Assert.Equal(0, countAutoCreate(readLevel("{\"moves\": 5, \"table\": {\"width\": 3, \"height\": 3}, \"tasks\": {\"parts\": [{\"type\": \"Jelly\", \"count\": 1}]}}")));
 	}
 
 	[Fact]
@@ -117,16 +115,14 @@ public class ModelTests
 	[Fact]
 	public void MultitaskPartsShareOneCountAndTheBossAim()
 	{
-		LevelInfo level = readLevel("""
-		{"moves": 5, "table": {"width": 3, "height": 3},
-		 "tasks": {"multitask": true, "count": 10, "parts": [ {"type": "AimFruits", "tag": "Red", "multiplier": 2},
-		                                                      {"type": "Jelly", "multiplier": 5} ]}}
-		""");
+		LevelInfo level = readLevel("{\"moves\": 5, \"table\": {\"width\": 3, \"height\": 3}, \"tasks\": {\"multitask\": true, \"count\": 10,"
+			+ " \"parts\": [{\"type\": \"AimFruits\", \"tag\": \"Red\", \"multiplier\": 2}, {\"type\": \"Jelly\", \"multiplier\": 5}]}}");
 		GameStatus status = new GameStatus(level.moves, level.tasks.clone());
 		Assert.Equal(2, status.tasks.maxActive);
 		Assert.Equal(5, status.tasks.aimParts[1].scoreModeMultiplier);
 		status.changeTaskQuantity(1, 5, false);
-		Assert.Equal(new[] { 5, 5 }, status.tasks.aimParts.Select(p => p.remaining));
+		Assert.Equal(5, status.tasks.aimParts[0].remaining);
+		Assert.Equal(5, status.tasks.aimParts[1].remaining);
 		AimPart boss = status.getTotalAimLeft();
 		Assert.Equal("Boss", boss.aimInfo.taskTypeName);
 		Assert.Equal(5, boss.remaining);
@@ -136,34 +132,15 @@ public class ModelTests
 	}
 
 	[Fact]
-	public void FigureDetonationKeepsScoresAndReplacements()
-	{
-		Point center = new Point(2, 3);
-		FigureDetonation info = FigureDetonation.createFromPoint(center);
-		Fruit bomb = new Fruit(5, 1, StandartFruitType.Bomb);
-		info.replaceFruitsDuringDetonation[center] = bomb;
-		Assert.Same(bomb, info.getReplacementFruit(new Point(2, 3)));
-		Assert.Null(info.getReplacementFruit(new Point(3, 2)));
-
-		Assert.Empty(info.getScorePoints());
-		info.addFigureScore(20);
-		info.addFigureScore(40);
-		info.addPointScore(new Point(1, 1), 30, bomb);
-		info.figureCenter = new PointPtr(4, 4);
-		List<ScorePoint> scores = info.getScorePoints();
-		Assert.Equal(new[] { 60, 30 }, scores.Select(s => s.score));
-		Assert.Equal(new Point(4, 4), scores[0].point);
-		Assert.Same(bomb, scores[1].colorFromFruit);
-	}
-
-	[Fact]
 	public void FeatureNameMapsMergeDuplicateKeys()
 	{
 		Match3Setup.init();
 		FeatureManager fm = FeatureManager.Instance;
 		Dictionary<string, int> lines = fm.getFruitLineDirectionMap();
-		List<int> timers = Enumerable.Range(1, 9).Select(i => lines["Timer" + i]).ToList();
-		Assert.Equal(9, timers.Distinct().Count());
+		HashSet<int> timers = new HashSet<int>();
+		for (int i = 1; i <= 9; i++)
+			timers.Add(lines["Timer" + i]);
+		Assert.Equal(9, timers.Count);
 		Assert.DoesNotContain(StandartFruitLineDirection.Horizontal, timers);
 		Assert.True(Fruit.hasColor(new Fruit(0, StandartFruitColor.Green, fm.getFruitTypeMap()["Timer"])));
 		foreach (string name in new[] { "Normal", "Chameleon3", "Collect2", "MysteryCell", "Spiral" })

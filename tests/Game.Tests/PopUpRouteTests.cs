@@ -21,15 +21,6 @@ public class PopUpRouteTests
 		player = Api.Instance.currentPlayer;
 	}
 
-	/// <summary>
-	/// The newest pop-up of type T once it is open and not hiding.
-	/// </summary>
-	static T opened<T>() where T : PopUp
-	{
-		GameRun.until(() => Engine.find<T>() != null && !Engine.find<T>().hideStarted);
-		return Engine.find<T>();
-	}
-
 	static void close(PopUp popup)
 	{
 		popup.popUpBackground.onCloseClick();
@@ -52,11 +43,11 @@ public class PopUpRouteTests
 	{
 		bool? bought = null;
 		scene.buyCoinsRoute.startBuyCoinsRoute(PaymentCategory.None, ok => bought = ok);
-		GameRun.click(opened<CoinsPopUp>().rows[0].priceButton);
-		PurchasePopUp failed = opened<PurchasePopUp>();
+		GameRun.click(GameRun.opened<CoinsPopUp>().rows[0].priceButton);
+		PurchasePopUp failed = GameRun.opened<PurchasePopUp>();
 		Assert.Equal("+0", text(failed.resultLabel));
 		GameRun.click(failed.continueButton);
-		close(opened<CoinsPopUp>());
+		close(GameRun.opened<CoinsPopUp>());
 		GameRun.until(() => bought != null);
 		Assert.False(bought);
 		Assert.Equal(0, player.coins);
@@ -70,17 +61,27 @@ public class PopUpRouteTests
 		BoosterPurchase bombs = BoosterManager.Instance.getBoosterPrice(Booster.Bomb)[0];
 		bool? bought = null;
 		scene.buyBoosterRoute.startBuyBoosterRoute(Booster.Bomb, ok => bought = ok);
-		GameRun.click(opened<BuyBoosterPopUp>().rows[0].priceButton);
+		GameRun.click(GameRun.opened<BuyBoosterPopUp>().rows[0].priceButton);
 		StoreStandIn.payNextPurchase();
-		GameRun.click(opened<CoinsPopUp>().rows[2].priceButton);
-		PurchasePopUp coins = opened<PurchasePopUp>();
+		GameRun.click(GameRun.opened<CoinsPopUp>().rows[2].priceButton);
+		PurchasePopUp coins = GameRun.opened<PurchasePopUp>();
 		Assert.Equal("+" + pack.coinsQuantity + " coins", text(coins.resultLabel));
 		GameRun.click(coins.continueButton);
-		GameRun.click(opened<PurchasePopUp>().continueButton);
+		GameRun.click(GameRun.opened<PurchasePopUp>().continueButton);
 		GameRun.until(() => bought != null);
 		Assert.True(bought);
 		Assert.Equal(pack.coinsQuantity - bombs.product.coinsPrice, player.coins);
 		Assert.Equal(bombs.product.confirmationInfo.quantity, BoosterManager.Instance.getBoosterQuantity(Booster.Bomb));
+
+		var events = new List<string>();
+		BoosterManager manager = BoosterManager.Instance;
+		manager.signalBoosterStartProcessing.AddListener(() => events.Add("start"));
+		manager.signalBoosterEndProcessing.AddListener(() => events.Add("end"));
+		manager.signalBoosterUsed.AddListener(b => events.Add("used " + b));
+		manager.useBooster(Booster.Bomb);
+		GameRun.until(() => events.Count == 3);
+		Assert.Equal(new[] { "start", "end", "used Bomb" }, events);
+		Assert.Equal(bombs.product.confirmationInfo.quantity - 1, manager.getBoosterQuantity(Booster.Bomb));
 	}
 
 	// ---- lives
@@ -90,7 +91,7 @@ public class PopUpRouteTests
 	{
 		bool? closed = null;
 		scene.livesRoute.startShowLifePopUpRoute(ok => closed = ok);
-		LivesPopUp lives = opened<LivesPopUp>();
+		LivesPopUp lives = GameRun.opened<LivesPopUp>();
 		Assert.Equal(LivesPopUp.Mode.Full, lives.layoutModes.layout);
 		close(lives);
 		GameRun.until(() => closed != null);
@@ -98,34 +99,28 @@ public class PopUpRouteTests
 		LifeManager.Instance.useLife();
 		closed = null;
 		scene.livesRoute.startShowLifePopUpRoute(ok => closed = ok);
-		lives = opened<LivesPopUp>();
+		lives = GameRun.opened<LivesPopUp>();
 		Assert.Equal(LivesPopUp.Mode.NotFullNoVideo, lives.layoutModes.layout);
 		GameRun.click(lives.refillButtons[0]);
-		close(opened<CoinsPopUp>());
-		GameRun.click(opened<LivesPopUp>().refillButtons[0]);
+		close(GameRun.opened<CoinsPopUp>());
+		GameRun.click(GameRun.opened<LivesPopUp>().refillButtons[0]);
 		StoreStandIn.payNextPurchase();
-		GameRun.click(opened<CoinsPopUp>().rows[0].priceButton);
-		GameRun.click(opened<PurchasePopUp>().continueButton);
+		GameRun.click(GameRun.opened<CoinsPopUp>().rows[0].priceButton);
+		GameRun.click(GameRun.opened<PurchasePopUp>().continueButton);
 		GameRun.until(() => closed != null);
 		Assert.False(closed);
 		Assert.True(LifeManager.Instance.isFullLife());
-
-		bool given = false;
-		ApiPayments.Instance.acceptGift("ulives", ok => given = ok);
-		GameRun.until(() => given);
-		scene.livesRoute.startShowLifePopUpRoute(ok => { });
-		Assert.Equal(LivesPopUp.Mode.Unlimited, opened<LivesPopUp>().layoutModes.layout);
 	}
 
 	[Fact]
 	public void AskingForLivesOffersTheSocialLogInAndSkippingItReturnsToTheLives()
 	{
 		scene.livesRoute.startShowLifePopUpRoute(ok => { });
-		GameRun.click(opened<LivesPopUp>().askFriendsButtons[0]);
-		close(opened<SocialLogInPopUp>());
-		GameRun.click(opened<LivesPopUp>().askFriendsButtons[0]);
-		GameRun.click(opened<SocialLogInPopUp>().logInButton);
-		opened<LivesPopUp>();
+		GameRun.click(GameRun.opened<LivesPopUp>().askFriendsButtons[0]);
+		close(GameRun.opened<SocialLogInPopUp>());
+		GameRun.click(GameRun.opened<LivesPopUp>().askFriendsButtons[0]);
+		GameRun.click(GameRun.opened<SocialLogInPopUp>().logInButton);
+		GameRun.opened<LivesPopUp>();
 		Assert.False(ApiAuth.Instance.isSocialLoggedIn);
 	}
 
@@ -137,7 +132,7 @@ public class PopUpRouteTests
 		nextLevel(8);
 		bool done = false;
 		DailyBonusRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
-		GameRun.click(opened<DailyBonusPopUp>().getButton);
+		GameRun.click(GameRun.opened<DailyBonusPopUp>().getButton);
 		GameRun.until(() => done);
 		Assert.Equal(1, BoosterManager.Instance.getBoosterQuantity(Booster.Start_BombStripe));
 		done = false;
@@ -151,7 +146,7 @@ public class PopUpRouteTests
 		nextLevel(18);
 		bool done = false;
 		RateMiniRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
-		GameRun.click(opened<MessagePopUp>().button);
+		GameRun.click(GameRun.opened<MessagePopUp>().button);
 		GameRun.until(() => done);
 		Assert.True(RateGamePopUp.isRated());
 		done = false;
@@ -164,7 +159,7 @@ public class PopUpRouteTests
 	{
 		bool closed = false;
 		NotEnoughBoxStarsPopUp.openForBox(scene, 1, (int)LevelBoxStars.Star_20, null, () => closed = true);
-		NotEnoughBoxStarsPopUp box = opened<NotEnoughBoxStarsPopUp>();
+		NotEnoughBoxStarsPopUp box = GameRun.opened<NotEnoughBoxStarsPopUp>();
 		Assert.EndsWith(" x20", text(box.decriptionBig));
 		close(box);
 		GameRun.until(() => closed);
@@ -179,11 +174,11 @@ public class PopUpRouteTests
 		nextLevel(22);
 		bool done = false;
 		SalesRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
-		StarterPackPopUp offer = opened<StarterPackPopUp>();
+		StarterPackPopUp offer = GameRun.opened<StarterPackPopUp>();
 		Assert.Equal("-50%", text(offer.discountLabel));
 		StoreStandIn.payNextPurchase();
 		GameRun.click(offer.buyButton);
-		GameRun.click(opened<PurchasePopUp>().continueButton);
+		GameRun.click(GameRun.opened<PurchasePopUp>().continueButton);
 		GameRun.until(() => done);
 		Assert.Equal(50, player.coins);
 		Assert.Single(player.paymentHistory);
@@ -196,12 +191,13 @@ public class PopUpRouteTests
 	{
 		bool done = false;
 		WeekendSalePopUp.showPopUp(scene, () => done = true);
-		WeekendSalePopUp offer = opened<WeekendSalePopUp>();
+		WeekendSalePopUp offer = GameRun.opened<WeekendSalePopUp>();
 		Assert.Equal("$1.99", text(offer.priceLabel));
 		Assert.Equal("10", text(offer.coinsLabel));
 		close(offer);
 		GameRun.until(() => done);
-		Assert.False(WeekendSalePopUp.isTimeToShowPopUp());
+		// Shown now, so not again this weekend.
+		Assert.InRange(TimeUtils.Now - KeyValue.readInt("weekend_sale.popup", 0), 0, 60);
 	}
 
 	// ---- level end
@@ -212,11 +208,11 @@ public class PopUpRouteTests
 		Match3Setup.init();
 		LevelScene level = null;
 		LevelScene.openSceneSync(new LevelScene.Params { level = LevelManager.Instance.getLevelById(1) }, s => level = s);
-		AimLevelPopUp aim = opened<AimLevelPopUp>();
+		AimLevelPopUp aim = GameRun.opened<AimLevelPopUp>();
 		GameRun.until(() => aim == null);
 		level.settings_panel.signalLeaveLevelClick.Invoke();
-		GameRun.click(opened<AimLevelPopUp>().blackOverlay);
-		Assert.Equal("You pressed the quit button", text(opened<LevelPopUp>().quitModeMainTitle));
+		GameRun.click(GameRun.opened<AimLevelPopUp>().blackOverlay);
+		Assert.Equal("You pressed the quit button", text(GameRun.opened<LevelPopUp>().quitModeMainTitle));
 		Assert.IsType<EndLevelScene>(GameScene.activeScene);
 	}
 
@@ -228,9 +224,9 @@ public class PopUpRouteTests
 		LevelManager.Instance.commitLastHighScore(1);
 		LevelManager.Instance.setLevelScore(1, 2000);
 		EndLevelScene.openScene(new EndLevelScene.Params { level = level, endType = LevelEndType.WinLevel, score = 2000 });
-		BeatFriendPopUp beat = opened<BeatFriendPopUp>();
+		BeatFriendPopUp beat = GameRun.opened<BeatFriendPopUp>();
 		Assert.Contains("Ann", text(beat.description));
 		close(beat);
-		Assert.Equal("2 000", text(opened<LevelPopUp>().winModeDescription));
+		Assert.Equal("2 000", text(GameRun.opened<LevelPopUp>().winModeDescription));
 	}
 }

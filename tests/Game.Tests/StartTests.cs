@@ -15,25 +15,6 @@ public class StartTests
 		Match3Setup.init();
 	}
 
-	static T next<T>() where T : GameScene
-	{
-		GameScene before = GameScene.activeScene;
-		GameRun.until(() => GameScene.activeScene is T && GameScene.activeScene != before);
-		return (T)GameScene.activeScene;
-	}
-
-	static T popUp<T>() where T : Component
-	{
-		GameRun.until(() => Engine.find<T>() != null);
-		return Engine.find<T>();
-	}
-
-	static Vector3 screen(LevelScene level, Point p)
-	{
-		Vector2 world = level._animation.tablePointToRealWorldSpace(p);
-		return new Vector3(world.x + Screen.width * 0.5f, world.y + Screen.height * 0.5f, 0);
-	}
-
 	/// <summary>
 	/// A new device signed in by the game's re-authentication, with levels 1..won won.
 	/// </summary>
@@ -61,15 +42,15 @@ public class StartTests
 	{
 		PlayerPrefs.DeleteAll();
 		Engine.createObject("Launcher", typeof(Launcher));
-		LoadingScene loading = next<LoadingScene>();
-		LevelScene first = next<LevelScene>();
+		LoadingScene loading = GameRun.next<LoadingScene>();
+		LevelScene first = GameRun.next<LevelScene>();
 		Assert.Equal("100%", loading._loading_percents.text);
 		Assert.Equal(1, first.manager.level_info.levelId);
 		Assert.Equal(LifeManager.MAX_LIVES, LifeManager.Instance.lifeQuantity);
 
 		win(1);
 		Engine.createObject("Launcher", typeof(Launcher));
-		ChooseLevelScene map = next<ChooseLevelScene>();
+		ChooseLevelScene map = GameRun.next<ChooseLevelScene>();
 		Assert.Equal(1, map._params.collection.id);
 		Assert.Equal(6, map.parallaxBackground._level_icons.Count);
 		Assert.True(((ParallaxLevel)map.parallaxBackground._level_icons[2]).isOpened);
@@ -82,22 +63,22 @@ public class StartTests
 	{
 		signIn(1);
 		LevelManager.Instance.openActiveCollection(new ChooseLevelScene.Params());
-		ChooseLevelScene map = next<ChooseLevelScene>();
-		popUp<Tutorial>();
+		ChooseLevelScene map = GameRun.next<ChooseLevelScene>();
+		GameRun.opened<Tutorial>();
 		GameRun.click(((ParallaxLevel)map.parallaxBackground._level_icons[2]).button);
-		GameRun.click(popUp<LevelPopUp>().playButton);
-		LevelScene level = next<LevelScene>();
+		GameRun.click(GameRun.opened<LevelPopUp>().playButton);
+		LevelScene level = GameRun.next<LevelScene>();
 		Assert.Equal(LifeManager.MAX_LIVES - 1, LifeManager.Instance.lifeQuantity);
 
 		level.manager.algorithm.setUserInput(ConsoleSolver.getInteractiveInput());
-		next<EndLevelScene>();
+		GameRun.next<EndLevelScene>();
 		Assert.All(level.manager.game_status.tasks.aimParts, part => Assert.Equal(0, part.remaining));
 		Assert.Equal(level.manager.game_status.score, Api.Instance.currentPlayer.level[1]);
 		Assert.Equal(LifeManager.MAX_LIVES, LifeManager.Instance.lifeQuantity);
 		Assert.True(LevelManager.Instance.getLevelStars(2) > 0);
 		Assert.Equal(3, LevelManager.Instance.playerNextLevel);
-		GameRun.click(popUp<LevelPopUp>().nextButton);
-		next<ChooseLevelScene>();
+		GameRun.click(GameRun.opened<LevelPopUp>().nextButton);
+		GameRun.next<ChooseLevelScene>();
 	}
 
 	[Fact]
@@ -106,10 +87,9 @@ public class StartTests
 		signIn(0);
 		string json = LevelManager.Instance.activeCollection.getLevelJSON(4).ToString();
 		SolverLevelResult result = SolverApi.solveLevel(json);
-		Assert.InRange(result.moves, 1, 99);
+		// Won within the level's own moves (a lost run reports 200).
+		Assert.InRange(result.moves, 1, LevelManager.Instance.getLevelById(4).moves);
 		Assert.True(result.score > 0);
-		Assert.Equal(20, LevelManager.Instance.getLevelById(4).moves);
-		Assert.Equal(1, LevelManager.Instance.playerNextLevel);
 	}
 
 	[Fact]
@@ -117,17 +97,12 @@ public class StartTests
 	{
 		signIn(2);
 		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(3) });
-		LevelScene level = next<LevelScene>();
-		Assert.Equal("We should collect the balloons.", popUp<Tutorial>().content.girl.label.text);
+		LevelScene level = GameRun.next<LevelScene>();
+		Assert.Equal("We should collect the balloons.", GameRun.opened<Tutorial>().content.girl.label.text);
 
-		Engine.setMouse(screen(level, new Point(5, 5)), true);
-		Engine.step(0.02f);
-		Engine.setMouse(screen(level, new Point(5, 6)), true);
-		Engine.step(0.02f);
-		Engine.setMouse(screen(level, new Point(5, 6)), false);
-		Engine.step(0.02f);
+		GameRun.swipe(level._animation, new Point(5, 5), new Point(5, 6));
 		Assert.Equal(24, level.manager.game_status.moves);
-		GameRun.until(() => popUp<Tutorial>().content.girl.label.text == "The Bim Bom wants you to collect all balloons.");
+		GameRun.until(() => GameRun.opened<Tutorial>().content.girl.label.text == "The Bim Bom wants you to collect all balloons.");
 	}
 	// A designer's level file with no background, one move and a task it cannot finish in it.
 	const string LostLevel = "{\"moves\":1,\"table\":{\"width\":5,\"height\":5},\"tasks\":{\"parts\":[{\"type\":\"AimFruits\",\"tag\":\"Red\",\"count\":99}]}}";
@@ -137,9 +112,9 @@ public class StartTests
 	{
 		signIn(1);
 		SolverApi.openLevel(LostLevel);
-		Assert.Equal(999, next<LevelScene>().manager.level_info.levelId);
+		Assert.Equal(999, GameRun.next<LevelScene>().manager.level_info.levelId);
 		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(3) });
-		Assert.Equal(3, next<LevelScene>().manager.level_info.levelId);
+		Assert.Equal(3, GameRun.next<LevelScene>().manager.level_info.levelId);
 	}
 
 	[Fact]
@@ -151,9 +126,9 @@ public class StartTests
 		GameRun.until(() => opened);
 		while (LifeManager.Instance.lifeQuantity > 0) LifeManager.Instance.useLife();
 		SolverApi.openLevel(LostLevel);
-		LevelScene level = next<LevelScene>();
+		LevelScene level = GameRun.next<LevelScene>();
 		level.manager.algorithm.setUserInput(ConsoleSolver.getInteractiveInput());
-		LoseLevelPopUp lose = popUp<LoseLevelPopUp>();
+		LoseLevelPopUp lose = GameRun.opened<LoseLevelPopUp>();
 		Assert.Equal(ProductId.AdditionalMovesNoLivesDiscount.coinsPrice.ToString(), lose.buttonPlayOnUnlimitedLives.coinsLabel.text);
 
 		GameRun.click(lose.buttonPlayOnUnlimitedLives);

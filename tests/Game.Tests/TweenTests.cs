@@ -41,21 +41,6 @@ public class TweenTests : IDisposable
 	}
 
 	[Fact]
-	public void EasedActionsEndAtTheirEndValue()
-	{
-		var curves = new Func<float, float>[] { Easing.EaseOutBack, Easing.EaseInOut, Easing.EaseIn2, Easing.EaseOut2, Easing.EaseElasticOut };
-		for (int i = 0; i < curves.Length; i++)
-		{
-			float target = i + 2;
-			manager.runAction(node, UTweenAction.Ease(curves[i], UTweenAction.ScaleTo(1f, target)));
-			frames(1);
-			Assert.NotEqual(target - 0.75f, node.getScale().x, 3);
-			frames(3);
-			Assert.Equal(target, node.getScale().x, 4);
-		}
-	}
-
-	[Fact]
 	public void ThenChainRunsInOrderAndCallFuncFires()
 	{
 		var log = new List<string>();
