@@ -91,6 +91,7 @@ public class ApiAuth {
 		api.session = null;
 		api.call("auth", request, reply => {
 			Player player = null;
+			var friends = new List<PlayerShort>();
 			if (reply != null && reply.getBool("ok")) {
 				api.session = reply.getString("session");
 				player = new Player();
@@ -99,13 +100,14 @@ public class ApiAuth {
 				player.createdLocal = account.getInt("created") + api.serverTimeDiff;
 				var promos = reply.getArray("promos");
 				api.promoGames = new PromoGames(promos != null ? JSONArray.read<PromoGame>(promos) : new List<PromoGame>());
-				FriendsManager.Instance.gameFriends = JSONArray.read<PlayerShort>(reply.getArray("friends"));
+				friends = JSONArray.read<PlayerShort>(reply.getArray("friends"));
 			} else {
 				player = api.loadSavedPlayer();
 				if (player == null) {
 					player = new Player { playerId = device, createdLocal = TimeUtils.Now };
 				}
 			}
+			FriendsManager.Instance.setFriends(friends);
 			api.currentPlayer = player;
 			api.saveCurrentPlayer();
 			done();

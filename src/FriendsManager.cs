@@ -13,6 +13,25 @@ public class FriendsManager {
 	public List<SocialFriend> sendLivesFriend = new List<SocialFriend>();
 
 	/// <summary>
+	/// Sets the game friends of a sign-in; those with a social id are the people offered in the
+	/// pickers. The social lists are refilled, not replaced: FriendListPopUp keeps them.
+	/// </summary>
+	public void setFriends(List<PlayerShort> friends) {
+		gameFriends = friends;
+		invitableFriends.Clear();
+		askLivesFriends.Clear();
+		sendLivesFriend.Clear();
+		foreach (var friend in friends) {
+			if (!string.IsNullOrEmpty(friend.socialId)) {
+				var social = new SocialFriend { id = friend.socialId, name = friend.name, photo = friend.photo };
+				invitableFriends.Add(social);
+				askLivesFriends.Add(social);
+				sendLivesFriend.Add(social);
+			}
+		}
+	}
+
+	/// <summary>
 	/// null when no game friend has this id.
 	/// </summary>
 	public PlayerShort getFriendById(string id) {

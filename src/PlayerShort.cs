@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A player as friends see it. level holds the best score per level, index = level id - 1.
+/// A player as friends see it. level holds the best score per level, index = level id - 1; socialId
+/// is the social network's user id, null for a guest.
 /// </summary>
 public class PlayerShort : JSONSupport {
 	public string playerId;
+	public string socialId;
 	public string name;
 	public string photo;
 	public List<int> level = new List<int>();
@@ -13,6 +15,7 @@ public class PlayerShort : JSONSupport {
 
 	public override void fromJSON(JSONObject obj) {
 		playerId = obj.getString("playerId");
+		socialId = obj.getString("socialId");
 		name = obj.getString("name");
 		photo = obj.getString("photo");
 		isNative = obj.getBool("isNative");
@@ -24,6 +27,7 @@ public class PlayerShort : JSONSupport {
 	public override JSONObject toJSON() {
 		var obj = new JSONObject();
 		obj.set("playerId", playerId);
+		obj.set("socialId", socialId);
 		obj.set("name", name);
 		obj.set("photo", photo);
 		obj.set("isNative", isNative);

@@ -166,6 +166,11 @@ namespace GameServerStandIn
 				if (social["name"] != null) acc.name = (string)social["name"];
 				if (social["photo"] != null) acc.photo = (string)social["photo"];
 				if (social["friends"] != null) acc.friends = social["friends"].AsArray().Select(f => (string)f).ToList();
+				// friendship goes both ways
+				foreach (var f in acc.friends) {
+					Account friend;
+					if (_by_social.TryGetValue(f, out friend) && !friend.friends.Contains(social_id)) friend.friends.Add(social_id);
+				}
 			} else if (!_by_device.TryGetValue(device, out acc)) {
 				acc = newAccount(device);
 			}
@@ -370,7 +375,7 @@ namespace GameServerStandIn
 
 		static JsonObject shortJson(Account acc)
 		{
-			return new JsonObject { ["playerId"] = acc.id, ["name"] = acc.name, ["photo"] = acc.photo, ["level"] = ints(acc.level) };
+			return new JsonObject { ["playerId"] = acc.id, ["socialId"] = acc.socialId, ["name"] = acc.name, ["photo"] = acc.photo, ["level"] = ints(acc.level) };
 		}
 
 		static JsonArray ints(IEnumerable<int> values)

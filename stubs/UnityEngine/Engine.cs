@@ -87,6 +87,12 @@ namespace UnityStandIn {
 			return go;
 		}
 
+		/// <summary>Makes the named device current: its player prefs (none for a new name) replace the current
+		/// device's, which it keeps for a later switch back. The first device is named "".</summary>
+		public static void useDevice(string name) {
+			PlayerPrefs.useDevice(name);
+		}
+
 		/// <summary>Moves the mouse and holds or releases the left button; the press or release shows in the next frame.</summary>
 		public static void setMouse(Vector3 position, bool pressed) {
 			Input.mousePosition = position;

@@ -55,7 +55,12 @@ namespace UnityEngine {
 
 	/// <summary>Kept in memory for the life of the process.</summary>
 	public static class PlayerPrefs {
-		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		static Dictionary<string, object> values = new Dictionary<string, object>();
+		static readonly Dictionary<string, Dictionary<string, object>> devices = new Dictionary<string, Dictionary<string, object>> { { "", values } };
+
+		internal static void useDevice(string name) {
+			if (!devices.TryGetValue(name, out values)) devices[name] = values = new Dictionary<string, object>();
+		}
 
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }

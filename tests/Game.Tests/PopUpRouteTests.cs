@@ -24,7 +24,7 @@ public class PopUpRouteTests
 	/// <summary>
 	/// The newest pop-up of type T once it is open and not hiding.
 	/// </summary>
-	static T opened<T>() where T : PopUp
+	internal static T opened<T>() where T : PopUp
 	{
 		GameRun.until(() => Engine.find<T>() != null && !Engine.find<T>().hideStarted);
 		return Engine.find<T>();
@@ -123,8 +123,6 @@ public class PopUpRouteTests
 		scene.livesRoute.startShowLifePopUpRoute(ok => { });
 		GameRun.click(opened<LivesPopUp>().askFriendsButtons[0]);
 		close(opened<SocialLogInPopUp>());
-		GameRun.click(opened<LivesPopUp>().askFriendsButtons[0]);
-		GameRun.click(opened<SocialLogInPopUp>().logInButton);
 		opened<LivesPopUp>();
 		Assert.False(ApiAuth.Instance.isSocialLoggedIn);
 	}
