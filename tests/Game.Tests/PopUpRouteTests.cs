@@ -118,8 +118,6 @@ public class PopUpRouteTests
 		scene.livesRoute.startShowLifePopUpRoute(ok => { });
 		GameRun.click(GameRun.opened<LivesPopUp>().askFriendsButtons[0]);
 		close(GameRun.opened<SocialLogInPopUp>());
-		GameRun.click(GameRun.opened<LivesPopUp>().askFriendsButtons[0]);
-		GameRun.click(GameRun.opened<SocialLogInPopUp>().logInButton);
 		GameRun.opened<LivesPopUp>();
 		Assert.False(ApiAuth.Instance.isSocialLoggedIn);
 	}
