@@ -100,5 +100,11 @@ public class TaskTypesConfig
 			_("You found all rabbits!"),
 			_("You only have to find a few more rabbits"),
 			_("You only have to find {count} rabbits"),7));
+		// The ships of LevelTutorial_TaskCake are MultiCakeFeature's pieces; their task has its name.
+		fm.registerTaskType(AimInfo.create("MultiCake",
+			_("Collect all the ships"),
+			_("You collected all the ships!"),
+			_("You need only a few more ships"),
+			_("You need only {count} more ships"),2));
 	}
 }

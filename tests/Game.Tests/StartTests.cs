@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The game as the host runs it: Launcher's start, a level played from the map by the solver,
-/// SolverApi, a level's tutorial on the board it points at.
+/// SolverApi, levels' tutorials on the boards they point at.
 /// </summary>
 public class StartTests
 {
@@ -32,6 +32,19 @@ public class StartTests
 	{
 		Vector2 world = level._animation.tablePointToRealWorldSpace(p);
 		return new Vector3(world.x + Screen.width * 0.5f, world.y + Screen.height * 0.5f, 0);
+	}
+
+	/// <summary>
+	/// A swipe of the mouse from one cell to the next.
+	/// </summary>
+	static void swipe(LevelScene level, Point from, Point to)
+	{
+		Engine.setMouse(screen(level, from), true);
+		Engine.step(0.02f);
+		Engine.setMouse(screen(level, to), true);
+		Engine.step(0.02f);
+		Engine.setMouse(screen(level, to), false);
+		Engine.step(0.02f);
 	}
 
 	/// <summary>
@@ -71,7 +84,7 @@ public class StartTests
 		Engine.createObject("Launcher", typeof(Launcher));
 		ChooseLevelScene map = next<ChooseLevelScene>();
 		Assert.Equal(1, map._params.collection.id);
-		Assert.Equal(6, map.parallaxBackground._level_icons.Count);
+		Assert.Equal(20, map.parallaxBackground._level_icons.Count);
 		Assert.True(((ParallaxLevel)map.parallaxBackground._level_icons[2]).isOpened);
 		Assert.False(((ParallaxLevel)map.parallaxBackground._level_icons[3]).isOpened);
 		Assert.Equal(3, LevelManager.Instance.getLevelStars(1));
@@ -119,14 +132,31 @@ public class StartTests
 		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(3) });
 		LevelScene level = next<LevelScene>();
 		Assert.Equal("We should collect the balloons.", popUp<Tutorial>().content.girl.label.text);
+		AimPart balloons = level.manager.game_status.tasks.aimParts[0];
+		Assert.Equal(12, balloons.remaining);
 
-		Engine.setMouse(screen(level, new Point(5, 5)), true);
-		Engine.step(0.02f);
-		Engine.setMouse(screen(level, new Point(5, 6)), true);
-		Engine.step(0.02f);
-		Engine.setMouse(screen(level, new Point(5, 6)), false);
-		Engine.step(0.02f);
+		swipe(level, new Point(5, 5), new Point(5, 6));
 		Assert.Equal(24, level.manager.game_status.moves);
 		GameRun.until(() => popUp<Tutorial>().content.girl.label.text == "The Bim Bom wants you to collect all balloons.");
+		Assert.Equal(9, balloons.remaining);
+	}
+
+	[Fact]
+	public void TheHatTutorialOfLevel16FindsTheRabbitWithItsGuidedMatch()
+	{
+		signIn(15);
+		LevelManager.Instance.openActiveCollection(new ChooseLevelScene.Params());
+		ChooseLevelScene map = next<ChooseLevelScene>();
+		// The map's launch routes stop at the day's bonus; the level is opened over it.
+		popUp<DailyBonusPopUp>();
+		GameRun.click(((ParallaxLevel)map.parallaxBackground._level_icons[16]).button);
+		GameRun.click(popUp<LevelPopUp>().playButton);
+		LevelScene level = next<LevelScene>();
+		Assert.Equal("The rabbit is hiding in this hat!", popUp<Tutorial>().content.girl.label.text);
+		AimPart rabbits = level.manager.game_status.tasks.aimParts[0];
+		Assert.Equal(3, rabbits.remaining);
+
+		swipe(level, new Point(2, 5), new Point(2, 4));
+		GameRun.until(() => rabbits.remaining == 2);
 	}
 }
