@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The game as the host runs it: Launcher's start, a level played from the map by the solver,
-/// SolverApi, a level's tutorial on the board it points at.
+/// SolverApi, levels' tutorials on the boards they point at.
 /// </summary>
 public class StartTests
 {
@@ -52,7 +52,7 @@ public class StartTests
 		Engine.createObject("Launcher", typeof(Launcher));
 		ChooseLevelScene map = GameRun.next<ChooseLevelScene>();
 		Assert.Equal(1, map._params.collection.id);
-		Assert.Equal(6, map.parallaxBackground._level_icons.Count);
+		Assert.Equal(20, map.parallaxBackground._level_icons.Count);
 		Assert.True(((ParallaxLevel)map.parallaxBackground._level_icons[2]).isOpened);
 		Assert.False(((ParallaxLevel)map.parallaxBackground._level_icons[3]).isOpened);
 		Assert.Equal(3, LevelManager.Instance.getLevelStars(1));
@@ -99,11 +99,34 @@ public class StartTests
 		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(3) });
 		LevelScene level = GameRun.next<LevelScene>();
 		Assert.Equal("We should collect the balloons.", GameRun.opened<Tutorial>().content.girl.label.text);
+		AimPart balloons = level.manager.game_status.tasks.aimParts[0];
+		Assert.Equal(12, balloons.remaining);
 
 		GameRun.swipe(level._animation, new Point(5, 5), new Point(5, 6));
 		Assert.Equal(24, level.manager.game_status.moves);
 		GameRun.until(() => GameRun.opened<Tutorial>().content.girl.label.text == "The Bim Bom wants you to collect all balloons.");
+		Assert.Equal(9, balloons.remaining);
 	}
+
+	[Fact]
+	public void TheHatTutorialOfLevel16FindsTheRabbitWithItsGuidedMatch()
+	{
+		signIn(15);
+		LevelManager.Instance.openActiveCollection(new ChooseLevelScene.Params());
+		ChooseLevelScene map = GameRun.next<ChooseLevelScene>();
+		// The map's launch routes stop at the day's bonus; the level is opened over it.
+		GameRun.opened<DailyBonusPopUp>();
+		GameRun.click(((ParallaxLevel)map.parallaxBackground._level_icons[16]).button);
+		GameRun.click(GameRun.opened<LevelPopUp>().playButton);
+		LevelScene level = GameRun.next<LevelScene>();
+		Assert.Equal("The rabbit is hiding in this hat!", GameRun.opened<Tutorial>().content.girl.label.text);
+		AimPart rabbits = level.manager.game_status.tasks.aimParts[0];
+		Assert.Equal(3, rabbits.remaining);
+
+		GameRun.swipe(level._animation, new Point(2, 5), new Point(2, 4));
+		GameRun.until(() => rabbits.remaining == 2);
+	}
+
 	// A designer's level file with no background, one move and a task it cannot finish in it.
 	const string LostLevel = "{\"moves\":1,\"table\":{\"width\":5,\"height\":5},\"tasks\":{\"parts\":[{\"type\":\"AimFruits\",\"tag\":\"Red\",\"count\":99}]}}";
 
