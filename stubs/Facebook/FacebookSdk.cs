@@ -123,7 +123,7 @@ namespace Facebook.Unity {
 			foreach (var id in recipients) {
 				requests.Add(new Request { id = (++next_request).ToString(), from = token.UserId, to = id, data = data });
 			}
-			callback(answer(new Dictionary<string, object> { { "request", next_request.ToString() }, { "to", new List<object>(recipients) } }));
+			callback(new Result());
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace Facebook.Unity {
 				foreach (var user in users) {
 					if (user.Key != token.UserId) friends.Add(new Dictionary<string, object> { { "id", user.Key }, { "name", user.Value } });
 				}
-				callback(answer(new Dictionary<string, object> { { "id", token.UserId }, { "name", users[token.UserId] },
+				callback(answer(new Dictionary<string, object> { { "name", users[token.UserId] },
 					{ "friends", new Dictionary<string, object> { { "data", friends } } } }));
 			} else if (method == HttpMethod.GET && path == "/me/apprequests") {
 				var data = new List<object>();
@@ -151,7 +151,7 @@ namespace Facebook.Unity {
 				}
 				callback(answer(new Dictionary<string, object> { { "data", data } }));
 			} else if (method == HttpMethod.DELETE && requests.RemoveAll(r => "/" + r.id == path && r.to == token.UserId) > 0) {
-				callback(answer(new Dictionary<string, object> { { "success", true } }));
+				callback(new Result());
 			} else {
 				callback(error("Unsupported " + method + " " + query));
 			}

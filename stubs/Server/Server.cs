@@ -52,9 +52,6 @@ namespace GameServerStandIn
 			{ "weekend_sale_3", new[] { 100, 0 } }, { "weekend_sale_4", new[] { 300, 0 } }, { "weekend_sale_5", new[] { 600, 0 } },
 			{ "weekend_sale_6", new[] { 1700, 0 } }, { "starter_pack_6", new[] { 50, 0 } }, { "promo_sale", new[] { 110, 0 } } };
 		static readonly string[] StarterPackBoosters = { "Bomb", "Start_BombStripe", "Start_Super" };
-		// the other games promoted at the map's placements: the pop-up and the bottom button
-		static readonly string[] PromoPlacements = { "popup", "bottom" };
-		static readonly string[] PromoPackages = { "com.example.puzzle", "com.example.words" };
 
 		static Server _running;
 		readonly HttpListener _listener = new HttpListener();
@@ -194,13 +191,13 @@ namespace GameServerStandIn
 			return new JsonObject { ["ok"] = true, ["session"] = session, ["account"] = account, ["friends"] = friends, ["promos"] = promos() };
 		}
 
+		/// <summary>
+		/// The other games promoted at the map's placements: the pop-up and the bottom button.
+		/// </summary>
 		static JsonArray promos()
 		{
-			var promos = new JsonArray();
-			for (int i = 0; i < PromoPlacements.Length; i++) {
-				promos.Add(new JsonObject { ["placement"] = PromoPlacements[i], ["package"] = PromoPackages[i] });
-			}
-			return promos;
+			return new JsonArray(new JsonObject { ["placement"] = "popup", ["package"] = "com.example.puzzle" },
+				new JsonObject { ["placement"] = "bottom", ["package"] = "com.example.words" });
 		}
 
 		Account newAccount(string device)

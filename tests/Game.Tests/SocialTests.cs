@@ -21,11 +21,6 @@ public class SocialTests : IDisposable
 		Engine.useDevice("");
 	}
 
-	static ChooseLevelScene map()
-	{
-		return GameRun.next<ChooseLevelScene>();
-	}
-
 	/// <summary>
 	/// A new device whose guest has won level 1 signs in from the lives pop-up (Ask friends, Log
 	/// in); the game then reloads onto the map.
@@ -41,7 +36,7 @@ public class SocialTests : IDisposable
 		loading.livesRoute.startShowLifePopUpRoute(ok => { });
 		GameRun.click(GameRun.opened<LivesPopUp>().askFriendsButtons[0]);
 		GameRun.click(GameRun.opened<SocialLogInPopUp>().logInButton);
-		return map();
+		return GameRun.next<ChooseLevelScene>();
 	}
 
 	/// <summary>
@@ -52,7 +47,7 @@ public class SocialTests : IDisposable
 		Engine.useDevice(device);
 		GameRun.signIn();
 		LoadGame.openFirstScene();
-		return map();
+		return GameRun.next<ChooseLevelScene>();
 	}
 
 	[Fact]
