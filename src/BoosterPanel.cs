@@ -49,6 +49,13 @@ public class BoosterPanel : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// A booster bought while the boosters are enabled shows its quantity at once.
+	/// </summary>
+	void Update() {
+		setBoostersEnabled(boosters_enabled);
+	}
+
+	/// <summary>
 	/// An unlimited booster can be clicked while the panel is disabled: the tutorial that made
 	/// it so keeps the rest of the screen blocked until it is used.
 	/// </summary>

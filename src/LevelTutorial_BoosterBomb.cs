@@ -53,6 +53,7 @@ public class LevelTutorial_BoosterBomb : LevelTutorial
 
         Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("You are playing extremely well! Here is a new Booster which will help you play faster. Let's give it a try!"), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:true, tutorialArrow:true, tutorialArrowAngle:45, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + Vector2.one * 80);
 
+        showMoveOverlay(tutorial);
         level_scene._animation.setHintInfo (null);
         // An empty list is passed so that no board swipe is allowed while only the booster button
         // is meant to be pressed.
@@ -60,7 +61,6 @@ public class LevelTutorial_BoosterBomb : LevelTutorial
 
         tutorial.signalSkipTutorialClick.AddListener(skip);
         tutorial.signalContinueTutorialClick.AddListener(skip);
-        showMoveOverlay(tutorial);
     }
     void step2 ()
     {

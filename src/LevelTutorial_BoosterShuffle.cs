@@ -47,12 +47,12 @@ public class LevelTutorial_BoosterShuffle : LevelTutorial
         // Unlike the bomb tutorial, there is no skip button here.
         Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("I have another booster for you. You can shuffle the fruits on the table anytime."), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:false, tutorialArrow: true, tutorialArrowAngle:135, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + new Vector2(-80, 80));
 
+        showMoveOverlay(tutorial);
         level_scene._animation.setHintInfo (null);
         level_scene.user_input.setOnlySwipePoints (new List<Point>());
 
         tutorial.signalSkipTutorialClick.AddListener(skip);
         tutorial.signalContinueTutorialClick.AddListener(skip);
-        showMoveOverlay(tutorial);
     }
 
     /// <summary>

@@ -45,13 +45,13 @@ public class LevelTutorial_BoosterStripes : LevelTutorial
 
         Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("We have something powerful! Let's click here to activate this booster!"), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:true, tutorialArrow:true, tutorialArrowAngle:45, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + Vector2.one * 80);
 
+        showMoveOverlay(tutorial);
         level_scene._animation.setHintInfo (null);
         // Swipes are blocked with an empty list while the booster button is highlighted.
         level_scene.user_input.setOnlySwipePoints (new List<Point>());
 
         tutorial.signalSkipTutorialClick.AddListener(skip);
         tutorial.signalContinueTutorialClick.AddListener(skip);
-        showMoveOverlay(tutorial);
     }
 
     void step2 ()

@@ -71,12 +71,12 @@ public class LevelTutorial_BoosterSwipe : LevelTutorial
 
         Tutorial tutorial = createCircleOverlay (circlePosition, 65, Translation._ ("When the level is complicated, you can use the Swipe Booster. Click on this button to activate it."), TutorialGirlPosition.Center, showContinue:false, circleRadiusHorizontal:60, showSkip:true, tutorialArrow:true, tutorialArrowAngle:135, tutorialArrowSize:100, tutorialArrowPosition:circlePosition + new Vector2(-80, 80));
 
+        showMoveOverlay(tutorial);
         level_scene._animation.setHintInfo (null);
         level_scene.user_input.setOnlySwipePoints (new List<Point>());
 
         tutorial.signalSkipTutorialClick.AddListener(skip);
         tutorial.signalContinueTutorialClick.AddListener(skip);
-        showMoveOverlay(tutorial);
     }
     void step2 ()
     {

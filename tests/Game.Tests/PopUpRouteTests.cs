@@ -59,8 +59,12 @@ public class PopUpRouteTests
 	{
 		CoinsPurchase pack = PaymentsManager.Instance.getCoinsList()[2];
 		BoosterPurchase bombs = BoosterManager.Instance.getBoosterPrice(Booster.Bomb)[0];
-		bool? bought = null;
-		scene.buyBoosterRoute.startBuyBoosterRoute(Booster.Bomb, ok => bought = ok);
+		Match3Setup.init();
+		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(6) });
+		BoosterButton button = GameRun.next<LevelScene>().panel.boosterPanel.getBoosterButton(Booster.Bomb);
+		GameRun.opened<AimLevelPopUp>();
+		GameRun.until(() => Engine.find<AimLevelPopUp>() == null);
+		GameRun.click(button);
 		GameRun.click(GameRun.opened<BuyBoosterPopUp>().rows[0].priceButton);
 		StoreStandIn.payNextPurchase();
 		GameRun.click(GameRun.opened<CoinsPopUp>().rows[2].priceButton);
@@ -68,10 +72,10 @@ public class PopUpRouteTests
 		Assert.Equal("+" + pack.coinsQuantity + " coins", text(coins.resultLabel));
 		GameRun.click(coins.continueButton);
 		GameRun.click(GameRun.opened<PurchasePopUp>().continueButton);
-		GameRun.until(() => bought != null);
-		Assert.True(bought);
-		Assert.Equal(pack.coinsQuantity - bombs.product.coinsPrice, player.coins);
+		GameRun.until(() => player.coins == pack.coinsQuantity - bombs.product.coinsPrice);
+		Engine.step(1f / 30);
 		Assert.Equal(bombs.product.confirmationInfo.quantity, BoosterManager.Instance.getBoosterQuantity(Booster.Bomb));
+		Assert.Equal(bombs.product.confirmationInfo.quantity.ToString(), text(button.quantityLabel));
 
 		var events = new List<string>();
 		BoosterManager manager = BoosterManager.Instance;

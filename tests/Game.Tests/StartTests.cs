@@ -109,6 +109,24 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheBombTutorialOfLevel9TakesNoSwipeBeforeItsBoosterIsPressed()
+	{
+		signIn(8);
+		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(9) });
+		LevelScene level = GameRun.next<LevelScene>();
+		Tutorial first = GameRun.opened<Tutorial>();
+		level.manager.findMoves.findMoves();
+		GameMove move = level.manager.findMoves.moves[0];
+		GameRun.swipe(level._animation, move.swipe, move.to);
+		Engine.step(1f / 30);
+		Assert.Equal(25, level.manager.game_status.moves);
+		Assert.Same(first, GameRun.opened<Tutorial>());
+
+		GameRun.click(level.panel.boosterPanel.getBoosterButton(Booster.Bomb));
+		GameRun.until(() => GameRun.opened<Tutorial>().content.girl.label.text.EndsWith("Let's try here!"));
+	}
+
+	[Fact]
 	public void TheHatTutorialOfLevel16FindsTheRabbitWithItsGuidedMatch()
 	{
 		signIn(15);
