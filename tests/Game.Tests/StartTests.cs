@@ -115,7 +115,6 @@ public class StartTests
 		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(9) });
 		LevelScene level = GameRun.next<LevelScene>();
 		Tutorial first = GameRun.opened<Tutorial>();
-		level.manager.findMoves.findMoves();
 		GameMove move = level.manager.findMoves.moves[0];
 		GameRun.swipe(level._animation, move.swipe, move.to);
 		Engine.step(1f / 30);
