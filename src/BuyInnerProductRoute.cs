@@ -146,13 +146,14 @@ public class BuyInnerProductRoute
 	
 	private void callCallback(bool success)
 	{
-		if (_last_callback != null)
-		{
-			_last_callback(success);
-		}
+		CallbackSuccess callback = _last_callback;
 		_last_callback = null;
 		// Clears state so a new purchase can start from inside the callback it just received.
 		_product = null;
 		_params = null;
+		if (callback != null)
+		{
+			callback(success);
+		}
 	}
 }

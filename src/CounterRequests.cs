@@ -13,10 +13,12 @@ public class CounterRequests : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Subscription follows enable state, so a disabled badge receives no updates until re-enabled.
+	/// Subscription follows enable state, so a disabled badge receives no updates until re-enabled;
+	/// re-enabling refreshes the count.
 	/// </summary>
 	void OnEnable() {
 		RequestsManager.Instance.signalOnRequestUpdated.AddListener(onRequestsUpdated);
+		onRequestsUpdated();
 	}
 
 	void OnDisable() {

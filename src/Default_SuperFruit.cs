@@ -238,7 +238,7 @@ public class Default_SuperFruit
 	private Dictionary<Point, int> getSuperDetonationDelay(int delay, List<Point> points)
 	{
 		Table table = this.algorithm.table;
-		Vector2 a = new Vector2((float)table.width, (float)table.height) * 0.5f;
+		Vector2 a = new Vector2((float)(table.width - 1), (float)(table.height - 1)) * 0.5f;
 		Dictionary<Point, int> dictionary = new Dictionary<Point, int>();
 		foreach (Point current in points)
 		{

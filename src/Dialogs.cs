@@ -249,9 +249,10 @@ public class DialogOverlay : MonoBehaviour
 
         activeWidget.label.text = Translation._(text_layer.text);
         activeWidget.continueButton.signalOnClick.AddListener(showNextScene);
-        // The last assignment wins, so the hero is always flipped horizontally.
+        // The hero is mirrored only when the sprite layer sets flip_x.
         activeWidget.heroSprite.flip = UIBasicSprite.Flip.Nothing;
-        activeWidget.heroSprite.flip = UIBasicSprite.Flip.Horizontally;
+        if (image_layer != null && image_layer.flip_x)
+            activeWidget.heroSprite.flip = UIBasicSprite.Flip.Horizontally;
         if (image_layer != null)
         {
             // Only these two sprite names change the hero; anything else keeps the prefab sprite.

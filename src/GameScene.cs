@@ -65,8 +65,9 @@ public class GameScene : ISceneLayer
       _active_scene = this;
       // Called exactly once per planned open; planSceneOpen wraps a null user callback, so this is
       // never null here.
-      _next_callback(this);
-      _next_callback = null;        
+      GameScene.Callback<GameScene> callback = _next_callback;
+      _next_callback = null;
+      callback(this);
 
       UIPanel panel = GetComponent<UIPanel>();
       // Each new scene draws 5 above the previous one, e.g. 15, 20, 25, so it renders over the
@@ -82,6 +83,10 @@ public class GameScene : ISceneLayer
       {
         Debug.LogError ("Scene without parent", this);
         Destroy(this.gameObject);
+      }
+      else
+      {
+        _active_scene = this;
       }
     }
   }

@@ -472,12 +472,14 @@ public class LevelPopUp : PopUp
             {
                 BoosterManager.Instance.setActiveBoosters(new List<Booster>());
                 callback(boosters);
+                return;
             }
 
 
             if (!LifeManager.Instance.canStartLevel())
             {
                 callback(new List<Booster>());
+                return;
             }
 
             parentScene.loading.show();

@@ -115,8 +115,8 @@ public class LoseLevelPopUp : PopUp
         transformButtonPlayUnlimitedLives.gameObject.SetActive(false);
         lastLifeSticker.gameObject.SetActive(false);
 
-        // Discounts are ignored when no additional moves are offered; that case still shows the
-        // plain play button.
+        // Discounts are ignored when no additional moves are offered; that case shows the close
+        // button instead of a play button.
         if (_params.discount != null && !no_additional)
         {
             if (_params.discount.type == AdditionalMovesDiscount.LastLifeDiscount)
@@ -147,8 +147,9 @@ public class LoseLevelPopUp : PopUp
             buttonPlayOn.setCoinsQuantity(_params.moves_product.coinsPrice);
         } else
         {
-            transformButtonPlay.gameObject.SetActive(true);
+            transformButtonPlay.gameObject.SetActive(false);
             transformButtonPlayDiscount.gameObject.SetActive(false);
+            transformButtonClose.gameObject.SetActive(true);
         }
 
         // Play-on buttons are wired only when moves are on offer; otherwise only buttonClose gets

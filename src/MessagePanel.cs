@@ -56,9 +56,10 @@ public class MessagePanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Adds a listener on each call, so opening the panel repeatedly stacks invite handlers.
+	/// Replaces the invite handler on each call, so opening the panel repeatedly keeps one.
 	/// </summary>
 	public void createMessagePanel() {
+		signalOnInvite.RemoveAllListeners();
 		signalOnInvite.AddListener(delegate {
 			InviteFriends.showInviteFriends(scene, delegate { });
 		});

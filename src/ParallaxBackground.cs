@@ -311,7 +311,8 @@ public class ParallaxBackground : MonoBehaviour {
 
 	void Start() {
 		// This needs init to have set nextLevel. If no level or bridge was opened, nextLevel is
-		// null.
-		scrollView.centerOn(nextLevel.transform);
+		// null and the map is not centred.
+		if (nextLevel != null)
+			scrollView.centerOn(nextLevel.transform);
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 
 public class StartingBoosters_Tutorial  {
   private LevelInfo level_info;
@@ -9,6 +10,8 @@ public class StartingBoosters_Tutorial  {
   
   private Tutorial tutorial;
   private BlockGUI blockGUI;  
+  private BoosterButton booster_button;
+  private UnityAction<Booster> on_booster_click;
 
   private void onEnd () {
     if (tutorial != null) {
@@ -26,6 +29,10 @@ public class StartingBoosters_Tutorial  {
     }
     callback = null;
     scene = null;
+    if (booster_button != null)
+    {
+      booster_button.signalOnClick.RemoveListener(on_booster_click);
+    }
     // Marking the tutorial as shown means it will not run again for this booster.
     KeyValue.writeInt (TutorialID(booster), 1);
   }
@@ -75,13 +82,15 @@ public class StartingBoosters_Tutorial  {
           );
         
         // Only a click on the tutorial's booster ends it.
-        button.signalOnClick.AddListener(delegate(Booster arg0) 
+        on_booster_click = delegate(Booster arg0) 
          {
             if (arg0 == booster)
             {
               onEnd();            
             }
-        }); 
+        }; 
+        booster_button = button;
+        button.signalOnClick.AddListener(on_booster_click);
         
         tutorial.signalContinueTutorialClick.AddListener (onEnd);
         tutorial.signalSkipTutorialClick.AddListener (onEnd);

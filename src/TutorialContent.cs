@@ -89,7 +89,7 @@ public class TutorialContent : MonoBehaviour
         // Hide girl (and skip button)
         girl.hide();
         girl.tween.runAction(skipNode,
-                  UTweenAction.ScaleTo(0.2f, 1f)
+                  UTweenAction.ScaleTo(0.2f, 0f)
                   .then(UTweenAction.CallFunc(callback))
         );
     }

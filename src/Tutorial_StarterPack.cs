@@ -35,6 +35,8 @@ public class Tutorial_StarterPack
             blockGUI.unblockGUI();
 
         callback = null;
+        if (scene != null)
+            scene.saleButton.signalSaleClick.RemoveListener(onEnd);
         scene = null;
 
         // Mark as shown

@@ -14,6 +14,7 @@ namespace UnityEngine.Events {
 
 		public void AddListener(TAction call) { listeners.Add(call); }
 		public void RemoveListener(TAction call) { listeners.Remove(call); }
+		public void RemoveAllListeners() { listeners.Clear(); }
 		internal TAction[] snapshot() { return listeners.ToArray(); }
 	}
 

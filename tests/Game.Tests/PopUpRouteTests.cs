@@ -88,6 +88,24 @@ public class PopUpRouteTests
 		Assert.Equal(bombs.product.confirmationInfo.quantity - 1, manager.getBoosterQuantity(Booster.Bomb));
 	}
 
+	[Fact]
+	public void AnInnerPurchaseStartedFromTheCallbackOfTheLastOneRuns()
+	{
+		InnerProduct bombs = BoosterManager.Instance.getBoosterPrice(Booster.Bomb)[0].product;
+		var args = new BuyInnerProductRoute.Params { immediateTransaction = true };
+		bool? first = null, second = null;
+		scene.buyInnerProductRoute.startBuyInnerProductRoute(bombs, args, ok => {
+			first = ok;
+			scene.buyInnerProductRoute.startBuyInnerProductRoute(bombs, args, again => second = again);
+		});
+		close(GameRun.opened<CoinsPopUp>());
+		GameRun.until(() => first != null);
+		Assert.Null(second);
+		close(GameRun.opened<CoinsPopUp>());
+		GameRun.until(() => second != null);
+		Assert.False(second);
+	}
+
 	// ---- lives
 
 	[Fact]
@@ -216,6 +234,28 @@ public class PopUpRouteTests
 		GameRun.click(GameRun.opened<AimLevelPopUp>().blackOverlay);
 		Assert.Equal("You pressed the quit button", text(GameRun.opened<LevelPopUp>().quitModeMainTitle));
 		Assert.IsType<EndLevelScene>(GameScene.activeScene);
+	}
+
+	[Fact]
+	public void RetryWithNoLivesLeftOffersLivesAndTakesNoSelectedBooster()
+	{
+		Match3Setup.init();
+		nextLevel(8);
+		bool done = false;
+		DailyBonusRoute.miniRoute(scene, new MiniRouteParams(), () => done = true);
+		GameRun.click(GameRun.opened<DailyBonusPopUp>().getButton);
+		GameRun.until(() => done);
+		EndLevelScene.openScene(new EndLevelScene.Params { level = LevelManager.Instance.getLevelById(1), endType = LevelEndType.LoseLevel });
+		EndLevelScene end = GameRun.next<EndLevelScene>();
+		GameRun.until(() => Engine.find<LevelPopUp>() != null && Engine.find<LevelPopUp>().parentScene == end);
+		LevelPopUp lose = Engine.find<LevelPopUp>();
+		GameRun.click(lose.startingBoosterPanel.getBoosterButton(Booster.Start_BombStripe));
+		while (LifeManager.Instance.lifeQuantity > 0) LifeManager.Instance.useLife();
+
+		GameRun.click(lose.loseRetryButton);
+		GameRun.next<ChooseLevelScene>();
+		GameRun.opened<LivesPopUp>();
+		Assert.Equal(1, BoosterManager.Instance.getBoosterQuantity(Booster.Start_BombStripe));
 	}
 
 	[Fact]

@@ -66,6 +66,31 @@ public class SceneTests
 	}
 
 	[Fact]
+	public void ASceneOpenedFromTheOpenCallbackOpensNext()
+	{
+		openLoading();
+		LoadingScene second = null;
+		LoadingScene.openScene(s => LoadingScene.openScene(next => second = next));
+		Engine.step(0.1f);
+		Engine.step(0.1f);
+		Assert.NotNull(second);
+		Assert.Same(second, GameScene.activeScene);
+	}
+
+	[Fact]
+	public void AStartupSceneIsTheRootThatTheFirstOpenedSceneReplaces()
+	{
+		if (GameScene.activeScene)
+			Object.Destroy(GameScene.activeScene.gameObject);
+		Engine.step(0.1f);
+		LoadingScene root = Engine.createObject("Loading", typeof(UIPanel), typeof(LoadingScene)).GetComponent<LoadingScene>();
+		Assert.Same(root, GameScene.activeScene);
+
+		openLoading();
+		Assert.True(root == null);
+	}
+
+	[Fact]
 	public void UnplannedScenesAndWrongPopUpRootsAreDestroyed()
 	{
 		LoadingScene scene = openLoading();

@@ -67,6 +67,7 @@ public class StartTests
 		GameRun.opened<Tutorial>();
 		GameRun.click(((ParallaxLevel)map.parallaxBackground._level_icons[2]).button);
 		GameRun.click(GameRun.opened<LevelPopUp>().playButton);
+		Assert.False(map.loading.gameObject.activeSelf);
 		LevelScene level = GameRun.next<LevelScene>();
 		Assert.Equal(LifeManager.MAX_LIVES - 1, LifeManager.Instance.lifeQuantity);
 
@@ -145,6 +146,21 @@ public class StartTests
 	}
 
 	// A designer's level file with no background, one move and a task it cannot finish in it.
+	[Fact]
+	public void TheDialogBeforeLevel3MirrorsTheHeroOnlyWhereItsDataSays()
+	{
+		signIn(2);
+		LevelManager.Instance.openActiveCollection(new ChooseLevelScene.Params());
+		GameRun.next<ChooseLevelScene>();
+		DialogOverlay dialog = GameRun.opened<DialogOverlay>();
+		TutorialGirl first = GameRun.opened<TutorialGirl>();
+		Assert.Equal(UIBasicSprite.Flip.Nothing, first.heroSprite.flip);
+
+		GameRun.click(dialog.background);
+		GameRun.until(() => Engine.find<TutorialGirl>() != null && Engine.find<TutorialGirl>() != first);
+		Assert.Equal(UIBasicSprite.Flip.Horizontally, Engine.find<TutorialGirl>().heroSprite.flip);
+	}
+
 	const string LostLevel = "{\"moves\":1,\"table\":{\"width\":5,\"height\":5},\"tasks\":{\"parts\":[{\"type\":\"AimFruits\",\"tag\":\"Red\",\"count\":99}]}}";
 
 	[Fact]
@@ -155,6 +171,21 @@ public class StartTests
 		Assert.Equal(999, GameRun.next<LevelScene>().manager.level_info.levelId);
 		LevelScene.openScene(new LevelScene.Params { level = LevelManager.Instance.getLevelById(3) });
 		Assert.Equal(3, GameRun.next<LevelScene>().manager.level_info.levelId);
+	}
+
+	[Fact]
+	public void ALevelLostForWantOfMovesOffersOnlyTheCloseButton()
+	{
+		signIn(1);
+		SolverApi.openLevel(LostLevel);
+		LevelScene level = GameRun.next<LevelScene>();
+		level.manager.signalLoseNoMoves.Invoke();
+		LoseLevelPopUp lose = GameRun.opened<LoseLevelPopUp>();
+		Assert.False(lose.transformButtonPlay.gameObject.activeSelf);
+		Assert.True(lose.transformButtonClose.gameObject.activeSelf);
+
+		GameRun.click(lose.buttonClose);
+		GameRun.next<EndLevelScene>();
 	}
 
 	[Fact]
