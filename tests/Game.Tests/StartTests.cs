@@ -145,7 +145,6 @@ public class StartTests
 		GameRun.until(() => rabbits.remaining == 2);
 	}
 
-	// A designer's level file with no background, one move and a task it cannot finish in it.
 	[Fact]
 	public void TheDialogBeforeLevel3MirrorsTheHeroOnlyWhereItsDataSays()
 	{
@@ -161,6 +160,7 @@ public class StartTests
 		Assert.Equal(UIBasicSprite.Flip.Horizontally, Engine.find<TutorialGirl>().heroSprite.flip);
 	}
 
+	// A designer's level file with no background, one move and a task it cannot finish in it.
 	const string LostLevel = "{\"moves\":1,\"table\":{\"width\":5,\"height\":5},\"tasks\":{\"parts\":[{\"type\":\"AimFruits\",\"tag\":\"Red\",\"count\":99}]}}";
 
 	[Fact]
