@@ -38,13 +38,12 @@ public class AimsAnimation : BasicAnimationExtension {
         icon.sprite.width = parent.fruit_width; icon.sprite.height = parent.fruit_width;
         icon.node.setPosition(start_position);
 
-        float fly_time = time;
         float delay = 0.8f;
-        tween.runAction(icon.node, UTweenAction.MoveTo(fly_time, end_position));
+        tween.runAction(icon.node, UTweenAction.MoveTo(time, end_position));
         // The callback runs after the shrink and before the icon is removed.
         tween.runAction(icon.node,
-                        UTweenAction.DelayTime(fly_time * delay).then(
-                        UTweenAction.ScaleTo(fly_time * (1 - delay), 0)).then(
+                        UTweenAction.DelayTime(time * delay).then(
+                        UTweenAction.ScaleTo(time * (1 - delay), 0)).then(
                         UTweenAction.CallFunc(callback)).then(
                         UTweenAction.RemoveFromParent()));
     }

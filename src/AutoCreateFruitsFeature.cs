@@ -26,21 +26,21 @@ public class AutoCreateFruitsFeature : Feature {
     /// Levels without the configured field are left untouched, so the feature stays off for them
     /// unless enableFeature is called.
     /// </summary>
-    private void readLevelInfo(LevelInfo self, JSONObject level_info) {
+    private void readLevelInfo(LevelInfo level, JSONObject level_info) {
         if (level_info.hasKey(this.config.levelInfoField)) {
             var data = level_info.getObject(this.config.levelInfoField);
             float probability = data.getFloat("probability");
             bool on_start = data.getBool("on_start");
 
-            AutoCreateFruits_LevelInfo info = self.getExtensionInfo<AutoCreateFruits_LevelInfo>(this.config.levelInfoId);
+            AutoCreateFruits_LevelInfo info = level.getExtensionInfo<AutoCreateFruits_LevelInfo>(this.config.levelInfoId);
             info.hasFeature = true;
             info.probability = probability;
             info.on_start = on_start;
         }
     }
 
-    public override void enableFeature(LevelInfo self) {
-        AutoCreateFruits_LevelInfo info = self.getExtensionInfo<AutoCreateFruits_LevelInfo>(this.config.levelInfoId);
+    public override void enableFeature(LevelInfo level) {
+        AutoCreateFruits_LevelInfo info = level.getExtensionInfo<AutoCreateFruits_LevelInfo>(this.config.levelInfoId);
         info.hasFeature = true;
     }
 

@@ -33,12 +33,12 @@ public class BeeHoneyFeature : FruitLayerFeature
 		
 		this.fruitColor = color;
 		
-		Fruit CollectFruit_DefaultFruit = new Fruit(0, color, fruitType, 0);
+		Fruit defaultFruit = new Fruit(0, color, fruitType, 0);
 		
 		FLConfig config = new FLConfig();
 		config.featureName = FeatureName;
 		config.levelInfoField = LevelInfoField;
-		config.fruitTemplate = CollectFruit_DefaultFruit;
+		config.fruitTemplate = defaultFruit;
 		
 		CustomFruit_Config customConfig = new CustomFruit_Config();
 		customConfig.aim = null;

@@ -52,8 +52,8 @@ public class Chameleon_AlgorithmExtension : CustomFruit_AlgorithmExtension {
     /// <summary>
     /// Every exit clears the flag, so one armed detonation causes at most one swap pass.
     /// </summary>
-    protected virtual bool hook_detonateEverything_finish(bool booh) {
-        if (is_going_to_fly && booh) {
+    protected virtual bool hook_detonateEverything_finish(bool has_something_detonated) {
+        if (is_going_to_fly && has_something_detonated) {
             is_going_to_fly = false;
             int fruit_type = ch_config.fruitType;
             bool chameleon_found = false;

@@ -22,12 +22,12 @@ public class Collect2Feature : AutoCreateFruitsFeature
 	{
 		int fruitType = FruitType.getId();
 		
-		Fruit Collect1Feature_DefaultFruit = new Fruit(0, 0, fruitType, 0);
+		Fruit defaultFruit = new Fruit(0, 0, fruitType, 0);
 		
 		AutoCreateFruitsFeature.Config config = new AutoCreateFruitsFeature.Config();
 		config.featureName = FeatureName;
 		config.levelInfoField = LevelInfoField;
-		config.fruitTemplate = Collect1Feature_DefaultFruit;
+		config.fruitTemplate = defaultFruit;
 		
 		fruitConfig = new CustomFruit_Config();
 		// The task type is looked up by the feature name, so the names must match.

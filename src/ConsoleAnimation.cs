@@ -6,7 +6,7 @@ public class ConsoleAnimation : AnimationInterface
   /// <summary>
   /// Reset before each solve, since the component is reused across runs.
   /// </summary>
-  public void collectScore () {
+  public void resetScore () {
     score = 0;
   }
 

@@ -38,7 +38,7 @@ public class ConsoleSolver
         ShuffleMatch3Core manager = ShuffleMatch3Core.createGame(level, new List<Booster>());
 
         ConsoleAnimation animation = NGUITools.AddMissingComponent<ConsoleAnimation>(obj);
-        animation.collectScore ();
+        animation.resetScore ();
 
         ConsoleInput input = NGUITools.AddMissingComponent<ConsoleInput>(EachSecond.Instance.gameObject);
         

@@ -51,12 +51,11 @@ public class Core_Boosters {
 
     public void applyBoosterToPointIfCan(PointPtr point) {
         if (point != null) {
-            var cell = core.algorithm.table.getCell((Point)point);
+            var cell = core.algorithm.table.getCell(point);
             if (cell != null && canApplyBooster(cell)) {
-                var boomerId = nextBoosterId;
                 // The flag is cleared before applying, so the booster is used only once.
                 hasNextBooster = false;
-                applyBooster((Point)point, boomerId);
+                applyBooster(point, nextBoosterId);
             }
         }
     }
@@ -74,8 +73,7 @@ public class Core_Boosters {
     void findBoosterAndApply(Point point, Booster booster) {
         // Callbacks are tried in order until one reports that it handled the booster.
         foreach (var boosterCallback in core.algorithm.getBoosterCallback) {
-            var result = boosterCallback(point, booster);
-            if (result) break;
+            if (boosterCallback(point, booster)) break;
         }
     }
 

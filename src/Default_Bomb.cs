@@ -42,10 +42,10 @@ public class Default_Bomb
 		{
 			Point point = figure.intersections[0];
 			Cell cell = this.algorithm.table.getCell(point);
-			if ((Cell.hasFruit(cell) && this.comboUtils.isColorSupportedForCombos(cell.fruit) && this.comboUtils.canPlaceFruit(point, cell.fruit, info)))
+			if (Cell.hasFruit(cell) && this.comboUtils.isColorSupportedForCombos(cell.fruit) && this.comboUtils.canPlaceFruit(point, cell.fruit, info))
 			{
 				info.figureCenter = point;
-				info.addPointScore(point, 40 * this.comboUtils.getIterationCoeficient(), cell.fruit);
+				info.addPointScore(point, CreateBombScore * this.comboUtils.getIterationCoeficient(), cell.fruit);
 				// The bomb keeps the colour of the piece it replaces, so colour-based combos still
 				// match it.
 				Fruit fruit = new Fruit(this.algorithm.NextID, cell.fruit.color, StandartFruitType.Bomb, 0);
@@ -83,11 +83,11 @@ public class Default_Bomb
 	{
 		Default_DetonateInfo detonation_info = new Default_DetonateInfo();
 		detonation_info.bombRadius = bombRadius;
-		StateChange action = StateChange.create(state, point, 1000, delay, textureId, detonation_info, true);
+		StateChange action = StateChange.create(state, point, DetonationTime, delay, textureId, detonation_info, true);
 		info.addAnimationAction(point, action);
 		Dictionary<Point, int> expansion = new Dictionary<Point, int>();
 		// Neighbours go off 700 ms after the bomb starts, inside its 1000 ms animation.
-		this.expandForBomb(point, expansion, delay + 700, bombRadius);
+		this.expandForBomb(point, expansion, delay + DetonationNearDelay, bombRadius);
 		this.comboUtils.core.calculateDetonation.expandDetonation(expansion, info);
 	}
 
@@ -110,27 +110,25 @@ public class Default_Bomb
 			int iterationCoeficient = this.comboUtils.getIterationCoeficient();
 			info.addPointScore(point, DetonateBombScore * iterationCoeficient, fruit);
 			int bombRadius = 1;
-			int textureId = 0;
-			// -1 marks a bomb that has already blown once. This second blast removes it.
-			if (fruit.delayedDetonation == -1)
+			int state = 0;
+			// BombRadius1Next marks a bomb that has already blown once. This second blast removes it.
+			if (fruit.delayedDetonation == BombRadius1Next)
 			{
-				textureId = DefaultFruitStates.DetonateBomb2;
+				state = DefaultFruitStates.DetonateBomb2;
 				cell.fruit = null;
 			}
-			else if (fruit.delayedDetonation == -2)
+			else if (fruit.delayedDetonation == BombRadius2Next)
 			{
-				textureId = DefaultFruitStates.DetonateBomb2;
+				state = DefaultFruitStates.DetonateBomb2;
 				cell.fruit = null;
 				bombRadius = 2;
 			}
 			else
 			{
-				textureId = DefaultFruitStates.DetonateBomb1;
-				fruit.delayedDetonation = -1;
+				state = DefaultFruitStates.DetonateBomb1;
+				fruit.delayedDetonation = BombRadius1Next;
 			}
-			// The arguments after the radius are passed in the order fruit ID, then texture, while
-			// the parameters are named textureId, then state.
-			this.detonateBombAnimation(delay, info, point, bombRadius, fruit.ID, textureId);
+			this.detonateBombAnimation(delay, info, point, bombRadius, fruit.ID, state);
 			this.comboUtils.core.aims.onAimIsCollected(delay, info, point, this.comboUtils.Task_AimFruits, fruit.color);
 			return this.comboUtils.createFruitNormalResult(fruit, delay);
 		}
@@ -158,9 +156,9 @@ public class Default_Bomb
 	/// </summary>
 	public bool comboProcessor(SwipeInfo info, bool detonate)
 	{
-		int type = info.swipeCell.fruit.type;
-		int type2 = info.toCell.fruit.type;
-		if (type == StandartFruitType.Bomb && type2 == StandartFruitType.Bomb)
+		int swipeType = info.swipeCell.fruit.type;
+		int toType = info.toCell.fruit.type;
+		if (swipeType == StandartFruitType.Bomb && toType == StandartFruitType.Bomb)
 		{
 			if (detonate)
 			{

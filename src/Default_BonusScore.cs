@@ -63,14 +63,14 @@ public class Default_BonusScore
 	/// Scans from the bottom row up and left to right, returning the first swipeable special piece,
 	/// or null if none is left.
 	/// </summary>
-	private PointPtr getSpecialFruits()
+	private PointPtr findSpecialFruit()
 	{
 		for (int i = this.algorithm.table.height - 1; i >= 0; i--)
 		{
 			for (int j = 0; j < this.algorithm.table.width; j++)
 			{
-				Cell cell2 = this.algorithm.table.getCell2(j, i);
-				if (this.hasSpecialFruit(cell2))
+				Cell cell = this.algorithm.table.getCell2(j, i);
+				if (this.hasSpecialFruit(cell))
 				{
 					return new PointPtr(j, i);
 				}
@@ -85,9 +85,9 @@ public class Default_BonusScore
 	/// </summary>
 	private void detonateSpecialFruitsOnBoard()
 	{
-		for (PointPtr specialFruits = this.getSpecialFruits(); specialFruits != null; specialFruits = this.getSpecialFruits())
+		for (PointPtr specialPoint = this.findSpecialFruit(); specialPoint != null; specialPoint = this.findSpecialFruit())
 		{
-			Cell cell = this.algorithm.table.getCell(specialFruits);
+			Cell cell = this.algorithm.table.getCell(specialPoint);
 			if (cell.fruit.delayedDetonation == 0)
 			{
 				// A delay of 1 makes the piece go off on the next pass instead of waiting.
@@ -95,8 +95,7 @@ public class Default_BonusScore
 			}
 			this.comboUtils.core.detonation.detonateAndFallDownMatching();
 			int colorsCount = this.comboUtils.core.fruitSpawn.getColorsCount();
-			int num = Default_BonusScore.addColorsOnIteration[colorsCount];
-			if (num >= this.detonateIteration)
+			if (Default_BonusScore.addColorsOnIteration[colorsCount] >= this.detonateIteration)
 			{
 				this.comboUtils.core.fruitSpawn.addFruitColor(StandartCombinations.allowedColors);
 			}
@@ -108,7 +107,7 @@ public class Default_BonusScore
 	{
 		// Bonus animations start after all queued tasks finish, then follow one another every 150
 		// ms.
-		int num = this.algorithm.taskPlanner.getLastTaskEndTime();
+		int delay = this.algorithm.taskPlanner.getLastTaskEndTime();
 		List<Point> special_places = new List<Point>();
 		this.algorithm.table.forEach(delegate(Cell cell, Point p)
 		{
@@ -127,19 +126,19 @@ public class Default_BonusScore
 		{
 			foreach (Point point in special_places)
 			{
-				Cell cell2 = this.algorithm.table.getCell(point);
-				Fruit arrayRandomElement = URandom.getArrayRandomElement<Fruit>(Default_BonusScore.replacements);
-				Fruit fruit = new Fruit(this.algorithm.NextID, cell2.fruit.color, (int)arrayRandomElement.type, arrayRandomElement.lineDirection);
-				Fruit fruit2 = cell2.fruit;
-				cell2.fruit = fruit;
+				Cell cell = this.algorithm.table.getCell(point);
+				Fruit template = URandom.getArrayRandomElement<Fruit>(Default_BonusScore.replacements);
+				Fruit bonusFruit = new Fruit(this.algorithm.NextID, cell.fruit.color, template.type, template.lineDirection);
+				Fruit oldFruit = cell.fruit;
+				cell.fruit = bonusFruit;
 				FigureDetonation info = FigureDetonation.createFromPoint(point);
 				Default_DetonateInfo detonation_info = new Default_DetonateInfo();
-				detonation_info.replacementFruit = fruit;
-				StateChange action = StateChange.create(DefaultFruitStates.PlaceBonusFruit, point, 350, num, fruit2.ID, detonation_info, true);
-				info.addPointScore(point, 3000, fruit2);
+				detonation_info.replacementFruit = bonusFruit;
+				StateChange action = StateChange.create(DefaultFruitStates.PlaceBonusFruit, point, ReplacementTime, delay, oldFruit.ID, detonation_info, true);
+				info.addPointScore(point, BonusFruitScore, oldFruit);
 				info.addAnimationAction(point, action);
 				this.comboUtils.core.calculateDetonation.sendToAnimation(info, 0);
-				num = num + 150;
+				delay = delay + AddBonusFruitInterval;
 			}
 		}
 	}

@@ -43,7 +43,7 @@ public class Default_Lines
 				PointPtr pointPtr = this.comboUtils.findEmptySpaceForSpecialFruit(l, lastSwipeInfo, info);
 				if (pointPtr != null)
 				{
-					Fruit fruit2 = this.algorithm.table.getCell(pointPtr).fruit;
+					Fruit replaced = this.algorithm.table.getCell(pointPtr).fruit;
 					int lineDirection = StandartFruitLineDirection.Vertical;
 					// A vertical match (same x) gives a horizontal line piece, and a horizontal
 					// match gives a vertical one.
@@ -52,8 +52,8 @@ public class Default_Lines
 						lineDirection = StandartFruitLineDirection.Horizontal;
 					}
 					info.figureCenter = pointPtr;
-					info.addPointScore(pointPtr, 30 * this.comboUtils.getIterationCoeficient(), fruit2);
-					Fruit fruit = new Fruit(this.algorithm.NextID, fruit2.color, StandartFruitType.Line, lineDirection);
+					info.addPointScore(pointPtr, CreateLineScore * this.comboUtils.getIterationCoeficient(), replaced);
+					Fruit fruit = new Fruit(this.algorithm.NextID, replaced.color, StandartFruitType.Line, lineDirection);
 					this.comboUtils.core.solver.onFruitCreated(fruit);
 					info.replaceFruitsDuringDetonation[pointPtr] = fruit;
 				}
@@ -69,22 +69,20 @@ public class Default_Lines
 	private void propagateLine(Point.Modifier mode, int delay, Point point, FigureDetonation info, Dictionary<Point, int> expansion)
 	{
 		Table table = this.algorithm.table;
-		Point obj = mode(new Point(table.width, table.height));
-		Point point2 = point;
-		int x = obj.x;
-		for (int i = 1; i < x; i++)
+		int length = mode(new Point(table.width, table.height)).x;
+		for (int i = 1; i < length; i++)
 		{
-			Point point3 = mode(new Point(i, 0));
-			Point point4 = new Point(point2.x - point3.x, point2.y - point3.y);
-			Point point5 = new Point(point2.x + point3.x, point2.y + point3.y);
-			if (table.getCell(point4) != null)
+			Point offset = mode(new Point(i, 0));
+			Point before = new Point(point.x - offset.x, point.y - offset.y);
+			Point after = new Point(point.x + offset.x, point.y + offset.y);
+			if (table.getCell(before) != null)
 			{
 				// Cells off the board give null and are skipped.
-				expansion[point4] = delay + i * 80;
+				expansion[before] = delay + i * LinePropagationTime;
 			}
-			if (table.getCell(point5) != null)
+			if (table.getCell(after) != null)
 			{
-				expansion[point5] = delay + i * 80;
+				expansion[after] = delay + i * LinePropagationTime;
 			}
 		}
 	}
@@ -94,19 +92,19 @@ public class Default_Lines
 		Default_DetonateInfo detonation_info = new Default_DetonateInfo();
 		detonation_info.showLineDirection = true;
 		detonation_info.lineDirection = lineDirection;
-		StateChange action = StateChange.create(DefaultFruitStates.DetonateLine, point, 180, delay, textureId, detonation_info, true);
+		StateChange action = StateChange.create(DefaultFruitStates.DetonateLine, point, DetonationTime, delay, textureId, detonation_info, true);
 		info.addAnimationAction(point, action);
-		Dictionary<Point, int> dictionary = new Dictionary<Point, int>();
+		Dictionary<Point, int> expansion = new Dictionary<Point, int>();
 		// Both runs the horizontal and vertical spreads, which makes a cross.
 		if (lineDirection == StandartFruitLineDirection.Horizontal || lineDirection == StandartFruitLineDirection.Both)
 		{
-			this.propagateLine(Point.Horizontal, delay, point, info, dictionary);
+			this.propagateLine(Point.Horizontal, delay, point, info, expansion);
 		}
 		if (lineDirection == StandartFruitLineDirection.Vertical || lineDirection == StandartFruitLineDirection.Both)
 		{
-			this.propagateLine(Point.Vertical, delay, point, info, dictionary);
+			this.propagateLine(Point.Vertical, delay, point, info, expansion);
 		}
-		this.comboUtils.core.calculateDetonation.expandDetonation(dictionary, info);
+		this.comboUtils.core.calculateDetonation.expandDetonation(expansion, info);
 	}
 
 	public FruitDetonationResult lineFruit(int delay, FigureDetonation info, Point point, Cell cell, bool is_neighboor)
@@ -187,14 +185,14 @@ public class Default_Lines
 
 	public bool comboProcessor(SwipeInfo info, bool detonate)
 	{
-		int type = info.swipeCell.fruit.type;
-		int type2 = info.toCell.fruit.type;
+		int swipeType = info.swipeCell.fruit.type;
+		int toType = info.toCell.fruit.type;
 		// The Line check is symmetric, so a swap of a line with a bomb is handled here, whichever
 		// piece moved.
-		if (type == StandartFruitType.Line || type2 == StandartFruitType.Line)
+		if (swipeType == StandartFruitType.Line || toType == StandartFruitType.Line)
 		{
 			Fruit fruit = null;
-			if (type == StandartFruitType.Line)
+			if (swipeType == StandartFruitType.Line)
 			{
 				fruit = info.toCell.fruit;
 			}

@@ -23,7 +23,7 @@ public class Default_NormalFruit
 		{
 			detonation_info = new Default_DetonateInfo();
 		}
-		StateChange action = StateChange.create(DefaultFruitStates.DetonateNormal, point, 180, delay,  f.ID, detonation_info, true);
+		StateChange action = StateChange.create(DefaultFruitStates.DetonateNormal, point, DetonationTime, delay,  f.ID, detonation_info, true);
 		info.addAnimationAction(point, action);
 	}
 
@@ -40,26 +40,26 @@ public class Default_NormalFruit
 			int iterationCoeficient = this.comboUtils.getIterationCoeficient();
 			// Each normal piece scores 20 times the iteration coefficient.
 			info.addFigureScore(20 * iterationCoeficient);
-			Default_DetonateInfo default_DetonateInfo = new Default_DetonateInfo();
+			Default_DetonateInfo detonation_info = new Default_DetonateInfo();
 			// If a special piece is being created at this cell, it takes the cleared cell's place
 			// and plays no match sound.
 			Fruit replacementFruit = info.getReplacementFruit(point);
 			if (replacementFruit != null)
 			{
-				default_DetonateInfo.replacementFruit = replacementFruit;
-				default_DetonateInfo.normalSoundId = 0;
+				detonation_info.replacementFruit = replacementFruit;
+				detonation_info.normalSoundId = 0;
 				cell.fruit = replacementFruit;
 			}
 			else
 			{
 				// The sound rises with the cascade iteration and is capped at 8.
-				default_DetonateInfo.normalSoundId = iterationCoeficient;
-				if (default_DetonateInfo.normalSoundId > 8)
+				detonation_info.normalSoundId = iterationCoeficient;
+				if (detonation_info.normalSoundId > MaxNormalSoundId)
 				{
-					default_DetonateInfo.normalSoundId = 8;
+					detonation_info.normalSoundId = MaxNormalSoundId;
 				}
 			}
-			this.removePointAsNormalFruit(delay, info, point, fruit, default_DetonateInfo);
+			this.removePointAsNormalFruit(delay, info, point, fruit, detonation_info);
 			this.comboUtils.core.aims.onAimIsCollected(delay, info, point, this.comboUtils.Task_AimFruits, fruit.color);
 			return this.comboUtils.createFruitNormalResult(fruit, delay);
 		}

@@ -42,7 +42,7 @@ public class Default_StartingBoosters
 			else
 			{
 				int lineDirection = StandartFruitLineDirection.Horizontal;
-				if ((double)UnityEngine.Random.value >= 0.5)
+				if (UnityEngine.Random.value >= 0.5)
 				{
 					lineDirection = StandartFruitLineDirection.Vertical;
 				}

@@ -80,9 +80,9 @@ public class Default_SuperFruit
 			PointPtr pointPtr = this.comboUtils.findEmptySpaceForSpecialFruit(line, lastSwipeInfo, info);
 			if (pointPtr != null)
 			{
-				Fruit fruit2 = this.algorithm.table.getCell(pointPtr).fruit;
+				Fruit replaced = this.algorithm.table.getCell(pointPtr).fruit;
 				info.figureCenter = pointPtr;
-				info.addPointScore(pointPtr, 100 * this.comboUtils.getIterationCoeficient(), fruit2);
+				info.addPointScore(pointPtr, CreateSuperScore * this.comboUtils.getIterationCoeficient(), replaced);
 				Fruit fruit = new Fruit(this.algorithm.NextID, 0, StandartFruitType.Super, 0);
 				this.comboUtils.core.solver.onFruitCreated(fruit);
 				info.replaceFruitsDuringDetonation[pointPtr] = fruit;
@@ -126,15 +126,15 @@ public class Default_SuperFruit
 
 	public bool comboProcessor(SwipeInfo info, bool detonate)
 	{
-		int type = info.swipeCell.fruit.type;
-		int type2 = info.toCell.fruit.type;
+		int swipeType = info.swipeCell.fruit.type;
+		int toType = info.toCell.fruit.type;
 		// main is always the super. If both pieces are supers the whole board goes off.
-		if (type == StandartFruitType.Super || type2 == StandartFruitType.Super)
+		if (swipeType == StandartFruitType.Super || toType == StandartFruitType.Super)
 		{
 			Point main;
 			Fruit f_color;
 			Point point;
-			if (type == StandartFruitType.Super)
+			if (swipeType == StandartFruitType.Super)
 			{
 				main = info.swipe;
 				point = info.to;
@@ -185,9 +185,9 @@ public class Default_SuperFruit
 
 	private void detonateMagicFruitWithDefinedColor(int delay, Point point, int color, Default_SuperFruit.FruitReplacement replacements = null)
 	{
-		Dictionary<int, List<Point>> dictionary = this.groupFruitsByColor();
+		Dictionary<int, List<Point>> colorGroups = this.groupFruitsByColor();
 		// Throws KeyNotFoundException if no piece of that colour is still waiting to go off.
-		List<Point> points = dictionary[color];
+		List<Point> points = colorGroups[color];
 		this.detonateMagicFruits(delay, point, points, null, replacements, true);
 	}
 
@@ -215,11 +215,11 @@ public class Default_SuperFruit
 	/// </summary>
 	private void detonateMagicAll(int delay, Point main, Point second)
 	{
-		FigureDetonation info2 = FigureDetonation.createFromPoint(second);
+		FigureDetonation info = FigureDetonation.createFromPoint(second);
 		Cell cell = this.algorithm.table.getCell(second);
-		this.comboUtils.normalFruit.removePointAsNormalFruit(delay, info2, second, cell.fruit, null);
+		this.comboUtils.normalFruit.removePointAsNormalFruit(delay, info, second, cell.fruit, null);
 		cell.fruit = null;
-		this.comboUtils.core.calculateDetonation.processFigurePoint(info2, second, delay, 0);
+		this.comboUtils.core.calculateDetonation.processFigurePoint(info, second, delay, 0);
 		List<Point> points = new List<Point>();
 		this.algorithm.table.forEach(delegate(Cell table_cell, Point p)
 		{
@@ -228,7 +228,7 @@ public class Default_SuperFruit
 				points.Add(p);
 			}
 		});
-		this.detonateMagicFruits(delay, main, points, info2, null, true);
+		this.detonateMagicFruits(delay, main, points, info, null, true);
 	}
 
 	/// <summary>
@@ -238,14 +238,14 @@ public class Default_SuperFruit
 	private Dictionary<Point, int> getSuperDetonationDelay(int delay, List<Point> points)
 	{
 		Table table = this.algorithm.table;
-		Vector2 a = new Vector2((float)(table.width - 1), (float)(table.height - 1)) * 0.5f;
-		Dictionary<Point, int> dictionary = new Dictionary<Point, int>();
+		Vector2 center = new Vector2(table.width - 1, table.height - 1) * 0.5f;
+		Dictionary<Point, int> delays = new Dictionary<Point, int>();
 		foreach (Point current in points)
 		{
-			float num = Vector2.Distance(a, current);
-			dictionary[current] = delay + Mathf.RoundToInt(num * 60f);
+			float distance = Vector2.Distance(center, current);
+			delays[current] = delay + Mathf.RoundToInt(distance * SuperPropagationTime);
 		}
-		return dictionary;
+		return delays;
 	}
 
 	private void detonateSuperPoints(int delay, List<Point> points, FigureDetonation info)
@@ -256,25 +256,25 @@ public class Default_SuperFruit
 
 	private void replaceAndDetonateSuperPoints(int delay, List<Point> points, FigureDetonation info, Default_SuperFruit.FruitReplacement replacements)
 	{
-		Dictionary<Point, int> dictionary = this.getSuperDetonationDelay(delay, points);
+		Dictionary<Point, int> delays = this.getSuperDetonationDelay(delay, points);
 		for (int i = 0; i < points.Count; i++)
 		{
 			Point point = points[i];
 			Cell cell = this.algorithm.table.getCell(point);
 			Fruit fruit = cell.fruit;
 			// The replace animation starts at the computed delay, which already includes the base.
-			StateChange action = StateChange.create(DefaultFruitStates.DetonateSuperReplace, point, 100, dictionary[point], fruit.ID, null, true);
+			StateChange action = StateChange.create(DefaultFruitStates.DetonateSuperReplace, point, SuperReplaceTime, delays[point], fruit.ID, null, true);
 			// The pass count depends on the row, shorter for higher y.
-			int num = this.algorithm.table.height - point.y + 1;
+			int passes = this.algorithm.table.height - point.y + 1;
 			if (cell.fruit.type == StandartFruitType.Normal)
 			{
-				Fruit fruit2 = replacements(num);
-				action.argument = fruit2;
-				cell.fruit = fruit2;
+				Fruit replacement = replacements(passes);
+				action.argument = replacement;
+				cell.fruit = replacement;
 			}
 			else if (cell.fruit.delayedDetonation == 0)
 			{
-				cell.fruit.delayedDetonation = num;
+				cell.fruit.delayedDetonation = passes;
 			}
 			info.addAnimationAction(point, action);
 		}
@@ -293,16 +293,16 @@ public class Default_SuperFruit
 		StateChange action = StateChange.create(DefaultFruitStates.DetonateSuperCenter, center, 650, delay, centerFruit.ID, null, true);
 		info.addAnimationAction(center, action);
 		int iterationCoeficient = this.comboUtils.getIterationCoeficient();
-		info.addPointScore(center, iterationCoeficient * 500, null);
+		info.addPointScore(center, iterationCoeficient * DetonateSuperScore, null);
 		// The other cells start 200 ms after the centre.
-		int delay2 = delay + 200;
+		int othersDelay = delay + SuperStartOther;
 		if (replacements != null)
 		{
-			this.replaceAndDetonateSuperPoints(delay2, points, info, replacements);
+			this.replaceAndDetonateSuperPoints(othersDelay, points, info, replacements);
 		}
 		else
 		{
-			this.detonateSuperPoints(delay2, points, info);
+			this.detonateSuperPoints(othersDelay, points, info);
 		}
 		if (autostart)
 		{
@@ -318,24 +318,24 @@ public class Default_SuperFruit
 
 	private List<Point> findMaxFruitsOnTable()
 	{
-		Dictionary<int, List<Point>> dictionary = this.groupFruitsByColor();
-		List<int> list = new List<int>(dictionary.Keys);
-		if (list.Count == 0)
+		Dictionary<int, List<Point>> colorGroups = this.groupFruitsByColor();
+		List<int> colors = new List<int>(colorGroups.Keys);
+		if (colors.Count == 0)
 		{
 			return new List<Point>();
 		}
-		int num = list[0];
-		int count = dictionary[num].Count;
-		foreach (int current in list)
+		int maxColor = colors[0];
+		int count = colorGroups[maxColor].Count;
+		foreach (int current in colors)
 		{
-			List<Point> list2 = dictionary[current];
+			List<Point> colorPoints = colorGroups[current];
 			// Because the test is >=, a tie goes to the colour that comes later in key order.
-			if (list2.Count >= count)
+			if (colorPoints.Count >= count)
 			{
-				count = list2.Count;
-				num = current;
+				count = colorPoints.Count;
+				maxColor = current;
 			}
 		}
-		return dictionary[num];
+		return colorGroups[maxColor];
 	}
 }

@@ -29,19 +29,19 @@ public class FallDownAnimation : BasicAnimationExtension {
             tween.stopAllActionsByField(fake_node, UTweenAction.Field.Position);
             tween.stopAllActionsByTag(fake_node, MoveDownTag);
 
-            UTweenAction firstAction = null;
+            UTweenAction chain = null;
             // Segments are chained so each one starts only when the one before it has finished.
             for (int i = 0; i < info.segments.Count; i++) {
                 bool isLastTask = (i + 1) == info.segments.Count;
 
                 var planSegment = planSegmentAnimation(i, info, fruit_texture, isLastTask);
-                if (firstAction == null) {
-                    firstAction = planSegment;
+                if (chain == null) {
+                    chain = planSegment;
                 } else {
-                    firstAction = firstAction.then(planSegment);
+                    chain = chain.then(planSegment);
                 }
             }
-            tween.runAction(fruit_texture.node, firstAction);
+            tween.runAction(fruit_texture.node, chain);
         }
     }
 
@@ -67,7 +67,7 @@ public class FallDownAnimation : BasicAnimationExtension {
             last_fruit_pos.y -= 0.5f;
         }
         var fruit_position = parent.pointToPoint(last_fruit_pos);
-        UTweenAction analyze = UTweenAction.Ease(Easing.EaseIn2, UTweenAction.MoveTo(duration, fruit_position));
+        UTweenAction move = UTweenAction.Ease(Easing.EaseIn2, UTweenAction.MoveTo(duration, fruit_position));
 
         // Needs at least two points in the segment, since index 1 is where the fruit reappears.
         if (fruit_go_after_portal || info._smoothly_appearing) {
@@ -78,12 +78,12 @@ public class FallDownAnimation : BasicAnimationExtension {
 
             // Start fruit at portal point
             float scale_time = 0.25f;
-            analyze = UTweenAction.CallFunc(delegate {
+            move = UTweenAction.CallFunc(delegate {
                 tween.stopAllActionsByField(fruit_texture.node, UTweenAction.Field.Position);
                 tween.stopAllActionsByField(fruit_texture.node, UTweenAction.Field.Scale);
                 fruit_texture.node.setPosition(parent.pointToPoint(after_portal_point));
                 tween.runAction(fruit_texture.node, UTweenAction.ScaleTo(scale_time, parent.fruits_scale));
-            }).then(analyze);
+            }).then(move);
         }
 
         if (fruit_stop_after_portal) {
@@ -96,12 +96,12 @@ public class FallDownAnimation : BasicAnimationExtension {
                 delay_before_scale = 0;
             }
 
-            analyze = UTweenAction.CallFunc(delegate {
+            move = UTweenAction.CallFunc(delegate {
                 tween.delayTime(delay_before_scale, delegate {
                     tween.stopAllActionsByField(fruit_texture.node, UTweenAction.Field.Scale);
                     tween.runAction(fruit_texture.node, UTweenAction.ScaleTo(scale_time, 0));
                 });
-            }).then(analyze);
+            }).then(move);
         }
 
         // add sound play
@@ -110,7 +110,7 @@ public class FallDownAnimation : BasicAnimationExtension {
         });
 
         //does it make final animation
-        UTweenAction tAction;
+        UTweenAction action;
         // Only the final, non-diagonal landing bounces, and the bounce grows with the number of
         // points, e.g. 4 points gives 0.2 cells.
         if (isLastTasks && !info.lastDiagonal) {
@@ -126,19 +126,17 @@ public class FallDownAnimation : BasicAnimationExtension {
 
             UTweenAction ret = UTweenAction.Ease(Easing.EaseIn2, UTweenAction.MoveTo(action_time, fruit_position));
 
-            tAction = analyze.then(play).then(moveBack).then(ret);
+            action = move.then(play).then(moveBack).then(ret);
         } else {
-            tAction = analyze.then(play);
+            action = move.then(play);
         }
         // The tag lets a later fall cancel this chain.
-        tAction.tag = MoveDownTag;
-        return tAction;
+        action.tag = MoveDownTag;
+        return action;
     }
 
     void onAction(StateChange change) {
-        var newState = change.newState;
-
-        if (newState == CoreStates.MoveFruitDown) {
+        if (change.newState == CoreStates.MoveFruitDown) {
             onStart(change.argument as FallDownMovement);
         }
     }

@@ -51,13 +51,8 @@ public class GenericSolverFunction
 			}
 		}
 
-		float result_collect_score = collectedScore;
-		float result_finish_score = finishedScore;
-
 		// Example: collected 6 and finished 4 give 6 * 0.45 + 4 * 0.5 = 4.7.
-		float res = result_collect_score * AimsCollectedCoef + result_finish_score * AimsCompletedCoef;
-		
-		return res;
+		return collectedScore * AimsCollectedCoef + finishedScore * AimsCompletedCoef;
 	}
 	
 	public static float getCreatedFruitsScore(SolverMoveStatistics stats)
@@ -69,8 +64,8 @@ public class GenericSolverFunction
 			int type = pair.Key;
 			int count = pair.Value;
 
-			// Type 1 is scored as fruit created by a fruit creator.
-			if (type == 1)
+			// Normal fruit is scored as fruit created by a fruit creator.
+			if (type == StandartFruitType.Normal)
 			{
 				score += count * FruitCreatorCreateFruit;
 				continue;

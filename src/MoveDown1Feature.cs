@@ -12,11 +12,11 @@ public class MoveDown1Feature : MoveDownFeature
 	public override void init()
 	{
 		MoveDownFeature.Config config = new MoveDownFeature.Config();
-		config.featureName = "MoveDown1";
+		config.featureName = FeatureName;
 		config.levelInfoField = LevelInfoField;
 		config.detonateOnLayerId = MoveDownLayerFeature.LayerId;
 		config.fruitTypeName = FruitTypeName;
-		config.aim = FeatureManager.Instance.getTaskTypeByName("MoveDown1");
+		config.aim = FeatureManager.Instance.getTaskTypeByName(FeatureName);
 		
 		base.setConfig(config);
 		base.init();

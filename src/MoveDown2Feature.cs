@@ -12,11 +12,11 @@ public class MoveDown2Feature : MoveDownFeature
 	public override void init()
 	{
 		MoveDownFeature.Config config = new MoveDownFeature.Config();
-		config.featureName = "MoveDown2";
+		config.featureName = FeatureName;
 		config.levelInfoField = LevelInfoField;
 		config.detonateOnLayerId = MoveDownLayerFeature.LayerId;
 		config.fruitTypeName = FruitTypeName;
-		config.aim = FeatureManager.Instance.getTaskTypeByName("MoveDown2");
+		config.aim = FeatureManager.Instance.getTaskTypeByName(FeatureName);
 		
 		base.setConfig(config);
 		base.init();

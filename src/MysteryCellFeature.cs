@@ -34,12 +34,12 @@ public class MysteryCellFeature : AutoCreateFruitsFeature
 	{
 		int fruitType = FruitType.getId();
 		
-		Fruit SpiralFeature_DefaultFruit = new Fruit(0, 0, fruitType, 0);
+		Fruit defaultFruit = new Fruit(0, 0, fruitType, 0);
 		
 		AutoCreateFruitsFeature.Config config = new AutoCreateFruitsFeature.Config();
 		config.featureName = FeatureName;
 		config.levelInfoField = LevelInfoField;
-		config.fruitTemplate = SpiralFeature_DefaultFruit;
+		config.fruitTemplate = defaultFruit;
 		
 		fruitConfig = new CustomFruit_Config();
 		fruitConfig.aim = null;

@@ -47,6 +47,6 @@ public struct Point
 
 	public static implicit operator Vector2(Point p)
 	{
-		return new Vector2((float)p.x, (float)p.y);
+		return new Vector2(p.x, p.y);
 	}
 }

@@ -30,7 +30,7 @@ public class ScoreAnimation : BasicAnimationExtension {
                                 UTweenAction.ScaleTo(0.115f * duration, 0)));
 
         //а потом взлетает, удждаётся и сдувается
-        tween.runAction(animated, UTweenAction.MoveBy(duration, new Vector2(0, (float)parent.cell_size)).then(
+        tween.runAction(animated, UTweenAction.MoveBy(duration, new Vector2(0, parent.cell_size)).then(
                             UTweenAction.RemoveFromParent()));
     }
 

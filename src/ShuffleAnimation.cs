@@ -7,7 +7,7 @@ public class ShuffleAnimation : BasicAnimationExtension {
     CoreShuffleMatch3Prefab assets;
     float max_distance = 0;
     Vector2 center;
-    float __duration = 1f;
+    float total_duration = 1f;
 
     public override void init() {
         assets = parent.getExtensionPrefab<CoreShuffleMatch3Prefab>("CoreShuffleMatch3");
@@ -30,7 +30,7 @@ public class ShuffleAnimation : BasicAnimationExtension {
         float durationFrom = getPointDuration(pointShuffle.oldPoint);
         float durationTo = getPointDuration(pointShuffle.newPoint);
         // The wait fills the gap so every fruit arrives at the same time.
-        float diff = __duration - durationFrom - durationTo;
+        float diff = total_duration - durationFrom - durationTo;
 
         var flyToCenter =
             UTweenAction.MoveTo(durationFrom, center_screen)
@@ -48,16 +48,16 @@ public class ShuffleAnimation : BasicAnimationExtension {
 
     float getPointDuration(Point p) {
         float dist = getPointDistance(p, center);
-        return dist / max_distance * __duration / 2;
+        return dist / max_distance * total_duration / 2;
     }
 
     void showShuffleLabel(StateChange state) {
         var icon = parent.createSpriteOptimised(assets.ShuffleTitle, DrawZone.FruitZone, 650);
         icon.sprite.keepAspectRatio = UIWidget.AspectRatioSource.Free;
         icon.sprite.width = (int)parent.cell_size * 4;
-        var uTexture = icon.sprite.sprite2D;
+        var title_sprite = icon.sprite.sprite2D;
         // The title is four cells wide and its height keeps the sprite's aspect ratio.
-        icon.sprite.height = Mathf.RoundToInt(icon.sprite.width / uTexture.rect.width * uTexture.rect.height);
+        icon.sprite.height = Mathf.RoundToInt(icon.sprite.width / title_sprite.rect.width * title_sprite.rect.height);
         icon.node.setPosition(parent.pointToPoint(parent.getTableCenterPoint()));
         // Shown for one second, then faded for 0.2 s and removed.
         tween.runAction(icon.node,

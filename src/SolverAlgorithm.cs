@@ -7,7 +7,7 @@ public class SolverAlgorithm
 	public delegate void Callback(GameMove move);
     public delegate float MoveScoreCalculator(SolverMoveStatistics stats);
 
-    MoveScoreCalculator fn;
+    MoveScoreCalculator calculator;
 	
 	List<GameMove> moves;
 	ShuffleMatch3Core manager;
@@ -16,7 +16,7 @@ public class SolverAlgorithm
 
     public SolverAlgorithm(MoveScoreCalculator calculator, float solver_quality)
     {
-        fn = calculator;
+        this.calculator = calculator;
         this.solver_quality = solver_quality;
     }
 
@@ -28,7 +28,7 @@ public class SolverAlgorithm
             SolverMoveStatistics stats = manager.solver.getMoveStatistics (moves[i]);
             if (!stats.forceLose)
             {
-                moves[i].scoreFloat = fn(stats);
+                moves[i].scoreFloat = calculator(stats);
                 finished_moves.Add(moves[i]);
             }
 		}

@@ -54,9 +54,7 @@ public class SolverApi
 
     ConsoleSolver solver = new ConsoleSolver(args.level);
 
-    SolverLevelResult result = solver.solveOnce();
-
-    return result;
+    return solver.solveOnce();
 
   }
 

@@ -24,10 +24,10 @@ public class TimerFruitFeature : AutoCreateFruitsFeature
 	}
 
 
-	TimerFruitConfig ch_config;
+	TimerFruitConfig timerConfig;
 	protected void setConfig(TimerFruitConfig config)
 	{
-		this.ch_config = config;
+		this.timerConfig = config;
 		base.setConfig(config);
 	}
 	
@@ -73,8 +73,8 @@ public class TimerFruitFeature : AutoCreateFruitsFeature
 
 		}
 		
-		// Requires setConfig to have run first, otherwise ch_config is null.
-		ch_config.fruitTemplate = new Fruit(0, ch_config.fruitColor, timerFruitType, timerLineDirections[TIMER_MAX]);
+		// Requires setConfig to have run first, otherwise timerConfig is null.
+		timerConfig.fruitTemplate = new Fruit(0, timerConfig.fruitColor, timerFruitType, timerLineDirections[TIMER_MAX]);
 		
 		base.init();
 	}
@@ -104,7 +104,7 @@ public class TimerFruitFeature : AutoCreateFruitsFeature
 		if (level.hasExtensionInfo(config.levelInfoId))
 		{
 			List<AlgorithmExtension> list = new List<AlgorithmExtension>();
-	        list.Add(new AutoCreateFruits_AlgorithmExtension(ch_config));
+	        list.Add(new AutoCreateFruits_AlgorithmExtension(timerConfig));
 			
 			// The registration flag in level info makes only one TimerFruit_AlgorithmExtension per
 			// level, even when several timer colours are present, so timers tick once per move.

@@ -13,7 +13,7 @@ public class TimerFruit_AlgorithmExtension : CustomFruit_AlgorithmExtension
 		{
 			lineDirectionToCount = new Dictionary<int, int>();
 			// Ten entries, counts 0 to 9, matching TIMER_MAX in TimerFruitFeature.
-			for (int i = 0; i <= 9; ++i)
+			for (int i = 0; i <= TimerFruitFeature.TIMER_MAX; ++i)
 			{
 				lineDirectionToCount[TimerFruitFeature.timerLineDirections[i]] = i;
 			}
@@ -61,7 +61,7 @@ public class TimerFruit_AlgorithmExtension : CustomFruit_AlgorithmExtension
 		if (count < TimerFruitFeature.timerLineDirections.Count)
 			return TimerFruitFeature.timerLineDirections[count];
 			
-		return TimerFruitFeature.timerLineDirections[9];
+		return TimerFruitFeature.timerLineDirections[TimerFruitFeature.TIMER_MAX];
 	}
 	
 	// HOOKS
@@ -94,9 +94,9 @@ public class TimerFruit_AlgorithmExtension : CustomFruit_AlgorithmExtension
 	/// Runs when a detonation pass ends; ticks every timer fruit at most once per player move,
 	/// because is_going_to_fly is cleared before the scan.
 	/// </summary>
-	protected virtual bool hook_detonateEverything_finish(bool booh)
+	protected virtual bool hook_detonateEverything_finish(bool has_something_detonated)
 	{
-		if (is_going_to_fly && booh)
+		if (is_going_to_fly && has_something_detonated)
 		{
 			is_going_to_fly = false;
 			bool fruit_found = false;
@@ -127,8 +127,8 @@ public class TimerFruit_AlgorithmExtension : CustomFruit_AlgorithmExtension
 						QuantityUpdateDuration, 0, cell.fruit.ID, info, true);
 					tasks.Add(change);
 					
-					// Replacement is a plain fruit of the same colour, type 1, line direction 0.
-					Fruit new_fruit = new Fruit(algorithm.NextID, cell.fruit.color, 1, 0);
+					// Replacement is a plain fruit of the same colour, type Normal, line direction 0.
+					Fruit new_fruit = new Fruit(algorithm.NextID, cell.fruit.color, StandartFruitType.Normal, 0);
 					
 					// Any fruit reaching zero loses the level, but only the first one in a move,
 					// and only while moves remain, plays the fly-and-erase-moves effect; the rest

@@ -94,18 +94,18 @@ public class TimerFruit_BasicAnimation : CustomFruit_BasicAnimation
 	{
 		parent.releaseTableSprite(ft_id);
 			
-		TableSprite current_bomb = parent.getTableSprite(ft_id);
-		if (current_bomb != null)
+		TableSprite timer_sprite = parent.getTableSprite(ft_id);
+		if (timer_sprite != null)
 		{
 			// Hide time is 0.72 * 0.41, about 0.295 s; scale shrinks in half that time, and the
 			// node is removed only after the fade.
 			float ANIM_TIME = 0.720f;
 			float HIDE_TIME = ANIM_TIME * 0.41f;
 
-			tween.stopAllActionsByField(current_bomb.node, UTweenAction.Field.Scale);
-			tween.stopAllActionsByField(current_bomb.node, UTweenAction.Field.AlphaWidget);
-			tween.runAction(current_bomb.node, UTweenAction.ScaleTo(HIDE_TIME * 0.5f, 0.01f), 0);
-			tween.runAction(current_bomb.node, UTweenAction.FadeToWidget(HIDE_TIME, 0.0f).then( UTweenAction.RemoveFromParent() ), 0);
+			tween.stopAllActionsByField(timer_sprite.node, UTweenAction.Field.Scale);
+			tween.stopAllActionsByField(timer_sprite.node, UTweenAction.Field.AlphaWidget);
+			tween.runAction(timer_sprite.node, UTweenAction.ScaleTo(HIDE_TIME * 0.5f, 0.01f), 0);
+			tween.runAction(timer_sprite.node, UTweenAction.FadeToWidget(HIDE_TIME, 0.0f).then( UTweenAction.RemoveFromParent() ), 0);
 		}
 	}
 
@@ -133,12 +133,12 @@ public class TimerFruit_BasicAnimation : CustomFruit_BasicAnimation
 		float SHOW_TIME = ANIM_TIME * 0.41f;
 
 		ft.node.setAlphaWidget(0.0f);
-		float fromScale = 1.0f;
+		float toScale = 1.0f;
 		ft.node.setScale(new Vector2(0.01f, 0.01f));
 		
 		tween.stopAllActionsByField(ft.node, UTweenAction.Field.Scale);
 		tween.runAction(ft.node, UTweenAction.FadeToWidget(SHOW_TIME, 1.0f), 0);
-		tween.runAction(ft.node, UTweenAction.ScaleTo(SHOW_TIME, fromScale), 0);
+		tween.runAction(ft.node, UTweenAction.ScaleTo(SHOW_TIME, toScale), 0);
 	}
 	#endregion ShowAnimation
 	
@@ -191,12 +191,11 @@ public class TimerFruit_BasicAnimation : CustomFruit_BasicAnimation
 	/// </summary>
 	void flyToMovesPanel(float time, TableSprite sp, Vector2 end_position, CallbackVoid callback)
 	{
-		float tweenTime = time;
 		float spawnExplodeTimePercent = 0.2f;
 
-		tween.runAction(sp.node, UTweenAction.MoveTo(tweenTime, end_position), 0);
-		tween.runAction(sp.node, UTweenAction.DelayTime(tweenTime * spawnExplodeTimePercent)
-							.then(UTweenAction.ScaleTo(tweenTime * (1 - spawnExplodeTimePercent), 2f))
+		tween.runAction(sp.node, UTweenAction.MoveTo(time, end_position), 0);
+		tween.runAction(sp.node, UTweenAction.DelayTime(time * spawnExplodeTimePercent)
+							.then(UTweenAction.ScaleTo(time * (1 - spawnExplodeTimePercent), 2f))
 							.then(UTweenAction.CallFunc(callback)), 0);
 	}
 
