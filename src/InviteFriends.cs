@@ -53,9 +53,9 @@ public class InviteFriends {
 	}
 
 	private void showPrizeForInvitePopUp() {
-		// The 10 is passed straight to the popup; accepting continues into the main route,
-		// declining ends it.
-		InviteForCoinsPopUp.create(this._scene, 10, this.startMainRoute, this.onEnd);
+		// The invite coin price is passed straight to the popup; accepting continues into the main
+		// route, declining ends it.
+		InviteForCoinsPopUp.create(this._scene, PriceList.CoinsForFriend, this.startMainRoute, this.onEnd);
 	}
 
 	private void performAction() {
@@ -112,11 +112,11 @@ public class InviteFriends {
 	}
 
 	private static void startRoute(Mode mode, GameScene scene, CallbackVoid callback) {
-		var pi = new InviteFriends();
-		pi._scene = scene;
-		pi._callback = callback;
-		pi._mode = mode;
-		pi.start();
+		var route = new InviteFriends();
+		route._scene = scene;
+		route._callback = callback;
+		route._mode = mode;
+		route.start();
 	}
 
 	/// <summary>

@@ -59,14 +59,14 @@ public class PaymentsManager {
 			var payments = player.paymentHistory;
 			if (payments.Count >= 5) {
 				var payments_history = payments.GetRange(payments.Count - 5, 5);
-				float average_int = 0;
+				float average = 0;
 				foreach (var payment in payments_history) {
-					average_int = average_int + payment;
+					average = average + payment;
 				}
 				// Dividing by 5 is correct because GetRange always takes exactly five entries.
-				average_int = average_int / 5f;
+				average = average / 5f;
 				
-				if (average_int >= PriceList.CoinsFor1) {
+				if (average >= PriceList.CoinsFor1) {
 					offer = Offer_BigPurchases;
 				} else {
 					offer = Offer_SmallPurchases;
@@ -194,8 +194,7 @@ public class PaymentsManager {
 	public bool hasMadeRealPayments() {
 		// This needs a current player.
 		var player = Api.Instance.currentPlayer;
-		int payments_count = player.paymentHistory.Count;
-		return payments_count > 0;
+		return player.paymentHistory.Count > 0;
 	}
 
 	#endregion
@@ -216,10 +215,10 @@ public class PaymentsManager {
 		var list = new List<CoinsPurchase>();
 
 		// Initial price
-		var scr = getPurchase(0);
+		var base_purchase = getPurchase(0);
 		// Every discount is measured against pack 0's per-coin price, whatever the offer holds.
 		// With the USD prices from initInApps that is 0.99/10 = 0.099.
-		float base_price = (float)scr.product.price.amount / scr.coinsQuantity;
+		float base_price = (float)base_purchase.product.price.amount / base_purchase.coinsQuantity;
 
 		for (int i = 0; i < indexes.Length; i++) {
 			var item = getPurchase(indexes[i]);
@@ -245,13 +244,13 @@ public class PaymentsManager {
 			// values.
 			item.purchaseIcon = (CoinsPurchase.Image)i;
 
-			// Bonus lives are keyed by literal coin counts. These must match BuyCoins21,
-			// BuyCoins40 and BuyCoins100, or the bonus is lost.
-			if (item.coinsQuantity == 1300) {
+			// Bonus lives are keyed by the coin counts of BuyCoins21, BuyCoins40 and
+			// BuyCoins100.
+			if (item.coinsQuantity == PriceList.BuyCoins100) {
 				item.ulives = 48;
-			} else if (item.coinsQuantity == 510) {
+			} else if (item.coinsQuantity == PriceList.BuyCoins40) {
 				item.ulives = 8;
-			} else if (item.coinsQuantity == 260) {
+			} else if (item.coinsQuantity == PriceList.BuyCoins21) {
 				item.ulives = 3;
 			} else {
                 item.ulives = 0;
@@ -301,16 +300,15 @@ public class PaymentsManager {
 			registerConfirmationInfo(purchase.product, purchase.confirmationInfo);
 		}
 
-		// These coin amounts are literals. Changing the matching PriceList constants does not
-		// update them.
-		createPromoConfirmation(50, ProductId.InApp_StarterPack);
+		// The PromoSale amount is a literal; the other amounts come from PriceList.
+		createPromoConfirmation(PriceList.StarterPack_Coins, ProductId.InApp_StarterPack);
 		createPromoConfirmation(110, ProductId.InApp_PromoSale);
-		createPromoConfirmation(10, ProductId.InApp_WeekendSale);
-		createPromoConfirmation(50, ProductId.InApp_WeekendSale2);
-		createPromoConfirmation(100, ProductId.InApp_WeekendSale3);
-		createPromoConfirmation(300, ProductId.InApp_WeekendSale4);
-		createPromoConfirmation(600, ProductId.InApp_WeekendSale5);
-		createPromoConfirmation(1700, ProductId.InApp_WeekendSale6);
+		createPromoConfirmation(PriceList.WeekendSale1_Coins, ProductId.InApp_WeekendSale);
+		createPromoConfirmation(PriceList.WeekendSale2_Coins, ProductId.InApp_WeekendSale2);
+		createPromoConfirmation(PriceList.WeekendSale3_Coins, ProductId.InApp_WeekendSale3);
+		createPromoConfirmation(PriceList.WeekendSale4_Coins, ProductId.InApp_WeekendSale4);
+		createPromoConfirmation(PriceList.WeekendSale5_Coins, ProductId.InApp_WeekendSale5);
+		createPromoConfirmation(PriceList.WeekendSale6_Coins, ProductId.InApp_WeekendSale6);
 
 		ApiPayments.Instance.init();
 	}

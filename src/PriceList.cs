@@ -45,7 +45,7 @@ public class PriceList {
 	public const int BuyCoins5				= 55;
 	public const int BuyCoins10 			= 110;
 	/// <summary>
-	/// The 260, 510 and 1300 values are matched literally for bonus lives in
+	/// BuyCoins21, BuyCoins40 and BuyCoins100 key the bonus lives in
 	/// PaymentsManager.getPurchaseList.
 	/// </summary>
 	public const int BuyCoins21 			= 260;

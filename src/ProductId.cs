@@ -45,83 +45,83 @@ public class ProductId {
     /// </summary>
     public static InnerProduct RefillLivesSmall {
         get { 
-            InnerProduct a = new InnerProduct();
-			a.serverId = "refill_lives_small";
-			a.coinsPrice = PriceList.Lives_Refill_Half;
-			a.category = PaymentCategory.Lives;
-			return a; 
+            InnerProduct product = new InnerProduct();
+			product.serverId = "refill_lives_small";
+			product.coinsPrice = PriceList.Lives_Refill_Half;
+			product.category = PaymentCategory.Lives;
+			return product; 
 		}
 	}
 
     public static InnerProduct RefillLivesFull {
         get { 
-            InnerProduct a = new InnerProduct();
-			a.serverId = "refill_lives";
-			a.coinsPrice = PriceList.Lives_Refill_Full;
-			a.category = PaymentCategory.Lives;
-			return a; 
+            InnerProduct product = new InnerProduct();
+			product.serverId = "refill_lives";
+			product.coinsPrice = PriceList.Lives_Refill_Full;
+			product.category = PaymentCategory.Lives;
+			return product; 
 		}
 	}
 
     public static InnerProduct AdditionalMoves {
         get { 
-            InnerProduct a = new InnerProduct();
-			a.serverId = "additional_moves";
+            InnerProduct product = new InnerProduct();
+			product.serverId = "additional_moves";
 			// The move prices are literals, not taken from PriceList.
-			a.coinsPrice = 9;
-			a.category = PaymentCategory.Moves;
-			return a; 
+			product.coinsPrice = 9;
+			product.category = PaymentCategory.Moves;
+			return product; 
 		}
 	}
 
 
     public static InnerProduct AdditionalMovesDiscount {
         get { 
-            InnerProduct a = new InnerProduct();
-			a.serverId = "additional_moves_discount";
-			a.coinsPrice = 6;
-			a.category = PaymentCategory.Moves_Discount;
-			return a; 
+            InnerProduct product = new InnerProduct();
+			product.serverId = "additional_moves_discount";
+			product.coinsPrice = 6;
+			product.category = PaymentCategory.Moves_Discount;
+			return product; 
 		}
 	}
 
 	public static InnerProduct AdditionalMoves2 {
         get { 
-            InnerProduct a = new InnerProduct();
-			a.serverId = "additional_moves_2";
-			a.coinsPrice = 15;
-			a.category = PaymentCategory.Moves;
-			return a; 
+            InnerProduct product = new InnerProduct();
+			product.serverId = "additional_moves_2";
+			product.coinsPrice = 15;
+			product.category = PaymentCategory.Moves;
+			return product; 
 		}
 	}
 
 	public static InnerProduct AdditionalMoves3 {
         get { 
-            InnerProduct a = new InnerProduct();
-			a.serverId = "additional_moves_3";
-			a.coinsPrice = 21;
-			a.category = PaymentCategory.Moves;
-			return a; 
+            InnerProduct product = new InnerProduct();
+			product.serverId = "additional_moves_3";
+			product.coinsPrice = 21;
+			product.category = PaymentCategory.Moves;
+			return product; 
 		}
 	}
 
 	public static InnerProduct AdditionalMoves4 {
         get { 
-            InnerProduct a = new InnerProduct();
-			a.serverId = "additional_moves_4";
-			a.coinsPrice = 27;
-			a.category = PaymentCategory.Moves;
-			return a; 
+            InnerProduct product = new InnerProduct();
+			product.serverId = "additional_moves_4";
+			product.coinsPrice = 27;
+			product.category = PaymentCategory.Moves;
+			return product; 
 		}
 	}
 
     public static InnerProduct AdditionalMovesNoLivesDiscount {
         get { 
-            InnerProduct a = new InnerProduct();
-			a.serverId = "additional_moves_no_lives_discount";
-			a.coinsPrice = 8;
-			a.category = PaymentCategory.Moves_Discount;
-			return a; 
+            InnerProduct product = new InnerProduct();
+			product.serverId = "additional_moves_no_lives_discount";
+			product.coinsPrice = 8;
+			product.category = PaymentCategory.Moves_Discount;
+			return product; 
 		}
 	}
 

@@ -53,11 +53,11 @@ public class SaleManager
             mode = SaleInfo.Mode.Coins3Boosters,       
             saleId = SaleId_StarterPack,
             popUpInterval = 3 * 3600,
-            purchaseId = "starter_pack_6",
+            purchaseId = ProductId.InApp_StarterPack,
             hideForPayingUsers = true,
             boosters = new List<Booster>{ Booster.Bomb, Booster.Start_BombStripe, Booster.Start_Super },
             boosterQuantity = 3,
-            coinsQuantity = 50,
+            coinsQuantity = PriceList.StarterPack_Coins,
             oldPriceCoeficient = 2.0017f,
             title = Translation._("Starter Pack"),
             startCondition = NewUserCondition(5 * 24 * 3600),
@@ -74,7 +74,7 @@ public class SaleManager
             mode = SaleInfo.Mode.Coins,       
             saleId = SaleId_Discount90,
             popUpInterval = 45 * 60,
-            purchaseId = "promo_sale",
+            purchaseId = ProductId.InApp_PromoSale,
             hideForPayingUsers = true,
             boosters = null,
             boosterQuantity = 0,
@@ -96,8 +96,8 @@ public class SaleManager
 
     public bool isSaleActive(string id)
     {
-        Sale info = getActiveSale();
-        if (info != null && info.info.saleId == id)
+        Sale sale = getActiveSale();
+        if (sale != null && sale.info.saleId == id)
         {
             return true;
         }
@@ -326,9 +326,7 @@ public class SaleManager
     /// </summary>
     private int returnTimeDiff(int past_time)
     {
-        int now = TimeUtils.Now;
-        int diff = now - past_time;
-        return diff;
+        return TimeUtils.Now - past_time;
     }
 
     public int getTimeSinceLastSale(SaleInfo info)
