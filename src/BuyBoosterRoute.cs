@@ -15,7 +15,7 @@ public class BuyBoosterRoute
 	private GameScene _scene;
 	private CallbackSuccess _last_callback;
 	
-	private Booster _params;
+	private Booster _booster;
 
 	public BuyBoosterRoute(GameScene scene)
 	{
@@ -33,14 +33,14 @@ public class BuyBoosterRoute
 		}
 		_last_callback = callback;
 
-		_params = booster;
+		_booster = booster;
 
 		showBoosterPopUp();
 	}
 
 	private void showBoosterPopUp()
 	{
-		BuyBoosterPopUp.createPopUp(_scene, _params, delegate (BuyBoosterPopUp popup) {
+		BuyBoosterPopUp.createPopUp(_scene, _booster, delegate (BuyBoosterPopUp popup) {
 			popup.signalOnClose.AddListener(cancel);
 			popup.signalBoosterClick.AddListener(startTransaction);
 		});

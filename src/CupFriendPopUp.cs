@@ -12,7 +12,7 @@ public class CupFriendPopUp : PopUp
     public WebSprite friendPhotoSprite;
 
     [System.NonSerialized]
-    [HeaderAttribute("CupFriendPopUp config")]
+    [Header("CupFriendPopUp config")]
     public SignaInnerProduct signalBoosterClick = new SignaInnerProduct();
 
     private string city_title = string.Empty;

@@ -24,11 +24,11 @@ public class DailyBonusManager {
 				return;
 			}
 			DailyBonusGift gift = null;
-			var g = reply.getObject("gift");
-			if (g != null) {
+			var giftJson = reply.getObject("gift");
+			if (giftJson != null) {
 				gift = new DailyBonusGift();
-				gift.boosterId = (Booster)Enum.Parse(typeof(Booster), g.getString("booster"));
-				gift.quantity = g.getInt("quantity");
+				gift.boosterId = (Booster)Enum.Parse(typeof(Booster), giftJson.getString("booster"));
+				gift.quantity = giftJson.getInt("quantity");
 			}
 			callback(true, gift);
 		});

@@ -172,10 +172,10 @@ public class FriendListPopUp : PopUp
         friends_picker.selectAll(false);
     }
 
-    public void onSelectAllChanged(int checked_val)
+    public void onSelectAllChanged(int checked_count)
     {
         // Any positive count ticks the checkbox.
-        if (checked_val > 0)
+        if (checked_count > 0)
         {
             selectAllCheckBox.value = true;
         }

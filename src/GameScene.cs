@@ -95,7 +95,7 @@ public class GameScene : ISceneLayer
   {
     TweenAlpha tween_alpha = this.gameObject.AddComponent<TweenAlpha>();
     tween_alpha.duration = 0.2f;
-    tween_alpha.@from = 0;
+    tween_alpha.from = 0;
     tween_alpha.to = 1;
     EventDelegate on_end = new EventDelegate(delegate() 
     {

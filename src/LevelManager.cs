@@ -80,8 +80,7 @@ public class LevelManager {
     }
 
     public LoadingTask loadCommonResources() {
-        var task = new LoadingTaskSimple(_loadCommonResources);
-        return task;        
+        return new LoadingTaskSimple(_loadCommonResources);
     }
 
     private string collectionFlagImageName(int col_id) {
@@ -128,15 +127,13 @@ public class LevelManager {
 	/// </summary>
 	private LoadingTask makeCollectionActive(int coll_id)	{
         return LoadingTaskSimple.create((CallbackVoid callback) => {
-            int collection_id = coll_id;
-
             // Collection already active
-            if (Active_Collection != null && Active_Collection.id == collection_id)	{
+            if (Active_Collection != null && Active_Collection.id == coll_id)	{
                 callback();
                 return;
             }
 
-            var collection = loadCollection(collection_id);
+            var collection = loadCollection(coll_id);
 
             if (Active_Collection != null)
                 Active_Collection.unloadAll();
@@ -243,8 +240,7 @@ public class LevelManager {
 	}
 
     private LoadingTask getCollectionResourcesTask(int coll_id) {
-        var task = prepareCollectionResources(coll_id);
-        return task;
+        return prepareCollectionResources(coll_id);
 	}
 
     #endregion
@@ -404,7 +400,7 @@ public class LevelManager {
     /// </summary>
     public List<FriendScore> getFriendsScoreListByLevelId(int level_id) {
         var scorefriends = new List<FriendScore>();
-        CallbackAddFriend f = (PlayerShort user, bool is_me) => {
+        CallbackAddFriend add_friend = (PlayerShort user, bool is_me) => {
             int score = getPlayerScore(user, level_id);
             if (score > 0) {
                 var fs = new FriendScore();
@@ -416,9 +412,9 @@ public class LevelManager {
         };
         
         foreach(var user in FriendsManager.Instance.gameFriends) {
-            f(user, false);
+            add_friend(user, false);
         }
-        f(Api.Instance.currentPlayer, true);
+        add_friend(Api.Instance.currentPlayer, true);
         
         scorefriends.Sort((a, b) => {
             return b.score - a.score;
@@ -538,9 +534,9 @@ public class LevelManager {
         var friends = FriendsManager.Instance.gameFriends;
         int levelId_max = getGameLastLevelId();
         
-        List<PlayerShort>[] pl = new List<PlayerShort>[GeneratedScore.Collections.Length+1];
-        for (int i=1; i<pl.Length; i++)
-            pl[i] = new List<PlayerShort>();
+        List<PlayerShort>[] friends_by_collection = new List<PlayerShort>[GeneratedScore.Collections.Length+1];
+        for (int i=1; i<friends_by_collection.Length; i++)
+            friends_by_collection[i] = new List<PlayerShort>();
         
         foreach (PlayerShort user in friends) {
             int level = user.level.Count + 1;
@@ -548,11 +544,11 @@ public class LevelManager {
                 level = levelId_max;
             foreach(CollectionShort col in GeneratedScore.Collections) {
                 if (level >= col.firstLevel && level <= col.lastLevel) {
-                    pl[col.id].Add(user);
+                    friends_by_collection[col.id].Add(user);
                 }
             }
         }
-        return pl;
+        return friends_by_collection;
     }
     
     /// <summary>

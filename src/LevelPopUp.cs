@@ -12,7 +12,7 @@ public class LevelPopUp : PopUp
     #region Config
 
     public StartingBoosterPanel startingBoosterPanel;
-    [HeaderAttribute("LevelPopUp Common config")]
+    [Header("LevelPopUp Common config")]
     public List<Sprite> starsSprites = new List<Sprite>();
     public Transform transformStartingBooster;
     public Transform tutorialArrow;
@@ -29,7 +29,7 @@ public class LevelPopUp : PopUp
 
     // Open Level
 
-    [HeaderAttribute("Mode OpenLevel config")]
+    [Header("Mode OpenLevel config")]
     public UI2DSprite star1;
     public UI2DSprite star2;
     public UI2DSprite star3;
@@ -40,7 +40,7 @@ public class LevelPopUp : PopUp
 
     // Lose Level
 
-    [HeaderAttribute("Mode LoseLevel config")]
+    [Header("Mode LoseLevel config")]
     public UI2DSprite loseLevelAimIcon;
     public CandyLabel loseModeTitle;
     public CandyLabel loseModeDescription;
@@ -48,7 +48,7 @@ public class LevelPopUp : PopUp
 
     //Win Level
 
-    [HeaderAttribute("Mode WinLevel config")]
+    [Header("Mode WinLevel config")]
     public UI2DSprite winStar1;
     public UI2DSprite winStar2;
     public UI2DSprite winStar3;
@@ -57,7 +57,7 @@ public class LevelPopUp : PopUp
     public CandyButton nextButton;
 
     // Quit
-    [HeaderAttribute("Mode Quit config")]
+    [Header("Mode Quit config")]
     public CandyButton quitRetryButton;
     public Transform transformQuitAimIcon;
     public UI2DSprite quitLevelAimIcon;
@@ -545,13 +545,12 @@ public class LevelPopUp : PopUp
     private void onBoosterActivated(int booster_id)
     {
         // highlight goal
-        Booster b_type = (Booster)booster_id;
-        BoosterInfo booster_info = BoosterManager.Instance.getBoosterDescription(b_type);
-        DescriptionInfo description;
-        description = new DescriptionInfo();
+        Booster booster = (Booster)booster_id;
+        BoosterInfo booster_info = BoosterManager.Instance.getBoosterDescription(booster);
+        DescriptionInfo description = new DescriptionInfo();
         description.title = booster_info.title;
         description.description = booster_info.description;
-        BoosterButton boosterButton = startingBoosterPanel.getBoosterButton(b_type);
+        BoosterButton boosterButton = startingBoosterPanel.getBoosterButton(booster);
         setGoalDescription(description, boosterButton.getIcon());
     }
 
@@ -616,8 +615,6 @@ public class LevelPopUp : PopUp
         get { return selected_boosters; }
     }
 
-    #region Stub
-
     /// <summary>
     /// Kept empty; LevelPopUp does all its setup in init.
     /// </summary>
@@ -625,6 +622,4 @@ public class LevelPopUp : PopUp
     {
 
     }
-
-    #endregion
 }

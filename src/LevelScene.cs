@@ -34,7 +34,7 @@ public class LevelScene : GameScene {
 	/// allowed); 2, 3 and 4 or more pick a higher moves product. A successful video lowers it
 	/// again, so that loss does not count.
 	/// </summary>
-	private int additional_moves_id;
+	private int lose_popup_count;
 	/// <summary>
 	/// Set by openEndLevel so the end scene opens only once and late purchase or video clicks are
 	/// ignored.
@@ -259,15 +259,15 @@ public class LevelScene : GameScene {
 	/// the 2nd, 3rd, then the 4th and every one after it.
 	/// </summary>
 	private InnerProduct getBuyMovesProduct() {
-		if (discount_additional_moves != null && additional_moves_id == 1) {
+		if (discount_additional_moves != null && lose_popup_count == 1) {
 			return discount_additional_moves.product;
 		} else {
 			var product = ProductId.AdditionalMoves;
-			if (additional_moves_id == 2) {
+			if (lose_popup_count == 2) {
 				product = ProductId.AdditionalMoves2;
-			} else if (additional_moves_id == 3) {
+			} else if (lose_popup_count == 3) {
 				product = ProductId.AdditionalMoves3;
-			}  else if (additional_moves_id >= 4) {
+			}  else if (lose_popup_count >= 4) {
 				product = ProductId.AdditionalMoves4;
 			}
 			return product;
@@ -285,8 +285,8 @@ public class LevelScene : GameScene {
             SoundManager.playEffect(Sound_LevelLose);
 
             var parameters = new LoseLevelPopUp.Params();
-            additional_moves_id++;
-            if (additional_moves_id == 1) {
+            lose_popup_count++;
+            if (lose_popup_count == 1) {
                 parameters.discount = discount_additional_moves;
                 // The video offer appears only on the first offer, once per level, when an ad is
                 // ready and the player has made no real payment.
@@ -342,7 +342,7 @@ public class LevelScene : GameScene {
 				unblockUI();
                 manager.gameRunner.addAdditionalMoves(3);
 				_video_shown = true;
-                additional_moves_id -= 1;
+                lose_popup_count -= 1;
             } else {
 				lose_level_pop_up.restart();
 			}
@@ -494,8 +494,7 @@ public class LevelScene : GameScene {
 	/// loading-screen steps of openScene.
 	/// </summary>
 	private static void loadSceneSync(Params args) {
-		var level = args.level; 
-		level.collection.levelResources.loadSync();
+		args.level.collection.levelResources.loadSync();
 	}
 
 	public static void openSceneSync(Params args, Callback<LevelScene> callback) {

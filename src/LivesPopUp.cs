@@ -52,8 +52,8 @@ public class LivesPopUp : PopUp
         foreach (CandyButton refill in refillButtons)
         {
             // Every refill button shows the same refill product's coin price.
-            InnerProduct lives = LifeManager.Instance.refillLivesProduct;
-            refill.setCoinsQuantity(lives.coinsPrice);
+            InnerProduct product = LifeManager.Instance.refillLivesProduct;
+            refill.setCoinsQuantity(product.coinsPrice);
             refill.signalOnClick.AddListener(onRefillClick);
         }
 

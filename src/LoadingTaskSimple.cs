@@ -4,16 +4,16 @@
 /// </summary>
 public class LoadingTaskSimple : LoadingTask {
 	TaskDelegate _main_fn;
-	CallbackVoid _start_fn;
+	CallbackVoid _prepare_fn;
 
-	public LoadingTaskSimple(TaskDelegate main_fn, CallbackVoid start_fn = null) {
+	public LoadingTaskSimple(TaskDelegate main_fn, CallbackVoid prepare_fn = null) {
 		_main_fn = main_fn;
-		_start_fn = start_fn;
+		_prepare_fn = prepare_fn;
 	}
 
 	public void prepare() {
-		if (_start_fn != null)
-			_start_fn();
+		if (_prepare_fn != null)
+			_prepare_fn();
 	}
 
 	public void start(CallbackPercents percents, CallbackVoid callback) {

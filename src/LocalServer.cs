@@ -12,7 +12,7 @@ public class LocalServer : ScriptableObject
 	public static string getServerUrl() {
 		// Release builds always return null; debug builds return the asset's URL if it is set.
 		if (Debug.isDebugBuild) {
-			var asset = (LocalServer)Resources.Load<LocalServer>(ASSET_NAME);
+			var asset = Resources.Load<LocalServer>(ASSET_NAME);
 			if (asset != null && asset.serverUrl != null) {
 				return asset.serverUrl;
 			}

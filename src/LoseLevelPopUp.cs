@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class LoseLevelPopUp : PopUp
 {
-    [HeaderAttribute("LoseLevelPopUp config")]
+    [Header("LoseLevelPopUp config")]
     public GGButton closePopUpButton;
     public CandyButton buttonPlayOnUnlimitedLives;
     public CandyButton buttonPlayOn;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class NotEnoughBoxStarsPopUp : PopUp
 {
-    [HeaderAttribute("NotEnoughBoxStarsPopUp config")]
+    [Header("NotEnoughBoxStarsPopUp config")]
     public CandyLabel decription;
     public CandyLabel decriptionBig;
     public Transform transformDecription;
@@ -138,13 +138,13 @@ public class NotEnoughBoxStarsPopUp : PopUp
 
             string prize = Translation._("coins") + " x" + gift.quantity.ToString();
 
-            ShareRoute.ShareFunction ShareFunction = (CallbackSuccess share_callback) => {
+            ShareRoute.ShareFunction share_function = (CallbackSuccess share_callback) => {
                 ShareManager.Instance.shareWinPrize(prize, share_callback);
             };
 
             // Close the dialog before the share flow starts so the two do not stack.
             not_enough_popup.hide();
-            ShareRoute.startShare(parent, ShareFunction, callback);
+            ShareRoute.startShare(parent, share_function, callback);
         };
 
         var showNoInternet = new CallbackVoid(() =>

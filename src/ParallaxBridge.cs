@@ -27,18 +27,18 @@ public class ParallaxBridge : ParallaxClickableNode {
 		this.next_collection_id = next_collection_id;
 		button.signalOnClick.AddListener(onClick);
 
-		bool is_bridge_closed;
+		bool is_bridge_opened;
 		// For the final bridge, "open" means every level has been passed. For other bridges it
 		// means the next collection is already opened.
 		if (next_collection_id == 0) {
-			is_bridge_closed = LevelManager.Instance.isAllLevelsPassed();
+			is_bridge_opened = LevelManager.Instance.isAllLevelsPassed();
 		} else {
-			is_bridge_closed = LevelManager.Instance.isCollectionOpened(next_collection_id);
+			is_bridge_opened = LevelManager.Instance.isCollectionOpened(next_collection_id);
 		}
-		isOpened = is_bridge_closed;
+		isOpened = is_bridge_opened;
 
 		// A closed bridge disables its button, so clicks only ever come from opened bridges.
-		if (is_bridge_closed == false) {
+		if (is_bridge_opened == false) {
 			spriteBackground.sprite2D = textureClosed;
 			button.isEnabled = false;
 		} else {

@@ -49,15 +49,15 @@ public class Player : PlayerShort {
 		if (obj.hasKey("livesTime")) livesTime = obj.getInt("livesTime");
 		if (obj.hasKey("unlimitedLivesUntil")) unlimitedLivesUntil = obj.getInt("unlimitedLivesUntil");
 		if (obj.hasKey("boosters")) {
-			var b = obj.getObject("boosters");
+			var boosters_json = obj.getObject("boosters");
 			boosters = new Dictionary<Booster, int>();
-			foreach (var key in b.Keys) {
-				boosters[(Booster)Enum.Parse(typeof(Booster), key)] = b.getInt(key);
+			foreach (var key in boosters_json.Keys) {
+				boosters[(Booster)Enum.Parse(typeof(Booster), key)] = boosters_json.getInt(key);
 			}
 		}
 		if (obj.hasKey("dailyBonus")) {
-			var d = obj.getObject("dailyBonus");
-			dailyBonus = new DailyBonusStatus { nowNextDay = d.getBool("nowNextDay"), todayDay = d.getInt("todayDay") };
+			var bonus_json = obj.getObject("dailyBonus");
+			dailyBonus = new DailyBonusStatus { nowNextDay = bonus_json.getBool("nowNextDay"), todayDay = bonus_json.getInt("todayDay") };
 		}
 	}
 
@@ -76,13 +76,13 @@ public class Player : PlayerShort {
 		obj.set("lives", lives);
 		obj.set("livesTime", livesTime);
 		obj.set("unlimitedLivesUntil", unlimitedLivesUntil);
-		var b = new JSONObject();
-		foreach (var pair in boosters) b.set(pair.Key.ToString(), pair.Value);
-		obj.set("boosters", b);
-		var d = new JSONObject();
-		d.set("nowNextDay", dailyBonus.nowNextDay);
-		d.set("todayDay", dailyBonus.todayDay);
-		obj.set("dailyBonus", d);
+		var boosters_json = new JSONObject();
+		foreach (var pair in boosters) boosters_json.set(pair.Key.ToString(), pair.Value);
+		obj.set("boosters", boosters_json);
+		var bonus_json = new JSONObject();
+		bonus_json.set("nowNextDay", dailyBonus.nowNextDay);
+		bonus_json.set("todayDay", dailyBonus.todayDay);
+		obj.set("dailyBonus", bonus_json);
 		return obj;
 	}
 }

@@ -5,7 +5,7 @@ public class ReferralFriend {
 	private CallbackVoid _callback;
 	private Queue<string> _tokens;
 
-	public ReferralFriend() : base() {
+	public ReferralFriend() {
 	}
 
 	private void onEnd() {

@@ -47,10 +47,8 @@ public class RoadOneCollection : MonoBehaviour {
 		starsTitle.text = road_item.cur_stars.ToString() + "/" + road_item.max_stars.ToString();
 		// friends_collection is indexed by collection id, so its length must exceed every id.
 		var friends = friends_collection[road_item.collection_id];
-		var count = 0;
 		// Up to three friend photos are shown; slots past the friend count are hidden.
 		for (int i = 0; i < 3; i++) {
-			count++;
 			if (i < friends.Count) {
 				transformFriendPhotos[i].gameObject.SetActive(true);
 				friendPhotos[i].spriteUrl = friends[i].photo;

@@ -93,8 +93,7 @@ public class ShareManager
     string getCustomImage(string id)
     {
         List<string> list = ShareCustomImages[id];
-        string s = "https://cdn.example/m3/game/web/res/Share/" + URandom.getArrayRandomElement(list);
-        return s;
+        return "https://cdn.example/m3/game/web/res/Share/" + URandom.getArrayRandomElement(list);
     }
 
     /// <summary>
@@ -102,8 +101,7 @@ public class ShareManager
     /// </summary>
     string getLevelImage(string id)
     {
-        string ss = "https://cdn.example/m3/game/web/res/Share/" + ShareLevelBaseUrl + id + ".jpg";
-        return ss;
+        return "https://cdn.example/m3/game/web/res/Share/" + ShareLevelBaseUrl + id + ".jpg";
     }
 
 

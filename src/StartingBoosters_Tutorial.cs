@@ -82,9 +82,9 @@ public class StartingBoosters_Tutorial  {
           );
         
         // Only a click on the tutorial's booster ends it.
-        on_booster_click = delegate(Booster arg0) 
+        on_booster_click = delegate(Booster clicked_booster) 
          {
-            if (arg0 == booster)
+            if (clicked_booster == booster)
             {
               onEnd();            
             }

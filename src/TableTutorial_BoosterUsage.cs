@@ -46,12 +46,12 @@ public class TableTutorial_BoosterUsage
 		_scene.blockUI();
 	}
 
-	public static TableTutorial_BoosterUsage showUsageTutorial(LevelScene scene, Booster booster_id)
+	public static TableTutorial_BoosterUsage showUsageTutorial(LevelScene scene, Booster booster)
 	{
-		TableTutorial_BoosterUsage tt = new TableTutorial_BoosterUsage ();
-		tt._scene = scene;
-		tt._booster = booster_id;
-		tt.start ();
-		return tt;
+		TableTutorial_BoosterUsage tutorial = new TableTutorial_BoosterUsage ();
+		tutorial._scene = scene;
+		tutorial._booster = booster;
+		tutorial.start ();
+		return tutorial;
 	}
 }

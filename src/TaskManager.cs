@@ -65,16 +65,16 @@ public class TaskManager {
     
     /// returns title for level task
     public string getTaskTitleBySimilarLevelId(int level_id) {
-        int taskId = 20;
+        int taskLevel = 20;
         for (int i=0; i<treasure_levels.Count; i++) {
             int id = treasure_levels[i];
             if (id >= level_id) {
-                taskId = id;
-                return tasks[taskId];
+                taskLevel = id;
+                return tasks[taskLevel];
             }
-            taskId = id;
+            taskLevel = id;
         }
-        return tasks[taskId];
+        return tasks[taskLevel];
     }
     
     public string getTaskTitleByLevelId(int level_id) {

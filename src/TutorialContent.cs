@@ -114,10 +114,9 @@ public class TutorialContent : MonoBehaviour
 
     void Start()
     {
-        var tween = skipNode;
-        tween.setScale(new Vector2(0.02f, 0.02f));
+        skipNode.setScale(new Vector2(0.02f, 0.02f));
         girl.tween.runAction(
-            tween, 
+            skipNode, 
             UTweenAction.Ease(Easing.EaseOutBack, UTweenAction.ScaleTo(0.7f, 1f))
         );
 

@@ -90,8 +90,7 @@ public class LevelTutorial
 
         if (move != null)
         {
-            var info = move;
-            level_scene._animation.setHintInfo(info);
+            level_scene._animation.setHintInfo(move);
             level_scene._animation.showHint(true);
             level_scene.user_input.setOnlySwipePoints(new List<Point>() { move.swipe, move.to });
         }

@@ -10,8 +10,8 @@ public class WaitLoadingTask : LoadingTask {
 
 	float _wait = 0.1f;
 
-	public WaitLoadingTask(float seconds_per_percent) {
-		_wait = seconds_per_percent;
+	public WaitLoadingTask(float seconds) {
+		_wait = seconds;
 	}
 
 	public void prepare() {
